@@ -1,0 +1,11 @@
+namespace Facet.Combinatorics
+{
+    /// <summary>
+    /// WithoutRepetition is zero, so it is the default option.
+    /// </summary>
+    public enum GenerateOption
+    {
+        WithoutRepetition,
+        WithRepetition
+    }
+}
