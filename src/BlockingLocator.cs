@@ -70,6 +70,7 @@ public class BlockingLocator : MonoBehaviour
 
 	void Awake()
 	{
+		GameDependencies.blockingLocator = this;
 
 		if(map == null)
 		{
@@ -92,6 +93,7 @@ public class BlockingLocator : MonoBehaviour
 	void Start()
 	{
 		// The worm field is never assigned in this class, so it must be set before Start runs.
+		worm = GameDependencies.dragon;
 		collLength = worm.collisions.Length;
 		collPositions = new Vector3[collLength];
 
@@ -117,6 +119,7 @@ public class BlockingLocator : MonoBehaviour
 			spacer[i].SetColumn(hMap.columns[i]);
 			spacer[i].Distance = 500;
 			spacer[i].debug = false;
+			spacer[i].OnDistance = OnDistance;
 		}
 	}
 

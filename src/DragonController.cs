@@ -441,6 +441,7 @@ public class DragonController : MonoBehaviour
 		{
 			bullRushJustActivated = false;
 			bullRushSprite = SpritePoolGame.instance.pools.Get(SpritePoolGame.instance.pools.id_bullRushFX);
+			bullRushSprite.Begin();
 			bullRushSprite.wrapMode = Sprite.WrapMode.Loop;
 			bullRushSprite.SetLoop(0, 6);
 			bullRushSprite.position.y = 700f;
@@ -855,6 +856,7 @@ public class DragonController : MonoBehaviour
 		chunksLocator.Actualize(dy);
 		customChunksLocator.Actualize(dy);
 		entityLocator.Actualize(dy);
+		if(GameDependencies.blockingLocator != null) GameDependencies.blockingLocator.Actualize(dy);
 	}
 
 	private void UpdateMapPosWarp()
@@ -873,6 +875,7 @@ public class DragonController : MonoBehaviour
 		chunksLocator.Actualize(100);
 		customChunksLocator.Actualize(100);
 		entityLocator.Actualize(100);
+		if(GameDependencies.blockingLocator != null) GameDependencies.blockingLocator.Actualize(100);
 	}
 
 	public void SetRevive()
@@ -947,6 +950,7 @@ public class DragonController : MonoBehaviour
 		endWarpFX = template.GetAnimationRangeFromLabel("out");
 
 		warpSprite = SpritePoolGame.instance.pools.Get(SpritePoolGame.instance.pools.id_warpFX);
+		warpSprite.Begin();
 
 		warpSprite.OnAnimationOnce = OnAnimWarpStartFinished;
 		warpSprite.SetAnimation(startWarpFX, Sprite.WrapMode.Once);
@@ -1393,6 +1397,7 @@ public class DragonController : MonoBehaviour
 	public void Attack(ICollisionChecker collisionChecker)
 	{
 		entityManager.AttackCheck(collisionChecker);
+		if(GameDependencies.blockingLocator != null) GameDependencies.blockingLocator.Check(collisionChecker);
 	}
 
 	//ATTRACT

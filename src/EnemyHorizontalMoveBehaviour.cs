@@ -113,7 +113,7 @@ public class EnemyHorizontalMoveBehaviour : EntityBehaviour,IBodyColisionableBeh
     
     public override void Start()
     {
-        if(type == EnemyHorMoveType.Normal)
+        if(type == EnemyHorMoveType.NORMAL)
         {
             spEntity.sprite = SpritePoolGame.instance.pools.Get(SpritePoolGame.instance.pools.id_HorMoveEnemy);
         }
@@ -136,7 +136,7 @@ public class EnemyHorizontalMoveBehaviour : EntityBehaviour,IBodyColisionableBeh
             spEntity.sprite.scale.x = -1;
         }
 
-        if(type == EnemyHorMoveType.Normal)
+        if(type == EnemyHorMoveType.NORMAL)
         {
             speed = 0.3f;
             animStart = anims[6];

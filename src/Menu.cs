@@ -1022,7 +1022,7 @@ public class Menu : MonoBehaviour {
 
 	public void OnBuyItem() {
 		Item.BuyError error = selectedShopItem.CanBuy();
-		if(error == Item.BuyError.None) {
+		if(error == Item.BuyError.Ok) {
 			Metrics.ItemBuy(selectedShopItem.id);
 
 			GoalsController.instance.gm.UpdateGoals(GoalsController.itemBuy+selectedShopItem.id, string.Empty, 1, false);

@@ -144,7 +144,7 @@ public class MeshPool : MonoBehaviour
 		
 		// Lookup tables are indexed in tenths of a degree, so an angle of -45 gives index 450; a
 		// positive angle gives a negative index.
-		indexAngle = (int)(-angle * 10);
+		indexAngle = ((int)(-angle * 10) % 3600 + 3600) % 3600;
 		
 		cos = MathEx.cos[indexAngle];
 		sin = MathEx.sin[indexAngle];
@@ -214,7 +214,7 @@ public class MeshPool : MonoBehaviour
 			return;
 		}
 		
-		indexAngle = (int)(-angle * 10);
+		indexAngle = ((int)(-angle * 10) % 3600 + 3600) % 3600;
 		
 		cos = MathEx.cos[indexAngle];
 		sin = MathEx.sin[indexAngle];
@@ -276,7 +276,7 @@ public class MeshPool : MonoBehaviour
 			return;
 		}
 		
-		indexAngle = (int)(-angle * 10);
+		indexAngle = ((int)(-angle * 10) % 3600 + 3600) % 3600;
 		
 		cos = MathEx.cos[indexAngle];
 		sin = MathEx.sin[indexAngle];

@@ -1,0 +1,44 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Every shop item, in file order.
+/// </summary>
+public class Catalog {
+	public static Catalog instance;
+
+	List<Item> items = new List<Item>();
+
+	public static Catalog GetInstance() {
+		if(instance == null) {
+			instance = new Catalog();
+		}
+		return instance;
+	}
+
+	public void Add(Item item) {
+		items.Add(item);
+	}
+
+	public List<Item> GetItemsByTag(string tag) {
+		return items.FindAll(item => item.HasTags(tag));
+	}
+
+	/// <summary>
+	/// Null when no item has that id.
+	/// </summary>
+	public Item Search(string id) {
+		return items.Find(item => item.id == id);
+	}
+
+	/// <summary>
+	/// Each item's level is its Progress count (0 if absent), clamped to levelMax.
+	/// </summary>
+	public void FillAcordingToProgress() {
+		Progress.GetInstance();
+		foreach(Item item in items) {
+			Progress.Entry entry = Progress.instance.entries.Find(e => e.id == item.id);
+			item.level = entry == null ? 0 : Mathf.Clamp(entry.amount, 0, item.levelMax);
+		}
+	}
+}

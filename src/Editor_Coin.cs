@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Chunk editor marker for CoinNormalBehaviour.
+/// </summary>
+[GameEntityType(typeof(CoinNormalBehaviour))]
+public class Editor_Coin : BaseEditorEntity {
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// One row of the high score table.
+/// </summary>
+public class HighScoreLine : MonoBehaviour {
+
+	public UILabel user;
+	public UILabel score;
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// The run: no menu window.
+/// </summary>
+public class MenuGame : MenuState {
+}

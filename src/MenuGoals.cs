@@ -1,0 +1,5 @@
+/// <summary>
+/// The goals list.
+/// </summary>
+public class MenuGoals : MenuState {
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// The high score table.
+/// </summary>
+public class MenuHighScore : MenuState {
+}

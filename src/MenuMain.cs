@@ -1,0 +1,5 @@
+/// <summary>
+/// The main menu.
+/// </summary>
+public class MenuMain : MenuState {
+}

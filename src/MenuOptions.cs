@@ -1,0 +1,5 @@
+/// <summary>
+/// The options.
+/// </summary>
+public class MenuOptions : MenuState {
+}

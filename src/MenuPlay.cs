@@ -1,0 +1,5 @@
+/// <summary>
+/// The dragon and level selectors.
+/// </summary>
+public class MenuPlay : MenuState {
+}

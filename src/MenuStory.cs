@@ -1,0 +1,5 @@
+/// <summary>
+/// The story shown at launch.
+/// </summary>
+public class MenuStory : MenuState {
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// The options window's sliders and tutorial checkbox: applies a change at once and keeps it in the saves.
+/// </summary>
+public class OptionsController : MonoBehaviour {
+
+	void OnSoundChange(float value) {
+		Options.sound = value;
+		AudioListenerController.instance.SetSoundVolume(value);
+		Keep("sound", value.ToString());
+	}
+
+	void OnMusicChange(float value) {
+		Options.music = value;
+		AudioListenerController.instance.SetMusicVolume(value);
+		Keep("music", value.ToString());
+	}
+
+	void OnSensibilityChange(float value) {
+		Options.sensibility = value;
+		Keep("sensibility", value.ToString());
+	}
+
+	void OnTutorialChange(bool active) {
+		Options.tutorialActive = active;
+		Keep("tutorialActive", active.ToString());
+	}
+
+	private void Keep(string key, string value) {
+		Saver.GetInstance();
+		Saver.instance.Put(key, value);
+		Saver.instance.Save();
+	}
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// How many of each item the player has bought (Add) less those spent (Use); kept in PlayerPrefs
+/// under its own key as "id:amount;id:amount".
+/// </summary>
+public class Progress {
+	public enum AddType { Add, Use }
+
+	public class Entry {
+		public string id;
+		public int amount;
+	}
+
+	const string prefsKey = "progress";
+
+	public static Progress instance;
+
+	public List<Entry> entries = new List<Entry>();
+
+	public static void GetInstance() {
+		if(instance == null) {
+			instance = new Progress();
+		}
+	}
+
+	public void Add(string id, AddType type) {
+		Entry entry = entries.Find(e => e.id == id);
+		if(entry == null) {
+			entry = new Entry();
+			entry.id = id;
+			entries.Add(entry);
+		}
+		entry.amount += type == AddType.Add ? 1 : -1;
+	}
+
+	public void Load() {
+		entries.Clear();
+		foreach(string s in PlayerPrefs.GetString(prefsKey, "").Split(';')) {
+			string[] pair = s.Split(':');
+			if(pair.Length == 2) {
+				Entry entry = new Entry();
+				entry.id = pair[0];
+				entry.amount = int.Parse(pair[1]);
+				entries.Add(entry);
+			}
+		}
+	}
+
+	public void Save() {
+		List<string> parts = new List<string>();
+		foreach(Entry entry in entries) {
+			parts.Add(entry.id + ":" + entry.amount);
+		}
+		PlayerPrefs.SetString(prefsKey, string.Join(";", parts));
+		PlayerPrefs.Save();
+	}
+
+	public void Reset() {
+		entries.Clear();
+	}
+}

@@ -1,0 +1,175 @@
+// Stand-in for the Unity engine (Unity 4 API as the game calls it): GameObject.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public sealed class GameObject : Object {
+		[NonSerialized] internal List<Component> components = new List<Component>();
+		[NonSerialized] internal bool mActiveSelf = true;
+		[NonSerialized] internal bool detached; // a prefab (Engine.Prefab) or a clone being built: not in the scene
+		[NonSerialized] Transform mTransform;
+
+		public int layer;
+		public string tag = "Untagged";
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, null) { }
+		public GameObject(string name, params Type[] components) {
+			this.name = name;
+			mTransform = new Transform();
+			mTransform.mGameObject = this;
+			this.components.Add(mTransform);
+			Engine.gameObjects.Add(this);
+			if (components != null)
+				foreach (Type t in components) AddComponent(t);
+		}
+
+		public Transform transform { get { return mTransform; } }
+		public GameObject gameObject { get { return this; } }
+
+		public bool activeSelf { get { return mActiveSelf; } }
+		public bool activeInHierarchy {
+			get {
+				if (!mActiveSelf || detached || destroyed) return false;
+				Transform p = mTransform.parent;
+				return p == null || p.gameObject.activeInHierarchy;
+			}
+		}
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+		public void SetActive(bool value) {
+			if (mActiveSelf == value) return;
+			mActiveSelf = value;
+			Engine.Refresh(this);
+		}
+		public void SetActiveRecursively(bool state) {
+			SetFlagRecursively(this, state);
+			Engine.Refresh(this);
+		}
+		static void SetFlagRecursively(GameObject go, bool state) {
+			go.mActiveSelf = state;
+			foreach (Transform c in go.transform.children) SetFlagRecursively(c.gameObject, state);
+		}
+
+		public bool CompareTag(string tag) { return this.tag == tag; }
+
+		// Unity 4 shortcuts
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public GUIText guiText { get { return GetComponent<GUIText>(); } }
+		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
+
+		public T AddComponent<T>() { return (T)(object)AddComponent(typeof(T)); }
+		public Component AddComponent(Type type) {
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true)) {
+				foreach (Type t in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+					if (t != null && GetComponent(t) == null) AddComponent(t);
+			}
+			Component c = (Component)Activator.CreateInstance(type, true);
+			Engine.Attach(this, c);
+			return c;
+		}
+		public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
+
+		public Component GetComponent(Type type) {
+			foreach (Component c in components)
+				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+			return null;
+		}
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(string type) {
+			foreach (Component c in components)
+				if (!c.destroyed && c.GetType().Name == type) return c;
+			return null;
+		}
+		public Component[] GetComponents(Type type) {
+			Array a = Collect(type, false, false);
+			Component[] r = new Component[a.Length];
+			a.CopyTo(r, 0);
+			return r;
+		}
+		public T[] GetComponents<T>() { return (T[])(object)Collect(typeof(T), false, false); }
+		public Component GetComponentInChildren(Type type) {
+			Array a = Collect(type, true, false);
+			return a.Length > 0 ? (Component)a.GetValue(0) : null;
+		}
+		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
+		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive) {
+			Array a = Collect(type, true, includeInactive);
+			Component[] r = new Component[a.Length];
+			a.CopyTo(r, 0);
+			return r;
+		}
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return (T[])(object)Collect(typeof(T), true, includeInactive); }
+
+		// An array of the asked type (Component[] for component types), so "as T[]" works as in Unity.
+		Array Collect(Type type, bool children, bool includeInactive) {
+			List<Component> found = new List<Component>();
+			CollectInto(this, type, children, includeInactive, found);
+			Array a = Array.CreateInstance(typeof(Component).IsAssignableFrom(type) || type.IsInterface ? type : typeof(Component), found.Count);
+			for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
+			return a;
+		}
+		static void CollectInto(GameObject go, Type type, bool children, bool includeInactive, List<Component> found) {
+			if (children && !includeInactive && !go.activeInHierarchy) return;
+			foreach (Component c in go.components)
+				if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
+			if (!children) return;
+			foreach (Transform t in go.transform.children) CollectInto(t.gameObject, type, true, includeInactive, found);
+		}
+
+		public static GameObject Find(string name) {
+			if (name.Contains("/")) {
+				string[] parts = name.TrimStart('/').Split(new char[] { '/' }, 2);
+				foreach (GameObject go in Engine.gameObjects)
+					if (go.transform.parent == null && go.name == parts[0] && go.activeInHierarchy) {
+						Transform t = go.transform.Find(parts[1]);
+						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+					}
+				return null;
+			}
+			foreach (GameObject go in Engine.gameObjects)
+				if (go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+		public static GameObject FindGameObjectWithTag(string tag) {
+			foreach (GameObject go in Engine.gameObjects)
+				if (go.tag == tag && go.activeInHierarchy) return go;
+			return null;
+		}
+		public static GameObject[] FindGameObjectsWithTag(string tag) {
+			List<GameObject> r = new List<GameObject>();
+			foreach (GameObject go in Engine.gameObjects)
+				if (go.tag == tag && go.activeInHierarchy) r.Add(go);
+			return r.ToArray();
+		}
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) {
+			bool received = Engine.Send(this, methodName, value);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) {
+			bool received = Broadcast(this, methodName, parameter);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+		}
+		static bool Broadcast(GameObject go, string methodName, object parameter) {
+			if (!go.activeInHierarchy) return false;
+			bool r = Engine.Send(go, methodName, parameter);
+			foreach (Transform t in go.transform.children.ToArray()) r |= Broadcast(t.gameObject, methodName, parameter);
+			return r;
+		}
+	}
+}

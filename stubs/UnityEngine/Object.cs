@@ -1,0 +1,63 @@
+// Stand-in for the Unity engine (Unity 4 API as the game calls it): Object, the base of every engine object.
+// A destroyed object compares equal to null, as in Unity.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public class Object {
+		static int nextId = 1;
+
+		[NonSerialized] internal bool destroyed;
+		[NonSerialized] internal bool markedForDestroy;
+		[NonSerialized] int instanceId = nextId++;
+		[NonSerialized] string mName = "";
+
+		public virtual string name { get { return mName; } set { mName = value; } }
+
+		public int GetInstanceID() { return instanceId; }
+
+		public static Object Instantiate(Object original) {
+			return Engine.Clone(original, false, Vector3.zero, Quaternion.identity);
+		}
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
+			return Engine.Clone(original, true, position, rotation);
+		}
+
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t) {
+			if (obj == null) return;
+			Engine.MarkForDestroy(obj, t);
+		}
+		public static void DestroyImmediate(Object obj) {
+			if (obj == null) return;
+			Engine.DestroyNow(obj);
+		}
+		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
+		public static void DontDestroyOnLoad(Object target) { }
+
+		public static Object FindObjectOfType(Type type) {
+			Object[] all = FindObjectsOfType(type);
+			return all.Length > 0 ? all[0] : null;
+		}
+		public static Object[] FindObjectsOfType(Type type) {
+			List<Object> found = Engine.FindAll(type);
+			Array a = Array.CreateInstance(type, found.Count);
+			for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
+			return (Object[])a;
+		}
+
+		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
+
+		public static bool operator ==(Object a, Object b) {
+			bool an = IsNull(a), bn = IsNull(b);
+			if (an || bn) return an && bn;
+			return ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public static implicit operator bool(Object o) { return !IsNull(o); }
+
+		public override bool Equals(object o) { return base.Equals(o); }
+		public override int GetHashCode() { return instanceId; }
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+	}
+}

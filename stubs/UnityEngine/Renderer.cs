@@ -1,0 +1,29 @@
+// Stand-in for the Unity engine (Unity 4 API as the game calls it): Renderer (nothing is drawn).
+namespace UnityEngine {
+	public class Renderer : Component {
+		public bool enabled = true;
+		public Material sharedMaterial;
+		[System.NonSerialized] bool instanced;
+
+		// As in Unity, reading material gives this renderer its own copy of the shared material.
+		public Material material {
+			get {
+				if (!instanced && sharedMaterial != null) { sharedMaterial = new Material(sharedMaterial); instanced = true; }
+				return sharedMaterial;
+			}
+			set { sharedMaterial = value; instanced = value != null; }
+		}
+		public Material[] materials {
+			get { return material == null ? new Material[0] : new Material[] { material }; }
+			set { material = value != null && value.Length > 0 ? value[0] : null; }
+		}
+		public Material[] sharedMaterials {
+			get { return sharedMaterial == null ? new Material[0] : new Material[] { sharedMaterial }; }
+			set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; }
+		}
+		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		public bool castShadows;
+		public bool receiveShadows;
+		public int sortingOrder;
+	}
+}

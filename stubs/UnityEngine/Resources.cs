@@ -1,0 +1,35 @@
+// Stand-in for the Unity engine (Unity 4 API as the game calls it): Resources.Load, reading files under
+// Resources/ beside the running program (Unity's Assets/Resources) as TextAssets.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine {
+	public static class Resources {
+		static Dictionary<string, TextAsset> loaded = new Dictionary<string, TextAsset>();
+
+		internal static void Reset() { loaded.Clear(); }
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+		public static Object Load(string path, Type systemTypeInstance) {
+			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
+			TextAsset asset;
+			if (loaded.TryGetValue(path, out asset) && asset) return asset;
+			string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+			string dir = Path.GetDirectoryName(full), file = Path.GetFileName(full);
+			if (!Directory.Exists(dir)) return null;
+			foreach (string f in Directory.GetFiles(dir)) {
+				if (Path.GetFileNameWithoutExtension(f) != file || f.EndsWith(".meta")) continue;
+				asset = new TextAsset();
+				asset.data = File.ReadAllBytes(f);
+				asset.name = file;
+				loaded[path] = asset;
+				return asset;
+			}
+			return null;
+		}
+
+		public static void UnloadUnusedAssets() { }
+	}
+}

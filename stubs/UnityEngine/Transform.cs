@@ -1,0 +1,124 @@
+// Stand-in for the Unity engine (Unity 4 API as the game calls it): Transform (parent and children, local and world position, rotation, scale).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public class Transform : Component, IEnumerable {
+		[NonSerialized] internal Transform mParent;
+		[NonSerialized] internal List<Transform> children = new List<Transform>();
+		Vector3 mLocalPosition = Vector3.zero;
+		Quaternion mLocalRotation = Quaternion.identity;
+		Vector3 mLocalScale = Vector3.one;
+
+		public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
+		public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
+		public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
+		public Vector3 localEulerAngles { get { return mLocalRotation.eulerAngles; } set { mLocalRotation = Quaternion.Euler(value); } }
+
+		public Vector3 position {
+			get { return mParent == null ? mLocalPosition : mParent.localToWorldMatrix.MultiplyPoint3x4(mLocalPosition); }
+			set { mLocalPosition = mParent == null ? value : mParent.worldToLocalMatrix.MultiplyPoint3x4(value); }
+		}
+		public Quaternion rotation {
+			get { return mParent == null ? mLocalRotation : mParent.rotation * mLocalRotation; }
+			set { mLocalRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
+		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); } }
+
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+
+		public Matrix4x4 localToWorldMatrix {
+			get {
+				Matrix4x4 m = Matrix4x4.TRS(mLocalPosition, mLocalRotation, mLocalScale);
+				return mParent == null ? m : mParent.localToWorldMatrix * m;
+			}
+		}
+		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+
+		// Setting the parent keeps the world position, rotation and scale, as in Unity.
+		public Transform parent {
+			get { return mParent; }
+			set {
+				if (mParent == value) return;
+				Vector3 pos = position;
+				Quaternion rot = rotation;
+				Vector3 scale = lossyScale;
+				if (mParent != null) mParent.children.Remove(this);
+				mParent = value;
+				if (value != null) value.children.Add(this);
+				position = pos;
+				rotation = rot;
+				Vector3 ps = value == null ? Vector3.one : value.lossyScale;
+				mLocalScale = new Vector3(ps.x != 0f ? scale.x / ps.x : scale.x, ps.y != 0f ? scale.y / ps.y : scale.y, ps.z != 0f ? scale.z / ps.z : scale.z);
+				Engine.Refresh(gameObject);
+			}
+		}
+		public Transform root { get { Transform t = this; while (t.mParent != null) t = t.mParent; return t; } }
+		public int childCount { get { return children.Count; } }
+		public int GetChildCount() { return children.Count; }
+		public Transform GetChild(int index) { return children[index]; }
+		public bool IsChildOf(Transform p) {
+			for (Transform t = this; t != null; t = t.mParent) if (t == p) return true;
+			return false;
+		}
+		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
+		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+
+		// A child by name, or a path of names separated by '/'.
+		public Transform Find(string name) {
+			Transform t = this;
+			foreach (string part in name.Split('/')) {
+				Transform found = null;
+				foreach (Transform c in t.children)
+					if (c.name == part) { found = c; break; }
+				if (found == null) return null;
+				t = found;
+			}
+			return t;
+		}
+		public Transform FindChild(string name) { return Find(name); }
+
+		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+		public void Translate(Vector3 translation, Space relativeTo) {
+			position += relativeTo == Space.World ? translation : TransformDirection(translation);
+		}
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
+
+		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
+		public void Rotate(Vector3 eulerAngles, Space relativeTo) {
+			Quaternion q = Quaternion.Euler(eulerAngles);
+			if (relativeTo == Space.Self) mLocalRotation = mLocalRotation * q;
+			else rotation = q * rotation;
+		}
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
+		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
+		public void Rotate(Vector3 axis, float angle, Space relativeTo) {
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			if (relativeTo == Space.Self) mLocalRotation = mLocalRotation * q;
+			else rotation = q * rotation;
+		}
+
+		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
+		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp) {
+			Vector3 d = worldPosition - position;
+			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
+		}
+
+		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
+		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
+		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
+		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
+	}
+}

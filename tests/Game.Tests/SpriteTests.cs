@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class SpriteTests {
+	static void Updates(Sprite sprite, int n) {
+		for(int i = 0; i < n; i++) sprite.Update(false);
+	}
+
+	[Fact]
+	public void TemplateSpriteDrawsPlaysOnceAndLoopsWithinItsRange() {
+		Engine.Reset();
+		Engine.deltaTime = 1f / 30f;
+		SpriteManager.GetInstance().Start("SpritesMenu");
+		SpriteTemplate title = SpriteManager.instance.GetTemplate("titleAnim");
+		SpriteManager.instance.Start("SpritesMenu");
+		Assert.Same(title, SpriteManager.instance.GetTemplate("titleAnim"));
+		Assert.Null(SpriteManager.instance.GetTemplate("nope"));
+
+		MeshContainer container = new MeshContainer();
+		container.Start(title.atlas.spriteMaterial, 2);
+		Sprite sprite = new Sprite();
+		sprite.Start(title, container);
+		sprite.Begin();
+		sprite.position = new Vector3(-380, 450, 0);
+		List<string> once = new List<string>();
+		sprite.OnAnimationOnce = r => once.Add(r.label);
+		// intro is frames 0..11 at 24 fps: it ends 11/24 s in, during the 14th update of 1/30 s.
+		sprite.SetAnimation("intro", Sprite.WrapMode.Once);
+		Updates(sprite, 13);
+		Assert.Empty(once);
+		Updates(sprite, 1);
+		Assert.Equal("intro", once[0]);
+		// The 760 x 300 title quad hangs from its position, y up.
+		Assert.Equal(-380f, container.vertices[0].x, 2);
+		Assert.Equal(450f, container.vertices[0].y, 2);
+		Assert.Equal(380f, container.vertices[3].x, 2);
+		Assert.Equal(150f, container.vertices[3].y, 2);
+
+		// loop01 is frames 12..19: it wraps back 7 frames each time it passes frame 19.
+		int loops = 0;
+		sprite.OnAnimationLoop = r => loops++;
+		sprite.SetAnimation("loop01", Sprite.WrapMode.Loop);
+		Updates(sprite, 30);
+		Assert.Equal(3, loops);
+	}
+
+	[Fact]
+	public void PoolsHandOutUntilExhaustedAndTakeReleasedItemsBack() {
+		Engine.Reset();
+		SpriteManager.GetInstance().Start("SpritesMenu");
+		SpritePoolsPoolMenu pools = new SpritePoolsPoolMenu();
+		pools.Init();
+		Sprite splash = pools.Get("splash");
+		splash.Begin();
+		Assert.Null(pools.Get(pools.id_Splash));
+		Assert.Null(pools.Get("nope"));
+		pools.Release(splash);
+		Assert.Same(splash, pools.Get(pools.id_Splash));
+
+		List<Sprite> released = new List<Sprite>();
+		GenericIndexedPool<Sprite> pool = new GenericIndexedPool<Sprite>(3, () => new Sprite(), s => released.Add(s));
+		Sprite a = pool.get(), b = pool.get(), c = pool.get();
+		Assert.Null(pool.get());
+		pool.free(a);
+		Assert.Same(a, released[0]);
+		Assert.Equal(2, pool.current);
+		Assert.Same(c, pool.poolItems[0]);
+		Assert.Equal(0, c.index);
+		Assert.Same(a, pool.get());
+	}
+
+	[Fact]
+	public void ContainerReusesQuadsAfterRemoveAndUploadsThem() {
+		Engine.Reset();
+		MeshContainer container = new MeshContainer();
+		container.Start(new Material((Shader)null), 4);
+		MeshElement a = new MeshElement { amount = 2 }, b = new MeshElement { amount = 1 }, c = new MeshElement { amount = 2 };
+		container.Add(a);
+		container.Add(b);
+		Assert.Equal(0, a.offset);
+		Assert.Equal(2, b.offset);
+		container.Add(c);
+		Assert.Equal(4, c.offset); // no room: past the end, so nothing is drawn
+		container.Remove(a);
+		container.Add(c);
+		Assert.Equal(0, c.offset);
+
+		container.vertices[5] = new Vector3(1, 2, 0);
+		container.Update();
+		Assert.Equal(new Vector3(1, 2, 0), container.go.GetComponent<MeshFilter>().sharedMesh.vertices[5]);
+	}
+}
