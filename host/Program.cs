@@ -60,6 +60,7 @@ public static class Host {
 				if(go == null) Console.WriteLine("send: no active object " + w[1]);
 				else if(w.Length > 3) go.SendMessage(w[2], w[3]);
 				else go.SendMessage(w[2]);
+				if(Engine.quitRequested) Engine.Frame();	// a button's frame ends, sending OnApplicationQuit
 				break;
 			case "show":
 				Show();
@@ -83,6 +84,10 @@ public static class Host {
 		foreach(UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UILabel))) {
 			UILabel label = (UILabel)o;
 			if(label.enabled) Console.WriteLine("label " + label.name + ": " + label.text);
+		}
+		foreach(UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GUIText))) {
+			GUIText text = (GUIText)o;
+			if(text.enabled) Console.WriteLine("guitext " + text.name + ": " + text.text);
 		}
 		Console.Out.Flush();
 	}

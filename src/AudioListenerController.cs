@@ -44,6 +44,7 @@ public class AudioListenerController : MonoBehaviour {
 
 	public void PlayMusic(GameSounds sound) {
 		musicIndex = (int)sound;
+		Debug.Log("Music: " + sound);
 		music.volume = musicVolume;
 		music.Play();
 	}

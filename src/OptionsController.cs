@@ -5,6 +5,12 @@ using UnityEngine;
 /// </summary>
 public class OptionsController : MonoBehaviour {
 
+	public UILabel label;
+
+	void OnEnable() {
+		Show();
+	}
+
 	void OnSoundChange(float value) {
 		Options.sound = value;
 		AudioListenerController.instance.SetSoundVolume(value);
@@ -31,5 +37,11 @@ public class OptionsController : MonoBehaviour {
 		Saver.GetInstance();
 		Saver.instance.Put(key, value);
 		Saver.instance.Save();
+		Show();
+	}
+
+	// What the sliders and the checkbox show: the values in use.
+	private void Show() {
+		label.text = "sound " + AudioListenerController.instance.soundVolume + " music " + AudioListenerController.instance.musicVolume + " sensibility " + Options.sensibility + " tutorial " + Options.tutorialActive;
 	}
 }

@@ -34,6 +34,7 @@ public class SellManager : MonoBehaviour {
 	}
 
 	public void UpdateCarouselIcons(List<Item> items) {
+		UpdateTabIcons();
 		DeleteCarouselIcons();
 		foreach(CarouselElement e in carousel.GetContainerById("icon").elements) {
 			if(e.Item != null && items.Contains(e.Item) && e.Item.CanBuy() == Item.BuyError.Ok) {
