@@ -10,12 +10,15 @@ public class CarouselElementItem : CarouselElement {
 	public GameObject locked;
 
 	public override void FillItem() {
-		if(item.cost != null && item.level < item.levelMax) {
+		if(item.HasTags("hardCash")) {
+			price.text = "+" + item.values[0];
+		}
+		else if(item.cost != null && item.level < item.levelMax) {
 			price.text = item.cost[0].values[item.level].ToString();
 		}
 		else {
 			price.text = item.level + "/" + item.levelMax;
 		}
-		locked.SetActive(!item.HasTags("preowned") && item.level <= 0);
+		locked.SetActive((item.HasTags("dragon") || item.HasTags("level")) && !item.HasTags("preowned") && item.level <= 0);
 	}
 }

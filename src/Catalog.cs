@@ -32,13 +32,15 @@ public class Catalog {
 	}
 
 	/// <summary>
-	/// Each item's level is its Progress count (0 if absent), clamped to levelMax.
+	/// Each item's level is its Progress count (0 if absent; a preowned item counts one more),
+	/// clamped to levelMax.
 	/// </summary>
 	public void FillAcordingToProgress() {
 		Progress.GetInstance();
 		foreach(Item item in items) {
 			Progress.Entry entry = Progress.instance.entries.Find(e => e.id == item.id);
-			item.level = entry == null ? 0 : Mathf.Clamp(entry.amount, 0, item.levelMax);
+			int amount = (entry == null ? 0 : entry.amount) + (item.HasTags("preowned") ? 1 : 0);
+			item.level = Mathf.Clamp(amount, 0, item.levelMax);
 		}
 	}
 }

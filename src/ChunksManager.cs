@@ -124,6 +124,7 @@ private ChunksPreLoader chunksPre;
 	bool wActive;
 	bool warpJustStarted;
 	bool setMaxSpeed = false;
+	ChunkProgressionStep stepBeforeWarp;
 	
 	/// <summary>
 	/// While a warp is active the step is frozen until EndWarp is called.
@@ -138,6 +139,7 @@ private ChunksPreLoader chunksPre;
 			
 			wActive = true;
 			
+			stepBeforeWarp = currentStep;
 			currentStep = chunksPre.warpStep;
 		} else {
 			// Dequeues every step whose score has been reached, keeping the last one in the queue
@@ -235,5 +237,6 @@ private ChunksPreLoader chunksPre;
 	public void EndWarp () {
 		wActive = false;
 		setMaxSpeed = true;
+		currentStep = stepBeforeWarp;
 	}
 }

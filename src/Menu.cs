@@ -752,7 +752,7 @@ public class Menu : MonoBehaviour {
 
 		items = dragonItems;
 		Catalog.instance.FillAcordingToProgress();
-		int idx = GetIndexById(items, notNadElement);
+		int idx = GetIndexById(CalcSortedOwned(items), notNadElement);
 
 		if(idx >= 0) {
 			tabIndex = 0;
@@ -771,14 +771,14 @@ public class Menu : MonoBehaviour {
 
 		items = levelItems;
 		Catalog.instance.FillAcordingToProgress();
-		int idx = GetIndexById(items, notNadElement);
+		int idx = GetIndexById(CalcSortedOwned(items), notNadElement);
 
 		if(idx >= 0) {
 			tabIndex = 1;
 			lastIndices[tabIndex] = idx;
 		}
 
-		CarouselShopSetting(CalcSortedOwned(items), 0);
+		CarouselShopSetting(CalcSortedOwned(items), 1);
 		
 		contextMenu.nextState = contextMenu.stateShop;
 		ReleaseTitle();
@@ -1093,7 +1093,7 @@ public class Menu : MonoBehaviour {
 		Saver.instance.Put("stars", "100");
 		int index = Economy.instance.GetIndexByName("stars");
 		if(index >= 0) {
-			Economy.instance.Get(index).Set(500f);
+			Economy.instance.Get(index).Set(100f);
 		}
 		Saver.instance.Save();
 
@@ -1107,10 +1107,10 @@ public class Menu : MonoBehaviour {
 
 		CarouselContainer cs_back = carouselShop.GetContainerById("back");
 		CarouselContainer cs_icons = carouselShop.GetContainerById("icon");
-		if(items != null) {
-			for(int i = 0; i < items.Count; i++) {
-				cs_back.elements[i].Fill(items[i]);
-				cs_icons.elements[i].Fill(items[i]);
+		if(lastItems != null) {
+			for(int i = 0; i < lastItems.Count; i++) {
+				cs_back.elements[i].Fill(lastItems[i]);
+				cs_icons.elements[i].Fill(lastItems[i]);
 			}
 		}
 

@@ -29,7 +29,7 @@ public class RandomChunksLocator : MonoBehaviour {
 		chunks = new RandomChunkDefinition[spacers.Length];
 		travelled = new float[spacers.Length];
 		for (int i = 0; i < spacers.Length; i++) {
-			spacers[i] = new ChunkSpacer((hMap.points - 1) * HoleMap.step, false);
+			spacers[i] = new ChunkSpacer((hMap.points - 1) * HoleMap.step);
 			spacers[i].SetColumn(hMap.columns[i]);
 			spacers[i].OnEntity += OnEntity;
 			NextChunk(i);
@@ -67,13 +67,14 @@ public class RandomChunksLocator : MonoBehaviour {
 
 		if (warpMode) {
 			if (edEntity.GetType() == typeof(Editor_WarpFinisher)) {
-				entityLocator.AddWarpFinisherEntity(edEntity.chunkPosition.x, holeInfo.center.y, holeInfo.column, edEntity);
+				entityLocator.AddWarpFinisherEntity(holeInfo.center.x + edEntity.chunkPosition.x, holeInfo.center.y, holeInfo.column, edEntity);
 			}
 			return;
 		}
 
 		System.Type t = edEntity.GetType();
-		float x = edEntity.chunkPosition.x;
+		// Random chunks fit any hole: x is the offset from the hole centre.
+		float x = holeInfo.center.x + edEntity.chunkPosition.x;
 		float y = holeInfo.center.y;
 		if (t == typeof(EditorEnemy_Still)) entityLocator.AddEnemy1(x, y, holeInfo.column, edEntity, holeInfo);
 		if (t == typeof(EditorEnemy_Bird)) entityLocator.AddEnemyBird(x, y, holeInfo.column, edEntity, holeInfo);
@@ -82,7 +83,7 @@ public class RandomChunksLocator : MonoBehaviour {
 		if (t == typeof(EditorEnemy_WhirlingMove)) entityLocator.AddEnemyFreeMove(x, y, holeInfo.column, edEntity, holeInfo);
 		if (t == typeof(Editor_Coin) && chunks[holeInfo.column.index].dropNormalCoins) entityLocator.AddCoin(x, y, holeInfo.column);
 		if (t == typeof(Editor_BonusOrb)) entityLocator.AddRandomBonusOrb_ChainCompleted(x, y, 0f, 0f, holeInfo.column, edEntity);
-		if (t == typeof(Editor_Chain)) entityLocator.StartChain(holeInfo, edEntity, false);
+		if (t == typeof(Editor_Chain)) entityLocator.StartChain(holeInfo, edEntity, true);
 		if (t == typeof(Editor_Text)) entityLocator.AddTextEntity(x, y, holeInfo.column, edEntity);
 		if (t == typeof(Editor_TutorialActivator)) entityLocator.AddTutorialEntity(x, y, holeInfo.column, edEntity);
 	}

@@ -5,11 +5,7 @@ namespace UnityEngine {
 		public static string dataPath { get { return System.AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
-		public static int loadedLevel { get { return 0; } }
-		public static string loadedLevelName { get { return ""; } }
 
 		public static void Quit() { Engine.quitRequested = true; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }

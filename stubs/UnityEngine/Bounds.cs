@@ -10,10 +10,6 @@ namespace UnityEngine {
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 
-		public bool Contains(Vector3 p) {
-			Vector3 a = min, b = max;
-			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
-		}
 		public void Encapsulate(Vector3 p) {
 			Vector3 a = Vector3.Min(min, p), b = Vector3.Max(max, p);
 			center = (a + b) * 0.5f;
@@ -39,6 +35,5 @@ namespace UnityEngine {
 			distance = tmin > 0f ? tmin : 0f;
 			return true;
 		}
-		public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
 	}
 }

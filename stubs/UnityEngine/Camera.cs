@@ -4,12 +4,7 @@ namespace UnityEngine {
 	public sealed class Camera : Behaviour {
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		// The first enabled camera tagged "MainCamera" on an active object, as in Unity.
@@ -24,41 +19,30 @@ namespace UnityEngine {
 			}
 		}
 		public static Camera mainCamera { get { return main; } }
-		public static Camera current { get { return main; } }
-		public static Camera[] allCameras { get { return (Camera[])FindObjectsOfType(typeof(Camera)); } }
 
 		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
-		public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
-		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
-		public float aspect { get { return (float)pixelWidth / pixelHeight; } set { } }
+		public float aspect { get { return pixelWidth / (Screen.height * rect.height); } }
 
-		public Vector3 ViewportToWorldPoint(Vector3 v) {
-			Transform t = transform;
+		Vector3 ViewportToWorldPoint(Vector3 v) {
 			float h = orthographicSize, w = h * aspect;
-			return t.position + t.rotation * new Vector3((v.x * 2f - 1f) * w, (v.y * 2f - 1f) * h, v.z);
+			return transform.position + transform.rotation * new Vector3((v.x * 2f - 1f) * w, (v.y * 2f - 1f) * h, v.z);
 		}
+		Vector3 ScreenToViewportPoint(Vector3 s) {
+			return new Vector3((s.x - rect.x * Screen.width) / pixelWidth, (s.y - rect.y * Screen.height) / (Screen.height * rect.height), s.z);
+		}
+
 		public Vector3 WorldToViewportPoint(Vector3 p) {
-			Transform t = transform;
-			Vector3 l = Quaternion.Inverse(t.rotation) * (p - t.position);
+			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
 			float h = orthographicSize, w = h * aspect;
 			return new Vector3(l.x / w * 0.5f + 0.5f, l.y / h * 0.5f + 0.5f, l.z);
 		}
-		public Vector3 ScreenToViewportPoint(Vector3 s) {
-			Rect r = pixelRect;
-			return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z);
-		}
-		public Vector3 ViewportToScreenPoint(Vector3 v) {
-			Rect r = pixelRect;
-			return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
+		public Vector3 WorldToScreenPoint(Vector3 p) {
+			Vector3 v = WorldToViewportPoint(p);
+			return new Vector3(rect.x * Screen.width + v.x * pixelWidth, rect.y * Screen.height + v.y * Screen.height * rect.height, v.z);
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
 		public Ray ScreenPointToRay(Vector3 s) {
 			Vector3 v = ScreenToViewportPoint(s);
-			v.z = nearClipPlane;
-			return new Ray(ViewportToWorldPoint(v), transform.forward);
-		}
-		public Ray ViewportPointToRay(Vector3 v) {
 			v.z = nearClipPlane;
 			return new Ray(ViewportToWorldPoint(v), transform.forward);
 		}

@@ -2,7 +2,6 @@
 namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled = true;
-		public bool isTrigger;
 
 		// The world box of the collider; a bare Collider is a unit box at its transform.
 		public virtual Bounds bounds { get { return WorldBounds(Vector3.zero, Vector3.one); } }

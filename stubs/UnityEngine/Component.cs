@@ -8,20 +8,14 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return mGameObject; } }
 		public Transform transform { get { return mGameObject != null ? mGameObject.transform : null; } }
 		public override string name { get { return mGameObject != null ? mGameObject.name : base.name; } set { if (mGameObject != null) mGameObject.name = value; else base.name = value; } }
-		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
-		public bool CompareTag(string tag) { return mGameObject.CompareTag(tag); }
 
 		// Unity 4 shortcuts
 		public Renderer renderer { get { return mGameObject.renderer; } }
-		public Collider collider { get { return mGameObject.collider; } }
-		public Camera camera { get { return mGameObject.camera; } }
-		public AudioSource audio { get { return mGameObject.audio; } }
 		public GUIText guiText { get { return mGameObject.guiText; } }
 		public GUITexture guiTexture { get { return mGameObject.guiTexture; } }
 
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
 		public Component[] GetComponents(Type type) { return mGameObject.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }

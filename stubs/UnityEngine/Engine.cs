@@ -17,7 +17,7 @@ namespace UnityEngine {
 		internal static List<GameObject> gameObjects = new List<GameObject>();
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static List<ScriptableObject> scriptables = new List<ScriptableObject>();
-		static List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
+		static List<Object> toDestroy = new List<Object>();
 		static bool quitSent;
 
 		// ---- frame loop ----
@@ -29,10 +29,8 @@ namespace UnityEngine {
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (Runs(mb) && mb.started) Message(mb, "Update");
 			RunInvokes();
-			RunCoroutines(false);
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (Runs(mb) && mb.started) Message(mb, "LateUpdate");
-			RunCoroutines(true);
 			RunDestroys();
 			if (quitRequested && !quitSent) {
 				quitSent = true;
@@ -70,7 +68,6 @@ namespace UnityEngine {
 			scriptables.Clear();
 			toDestroy.Clear();
 			invokes.Clear();
-			coroutines.Clear();
 			quitRequested = false;
 			quitSent = false;
 			keyboardInput.Clear();
@@ -211,17 +208,16 @@ namespace UnityEngine {
 
 		// ---- destroy ----
 
-		internal static void MarkForDestroy(Object obj, float t) {
+		internal static void MarkForDestroy(Object obj) {
 			if (obj.markedForDestroy) return;
-			if (t <= 0f) obj.markedForDestroy = true;
-			toDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+			obj.markedForDestroy = true;
+			toDestroy.Add(obj);
 		}
 
 		static void RunDestroys() {
-			List<KeyValuePair<Object, float>> due = toDestroy.FindAll(p => p.Value <= Time.time);
-			toDestroy.RemoveAll(p => p.Value <= Time.time);
-			foreach (KeyValuePair<Object, float> p in due)
-				if (!p.Key.destroyed) DestroyNow(p.Key);
+			List<Object> due = new List<Object>(toDestroy);
+			toDestroy.Clear();
+			foreach (Object o in due) DestroyNow(o);
 		}
 
 		internal static void DestroyNow(Object obj) {
@@ -260,7 +256,6 @@ namespace UnityEngine {
 				if (mb.awoken) Message(mb, "OnDestroy");
 				behaviours.Remove(mb);
 				CancelInvoke(mb, null);
-				StopCoroutines(mb, null);
 			}
 			c.destroyed = true;
 		}
@@ -279,14 +274,6 @@ namespace UnityEngine {
 				foreach (Component c in go.components) if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
 			}
 			return found;
-		}
-
-		internal static Type FindType(string name) {
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
-				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-				if (t != null) return t;
-			}
-			return null;
 		}
 
 		// ---- invoke ----
@@ -308,56 +295,6 @@ namespace UnityEngine {
 				if (!invokes.Contains(i) || i.due > Time.time + deltaTime * Time.timeScale * 0.001f) continue;
 				if (i.repeat > 0f) i.due += i.repeat; else invokes.Remove(i);
 				if (!i.target.destroyed) Call(i.target, i.method, null, false);
-			}
-		}
-
-		// ---- coroutines ----
-
-		class Routine { public MonoBehaviour owner; public IEnumerator e; public string method; public Coroutine handle; public float waitUntil; public Coroutine waitFor; public bool endOfFrame; public int frame; }
-		static List<Routine> coroutines = new List<Routine>();
-
-		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator e, string method) {
-			Routine r = new Routine { owner = mb, e = e, method = method, handle = new Coroutine() };
-			if (e == null) { r.handle.finished = true; return r.handle; }
-			if (Step(r)) coroutines.Add(r);
-			return r.handle;
-		}
-		internal static void StopCoroutines(MonoBehaviour mb, string method) {
-			foreach (Routine r in coroutines.FindAll(r => r.owner == (object)mb && (method == null || r.method == method))) {
-				r.handle.finished = true;
-				coroutines.Remove(r);
-			}
-		}
-
-		// Advances a coroutine to its next yield; false when it has ended.
-		static bool Step(Routine r) {
-			bool more;
-			try {
-				more = r.e.MoveNext();
-			} catch (Exception ex) {
-				Debug.LogError(ex.ToString());
-				more = false;
-			}
-			r.waitUntil = 0f;
-			r.frame = Time.frameCount;
-			r.waitFor = null;
-			r.endOfFrame = false;
-			if (!more) { r.handle.finished = true; return false; }
-			object y = r.e.Current;
-			if (y is WaitForSeconds) r.waitUntil = Time.time + ((WaitForSeconds)y).seconds;
-			else if (y is Coroutine) r.waitFor = (Coroutine)y;
-			else if (y is WaitForEndOfFrame) r.endOfFrame = true;
-			return true;
-		}
-
-		static void RunCoroutines(bool endOfFrame) {
-			foreach (Routine r in coroutines.ToArray()) {
-				if (!coroutines.Contains(r) || r.endOfFrame != endOfFrame) continue;
-				if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { coroutines.Remove(r); r.handle.finished = true; continue; }
-				if (r.waitFor != null && !r.waitFor.finished) continue;
-				if (!endOfFrame && r.frame == Time.frameCount) continue;
-				if (r.waitUntil > Time.time + deltaTime * Time.timeScale * 0.001f) continue;
-				if (!Step(r)) coroutines.Remove(r);
 			}
 		}
 
@@ -424,7 +361,7 @@ namespace UnityEngine {
 			return go;
 		}
 
-		// Copies the fields Unity would serialize (public or [SerializeField], of a serializable type; every
+		// Copies the fields Unity would serialize (public, of a serializable type; every
 		// field of the engine's own types), remapping references to objects inside the clone.
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map) { CopyFields(src, dst, map, 0); }
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth) {
@@ -432,7 +369,7 @@ namespace UnityEngine {
 				bool engineType = t.Namespace == "UnityEngine";
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
-					if (!engineType && !((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType))) continue;
+					if (!engineType && !(f.IsPublic && Serializable(f.FieldType))) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
 				}
 			}

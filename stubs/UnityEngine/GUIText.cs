@@ -3,8 +3,5 @@ namespace UnityEngine {
 	public sealed class GUIText : Behaviour {
 		public string text = "";
 		public Color color = Color.white;
-		public Material material;
-		public int fontSize;
-		public Vector2 pixelOffset;
 	}
 }

@@ -13,15 +13,15 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, null) { }
-		public GameObject(string name, params Type[] components) {
+		public GameObject(string name) {
 			this.name = name;
 			mTransform = new Transform();
 			mTransform.mGameObject = this;
-			this.components.Add(mTransform);
+			components.Add(mTransform);
 			Engine.gameObjects.Add(this);
-			if (components != null)
-				foreach (Type t in components) AddComponent(t);
+		}
+		public GameObject(string name, params Type[] components) : this(name) {
+			foreach (Type t in components) AddComponent(t);
 		}
 
 		public Transform transform { get { return mTransform; } }
@@ -35,43 +35,24 @@ namespace UnityEngine {
 				return p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value) {
 			if (mActiveSelf == value) return;
 			mActiveSelf = value;
 			Engine.Refresh(this);
 		}
-		public void SetActiveRecursively(bool state) {
-			SetFlagRecursively(this, state);
-			Engine.Refresh(this);
-		}
-		static void SetFlagRecursively(GameObject go, bool state) {
-			go.mActiveSelf = state;
-			foreach (Transform c in go.transform.children) SetFlagRecursively(c.gameObject, state);
-		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		// Unity 4 shortcuts
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 
 		public T AddComponent<T>() { return (T)(object)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type) {
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true)) {
-				foreach (Type t in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
-			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Engine.Attach(this, c);
 			return c;
 		}
-		public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
 
 		public Component GetComponent(Type type) {
 			foreach (Component c in components)
@@ -79,11 +60,6 @@ namespace UnityEngine {
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) {
-			foreach (Component c in components)
-				if (!c.destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type) {
 			Array a = Collect(type, false, false);
 			Component[] r = new Component[a.Length];
@@ -122,31 +98,11 @@ namespace UnityEngine {
 			foreach (Transform t in go.transform.children) CollectInto(t.gameObject, type, true, includeInactive, found);
 		}
 
+		// The first active object of that name.
 		public static GameObject Find(string name) {
-			if (name.Contains("/")) {
-				string[] parts = name.TrimStart('/').Split(new char[] { '/' }, 2);
-				foreach (GameObject go in Engine.gameObjects)
-					if (go.transform.parent == null && go.name == parts[0] && go.activeInHierarchy) {
-						Transform t = go.transform.Find(parts[1]);
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
 			foreach (GameObject go in Engine.gameObjects)
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) {
-			foreach (GameObject go in Engine.gameObjects)
-				if (go.tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			List<GameObject> r = new List<GameObject>();
-			foreach (GameObject go in Engine.gameObjects)
-				if (go.tag == tag && go.activeInHierarchy) r.Add(go);
-			return r.ToArray();
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }

@@ -1,12 +1,10 @@
-// Stand-in for the Unity engine (Unity 4 API as the game calls it): LayerMask; the built-in layers, and user
-// layers numbered from 8 in the order they are first named.
+// Stand-in for the Unity engine (Unity 4 API as the game calls it): LayerMask.NameToLayer; the built-in layers,
+// and user layers numbered from 8 in the order they are first named.
 using System.Collections.Generic;
 
 namespace UnityEngine {
 	public struct LayerMask {
 		static List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "", "", "" };
-
-		public int value;
 
 		public static int NameToLayer(string layerName) {
 			int i = names.IndexOf(layerName);
@@ -15,9 +13,5 @@ namespace UnityEngine {
 			names.Add(layerName);
 			return names.Count - 1;
 		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int intVal) { LayerMask m; m.value = intVal; return m; }
 	}
 }

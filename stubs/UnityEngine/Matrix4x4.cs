@@ -31,7 +31,6 @@ namespace UnityEngine {
 		public static Matrix4x4 identity {
 			get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; }
 		}
-		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
 
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) {
 			Vector3 c0 = q * new Vector3(s.x, 0f, 0f), c1 = q * new Vector3(0f, s.y, 0f), c2 = q * new Vector3(0f, 0f, s.z);
@@ -43,11 +42,6 @@ namespace UnityEngine {
 			m.m33 = 1f;
 			return m;
 		}
-		public static Matrix4x4 Scale(Vector3 s) {
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = s.x; m.m11 = s.y; m.m22 = s.z; m.m33 = 1f;
-			return m;
-		}
 
 		public Vector3 MultiplyPoint(Vector3 v) {
 			Vector3 r = MultiplyPoint3x4(v);
@@ -56,9 +50,6 @@ namespace UnityEngine {
 		}
 		public Vector3 MultiplyPoint3x4(Vector3 v) {
 			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z + m03, m10 * v.x + m11 * v.y + m12 * v.z + m13, m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-		public Vector3 MultiplyVector(Vector3 v) {
-			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
 		public Matrix4x4 inverse {

@@ -4,17 +4,13 @@ namespace UnityEngine {
 		public Vector3[] vertices = new Vector3[0];
 		public Vector3[] normals = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
-		public Vector2[] uv2 = new Vector2[0];
 		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
 		public Bounds bounds;
 
-		public int vertexCount { get { return vertices.Length; } }
-
 		public void MarkDynamic() { }
 		public void Clear() {
-			vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0];
-			colors = new Color[0]; triangles = new int[0];
+			vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0];
 		}
 		public void RecalculateBounds() {
 			if (vertices.Length == 0) { bounds = new Bounds(); return; }
@@ -22,10 +18,5 @@ namespace UnityEngine {
 			foreach (Vector3 v in vertices) b.Encapsulate(v);
 			bounds = b;
 		}
-		public void RecalculateNormals() {
-			normals = new Vector3[vertices.Length];
-			for (int i = 0; i < normals.Length; i++) normals[i] = Vector3.back;
-		}
-		public void Optimize() { }
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (Unity 4 API as the game calls it): MonoBehaviour, the base of the game's scripts.
 // Its messages (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy) are found by name and sent by Engine.
 using System;
-using System.Collections;
 
 namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
@@ -9,22 +8,11 @@ namespace UnityEngine {
 		[NonSerialized] internal bool started;
 		[NonSerialized] internal bool enabledSent; // OnEnable sent and OnDisable not yet
 
-
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
 		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value) {
-			return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName, value, value != null), methodName);
-		}
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -5,16 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Object {
-		static int nextId = 1;
-
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] internal bool markedForDestroy;
-		[NonSerialized] int instanceId = nextId++;
 		[NonSerialized] string mName = "";
 
 		public virtual string name { get { return mName; } set { mName = value; } }
-
-		public int GetInstanceID() { return instanceId; }
 
 		public static Object Instantiate(Object original) {
 			return Engine.Clone(original, false, Vector3.zero, Quaternion.identity);
@@ -23,17 +18,15 @@ namespace UnityEngine {
 			return Engine.Clone(original, true, position, rotation);
 		}
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) {
+		// Destroyed at the end of the frame.
+		public static void Destroy(Object obj) {
 			if (obj == null) return;
-			Engine.MarkForDestroy(obj, t);
+			Engine.MarkForDestroy(obj);
 		}
 		public static void DestroyImmediate(Object obj) {
 			if (obj == null) return;
 			Engine.DestroyNow(obj);
 		}
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
-		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object FindObjectOfType(Type type) {
 			Object[] all = FindObjectsOfType(type);
@@ -57,7 +50,7 @@ namespace UnityEngine {
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		public override bool Equals(object o) { return base.Equals(o); }
-		public override int GetHashCode() { return instanceId; }
+		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 	}
 }

@@ -3,8 +3,6 @@ namespace UnityEngine {
 	public static class Random {
 		static System.Random rng = new System.Random();
 
-		public static int seed { set { rng = new System.Random(value); } }
-
 		// [0, 1] inclusive
 		public static float value { get { return (float)(rng.Next(0, 16777217) / 16777216.0); } }
 
@@ -19,13 +17,6 @@ namespace UnityEngine {
 				float a = (float)(rng.NextDouble() * 2.0 * System.Math.PI);
 				float r = (float)System.Math.Sqrt(rng.NextDouble());
 				return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-			}
-		}
-		public static Vector3 insideUnitSphere {
-			get {
-				Vector3 v;
-				do { v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f);
-				return v;
 			}
 		}
 	}

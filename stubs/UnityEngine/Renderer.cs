@@ -13,17 +13,5 @@ namespace UnityEngine {
 			}
 			set { sharedMaterial = value; instanced = value != null; }
 		}
-		public Material[] materials {
-			get { return material == null ? new Material[0] : new Material[] { material }; }
-			set { material = value != null && value.Length > 0 ? value[0] : null; }
-		}
-		public Material[] sharedMaterials {
-			get { return sharedMaterial == null ? new Material[0] : new Material[] { sharedMaterial }; }
-			set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; }
-		}
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-		public bool castShadows;
-		public bool receiveShadows;
-		public int sortingOrder;
 	}
 }

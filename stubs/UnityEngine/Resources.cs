@@ -11,7 +11,6 @@ namespace UnityEngine {
 		internal static void Reset() { loaded.Clear(); }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type systemTypeInstance) {
 			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
 			TextAsset asset;
@@ -30,6 +29,5 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public static void UnloadUnusedAssets() { }
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (Unity 4 API as the game calls it): RuntimePlatform.
 namespace UnityEngine {
-	public enum RuntimePlatform {
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
-	}
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 }

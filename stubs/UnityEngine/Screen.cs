@@ -3,12 +3,10 @@ namespace UnityEngine {
 	public static class Screen {
 		public static int width { get { return 640; } }
 		public static int height { get { return 960; } }
-		public static float dpi { get { return 326f; } }
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 		public static bool autorotateToLandscapeLeft = true;
 		public static bool autorotateToLandscapeRight = true;
 		public static bool autorotateToPortrait = true;
 		public static bool autorotateToPortraitUpsideDown = true;
-		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
 	}
 }

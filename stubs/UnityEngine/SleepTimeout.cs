@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (Unity 4 API as the game calls it): SleepTimeout.
 namespace UnityEngine {
 	public sealed class SleepTimeout {
-		public const int NeverSleep = -1;
 		public const int SystemSetting = -2;
 	}
 }

@@ -13,6 +13,5 @@ namespace UnityEngine {
 			}
 		}
 		public byte[] bytes { get { return data; } }
-		public override string ToString() { return text; }
 	}
 }

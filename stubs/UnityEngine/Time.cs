@@ -6,8 +6,5 @@ namespace UnityEngine {
 		public static int frameCount { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float deltaTime { get { return Engine.deltaTime * timeScale; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedDeltaTime = 0.02f;
-		public static float timeSinceLevelLoad { get { return time; } }
 	}
 }

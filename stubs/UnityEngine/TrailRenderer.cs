@@ -2,8 +2,5 @@
 namespace UnityEngine {
 	public sealed class TrailRenderer : Renderer {
 		public float time = 5f;
-		public float startWidth = 1f;
-		public float endWidth = 1f;
-		public bool autodestruct;
 	}
 }

@@ -166,6 +166,7 @@ public class DataTests {
 		Assert.Equal(3, catalog.Search("consumableBullRush").level);
 		Assert.Equal(1, catalog.Search("dragonBlue").level);
 		Assert.Equal(0, catalog.Search("level02").level);
+		Assert.Equal(1, catalog.Search("dragonRed").level);
 		Assert.Null(catalog.Search("nothing"));
 
 		GameUserSettings.Instance.SetUserSettings();

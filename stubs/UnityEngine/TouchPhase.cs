@@ -1,0 +1,4 @@
+// Stand-in for the Unity engine (Unity 4 API as the game calls it): TouchPhase.
+namespace UnityEngine {
+	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+}
