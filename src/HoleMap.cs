@@ -141,7 +141,7 @@ public class HoleMap : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Queues the pattern after any pattern still waiting; pending random points are dropped.
+	/// Queues the pattern (laid out around x 0, where CustomChunksLocator places its entities) after any pattern still waiting; pending random points are dropped.
 	/// </summary>
 	public void ExecuterMapPattern(HoleMapStepPattern pattern){
 		queue.RemoveRange(patternPoints, queue.Count - patternPoints);
@@ -149,7 +149,7 @@ public class HoleMap : MonoBehaviour {
 		int first = queue.Count;
 		for(int i = 0; i < pattern.steps.Count; i++){
 			HoleMapStep s = pattern.steps[i];
-			Point to = Layout(s.paths, s.widths, s.interWidths, Center(from));
+			Point to = Layout(s.paths, s.widths, s.interWidths, 0f);
 			if(from == null) from = to;
 			QueueSteps(from, to, pattern.intermediateSteps, s.steps);
 			from = to;
