@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Spends a revive: sets the dragon's revive flag; one use per appearance.
+/// Spends a revive: sets the dragon's revive flag, which the next crash uses up (CollisionMngr).
+/// The button hides until the HUD shows its buttons again (after that crash, or a resume).
 /// </summary>
 public class ReviveButton : ConsumableButton
 {
@@ -19,6 +20,6 @@ public class ReviveButton : ConsumableButton
 	{
 		base.OnPressed();
 		GameDependencies.dragon.SetRevive();
-		gameObject.SetActive(false);
+		SetActive(false);
 	}
 }
