@@ -26,6 +26,9 @@ public class GameScene : MonoBehaviour {
 
 	public void LoadMap(int map) {
 		Reset();
+		Score s = Score.instance;
+		s.score = s.gameStars = s.goalsStars = 0;
+		s.distance = 0;
 		scene = (GameObject)Instantiate(scenePrefab);
 		scene.SetActive(true);
 		if(OnLoadComplete != null) {

@@ -167,7 +167,7 @@ public static class MainScene {
 		GameScene gameScene = sys.AddComponent<GameScene>();
 		gameScene.menu = m;
 		// the run's part: issue "The run"
-		gameScene.scenePrefab = Engine.Prefab(new GameObject("Run"));
+		gameScene.scenePrefab = RunPrefab.Build();
 
 		Go("ApplicationHelper", null).AddComponent<ApplicationHelper>().fbLikeButton = m.fbLikeButton;
 	}

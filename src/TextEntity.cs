@@ -10,6 +10,7 @@ public class TextEntity : Entity
 	public TextEntity(EntityManager mngr, EntityLocator locator, string id) : base(mngr, locator, id)
 	{
 		GameObject go = new GameObject(id);
+		go.transform.parent = locator.transform;
 		label = go.AddComponent<UILabel>();
 		go.SetActive(false);
 	}

@@ -1,0 +1,160 @@
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The run: from the host (pause, consumables, revive, wall crash to the score screen) and, where the host prints
+// nothing (steering, walls, entities, blockings, feeds), the same scene in this process with the game's objects read.
+public class RunTests {
+	const string Play = MenuTests.Start + "send Menu OnMainPlay\nframes 30\nsend Menu OnSelectorPlay\nframes 100\n";
+	// Four consumables in stock and the tutorial done (the consumable buttons show).
+	const string Stocked = "s\tprogress\tconsumableBullRush:3;consumableWarp:3;consumableSmartBomb:3;consumableRevive:1\ns\tsaver\ttutorialActive=False\n";
+
+	static string Save(string prefs) {
+		string save = HostRunner.NewSave();
+		File.WriteAllText(Path.Combine(save, "PlayerPrefs.txt"), prefs);
+		return save;
+	}
+
+	[Fact]
+	public void PlayStartsARunThatPausesResumesExitsToTheMenuAndAWallCrashEndsOnTheScoreScreen() {
+		string o = HostRunner.Run(Play + "show\nkey Escape\nframes 20\nshow\nkey Escape\nframes 20\nshow\n"
+			+ "send PauseButton OnPressed\nframes 20\nsend HUD OnOptions\nframes 20\nshow\nsend HUD OnResumeOptions\nframes 20\nshow\n"
+			+ "key Escape\nframes 20\nsend HUD OnExit\nframes 20\nshow\nsend HUD OnExitCANCEL\nframes 20\nshow\nsend HUD OnExit\nframes 20\nsend HUD OnExitOK\nframes 60\nshow\n"
+			+ "send Menu OnMainPlay\nframes 30\nsend Menu OnSelectorPlay\nframes 100\ntilt 1\nframes 150\nshow\n");
+		string run = "label PauseButtonLabel: Pause\nlabel DistanceLabel: 0\n", paused = "window InGamePause\n";
+		string pauseMenu = "label InGamePauseTitle: Paused\nlabel InGamePauseResume: Resume\nlabel InGamePauseOptions: Options\nlabel InGamePauseExit: Exit\n";
+		MenuTests.InOrder(o, "Flurry: PlaySession dragon=dragonRed level=level01", "Music: music_ingame1", run, paused, pauseMenu, run + "label TextEntity: Tilt to steer",
+			"window InGameOptions\n", "label InGameOptionsBack: Back", run, paused + "window InGameExit\n", "label InGameExitOK: OK", paused + "label", pauseMenu,
+			"Music: menu", "window MainMenu\n", "Music: music_ingame1", "Music: menu", "window FinalScoreDetails\n");
+		int pause = o.IndexOf(paused);
+		Assert.DoesNotContain("PauseButtonLabel", o.Substring(pause, o.IndexOf("InGamePauseExit") - pause));
+		Assert.DoesNotContain("InGame", o.Substring(o.IndexOf("window MainMenu")));
+		Assert.Matches("label ScoreDistance: [1-9]", o);
+		Assert.DoesNotContain("TextEntity", o.Substring(o.LastIndexOf("window FinalScoreDetails")));
+	}
+
+	[Fact]
+	public void ConsumablesAreSpentAndARevivedCrashGoesOnBlinking() {
+		string o = HostRunner.Run(Play + "frames 20\nshow\nsend ReviveButton OnPressed\ntilt 1\nframes 40\nshow\nframes 50\nshow\ntilt 0\n"
+			+ "send BullRushButton OnPressed\nsend SmartBombButton OnPressed\nsend WarpButton OnPressed\nframes 60\nshow\n", Save(Stocked));
+		string buttons = "label PauseButtonLabel: Pause\nlabel WarpButtonLabel: Warp\nlabel SmartBombButtonLabel: Smart bomb\n";
+		MenuTests.InOrder(o, buttons + "label BullRushButtonLabel: Bull rush\nlabel ReviveButtonLabel: Revive\nlabel DistanceLabel: 0\n",
+			"Flurry: ConsumableSpent consumable=Revive", "label PauseButtonLabel: Pause\nlabel DistanceLabel: 0\n", buttons + "label BullRushButtonLabel: Bull rush\nlabel DistanceLabel",
+			"Flurry: ConsumableSpent consumable=BullRush", "consumable=SmartBomb", "consumable=Warp", buttons + "label DistanceLabel: 1100\n");
+		Assert.DoesNotContain("ReviveButtonLabel", o.Substring(o.IndexOf("consumable=Revive")));
+		Assert.DoesNotContain("FinalScore", o);
+	}
+
+	// ---- the same scene in this process ----
+
+	DragonController dragon;
+
+	void Start(string prefs) {
+		Engine.Reset();
+		GameDependencies.NullReferences();
+		Progress.instance = null;
+		Saver.instance = null;
+		Engine.persistentDataPath = Save(prefs);
+		Host.LoadScene("MainScene");
+		Host.Run(new StringReader(Play));
+		dragon = GameDependencies.dragon;
+	}
+
+	// Steers along the open column nearest the head, as a player would; returns that column.
+	int Fly(int frames) {
+		Vector3 c;
+		int col;
+		GameDependencies.holeMap.ClosestPointColumn(dragon.headT.position, out c, out col);
+		for(int i = 0; i < frames; i++) {
+			Engine.SetTilt(Mathf.Clamp((X(col, dragon.headT.position.y + 60) - dragon.headT.position.x) / 300f, -0.2f, 0.2f));
+			Engine.Frame();
+		}
+		return col;
+	}
+
+	// The centre of column col at height y.
+	static float X(int col, float y) {
+		float k = (y - GameDependencies.holeMap.pos) / HoleMap.step;
+		Vector3[] p = GameDependencies.holeMap.columns[col].positions;
+		return Mathf.Lerp(p[(int)k].x, p[(int)k + 1].x, k - (int)k);
+	}
+
+	static void Frames(int n) {
+		for(int i = 0; i < n; i++) Engine.Frame();
+	}
+
+	static int Live(int pool) {
+		return SpritePoolGame.instance.pools.pools[pool].current;
+	}
+
+	static int Blockings() {
+		return (int)typeof(BlockingLocator).GetField("last", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameDependencies.blockingLocator);
+	}
+
+	[Fact]
+	public void TiltSteersTheCameraFollowsTheMapScrollsItsWallsAndTheDistanceGrows() {
+		Start("");
+		Vector3 head = dragon.headT.position;
+		float distance = Score.instance.distance;
+		Engine.SetTilt(0.1f);
+		Frames(15);
+		Assert.True(dragon.headT.position.x > head.x + 10);
+		Assert.True(CamController.absX > head.x && CamController.absX < dragon.headT.position.x);
+		head = dragon.headT.position;
+		Engine.SetTilt(-0.1f);
+		Frames(20);
+		Assert.True(dragon.headT.position.x < head.x - 10);
+		Assert.Equal(head.y, dragon.headT.position.y, 0);
+		Assert.True(Score.instance.distance > distance + 5);
+		CollisionMngr walls = GameDependencies.collisionManager;
+		CollidingDirection dir;
+		Vector3 top, bottom;
+		head = dragon.headT.position;
+		Assert.False(walls.Test(head, 30, out dir, out top, out bottom));
+		Assert.True(walls.Test(head + new Vector3(-700, 0, 0), 30, out dir, out top, out bottom));
+		Assert.True(walls.Test(head + new Vector3(700, 0, 0), 30, out dir, out top, out bottom));
+	}
+
+	[Fact]
+	public void ARunCollectsAChainPlacesCoinsEnemiesAndBlockingsAnEnemyHitCrashesAndBlinksFeedsComeAndGoAndBullRushAndSmartBombAct() {
+		Start(Stocked);
+		// A chain of three coins ahead on the dragon's path, collected as it flies on.
+		int completed = 0;
+		GameDependencies.entityLocator.chainManager.ChainCompletedDelegate += delegate(Chain chain, CoinChainBehaviour coin) { completed++; };
+		int col = Fly(1);
+		Editor_Chain ed = new GameObject("Chain").AddComponent<Editor_Chain>();
+		ed.coinPositions = new Vector3[] { Vector3.zero, new Vector3(0, 60, 0), new Vector3(0, 120, 0) };
+		HoleInfo hole = new HoleInfo();
+		hole.column = GameDependencies.holeMap.columns[col];
+		hole.center = new Vector3(X(col, 760), 760, 0);
+		GameDependencies.entityLocator.StartChain(hole, ed, true);
+		Fly(60);
+		Assert.Equal(1, completed);
+		Assert.True(Score.instance.score > 0);
+
+		SpritePoolsPoolGame p = SpritePoolGame.instance.pools;
+		Assert.True(Live(p.id_goldenCoin) > 0);
+		Assert.True(Live(p.id_StillEnemy) + Live(p.id_FreeMovEnemy) + Live(p.id_HorMoveEnemy) + Live(p.id_StillInvincibleEnemy) + Live(p.id_enemyBird) > 0);
+		int rows = Blockings();
+		Assert.True(rows > 1);
+		dragon.Attack(new SmartBombCollisionChecker());
+		Assert.True(Blockings() < rows);
+
+		for(int i = 0; i < 300 && (dragon.Colliding || dragon.Blinking); i++) Fly(1);
+		Vector3 body = dragon.collisionsT[2].position;
+		GameDependencies.entityLocator.AddEnemy1(body.x, body.y, hole.column, null, null);
+		Frames(2);
+		Assert.True(dragon.Colliding);
+		Feed impact = GameObject.Find("Feed_impact(Clone)").GetComponent<Feed>();
+		Frames(50);
+		Assert.True(dragon.Blinking && !dragon.Colliding);
+		Assert.False(impact.gameObject.activeSelf);
+
+		GameObject.Find("BullRushButton").SendMessage("OnPressed");
+		GameObject.Find("SmartBombButton").SendMessage("OnPressed");
+		Frames(15);
+		Assert.True(dragon.OnBullRush() && dragon.speedUpAcum > 0);
+		Assert.NotNull(GameObject.Find("Feed_smartBomb(Clone)"));
+	}
+}
