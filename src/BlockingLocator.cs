@@ -92,7 +92,7 @@ public class BlockingLocator : MonoBehaviour
 	
 	void Start()
 	{
-		// The worm field is never assigned in this class, so it must be set before Start runs.
+		// The worm is the run's dragon.
 		worm = GameDependencies.dragon;
 		collLength = worm.collisions.Length;
 		collPositions = new Vector3[collLength];

@@ -856,7 +856,7 @@ public class DragonController : MonoBehaviour
 		chunksLocator.Actualize(dy);
 		customChunksLocator.Actualize(dy);
 		entityLocator.Actualize(dy);
-		if(GameDependencies.blockingLocator != null) GameDependencies.blockingLocator.Actualize(dy);
+		GameDependencies.blockingLocator.Actualize(dy);
 	}
 
 	private void UpdateMapPosWarp()
@@ -875,7 +875,7 @@ public class DragonController : MonoBehaviour
 		chunksLocator.Actualize(100);
 		customChunksLocator.Actualize(100);
 		entityLocator.Actualize(100);
-		if(GameDependencies.blockingLocator != null) GameDependencies.blockingLocator.Actualize(100);
+		GameDependencies.blockingLocator.Actualize(100);
 	}
 
 	public void SetRevive()
@@ -1397,7 +1397,7 @@ public class DragonController : MonoBehaviour
 	public void Attack(ICollisionChecker collisionChecker)
 	{
 		entityManager.AttackCheck(collisionChecker);
-		if(GameDependencies.blockingLocator != null) GameDependencies.blockingLocator.Check(collisionChecker);
+		GameDependencies.blockingLocator.Check(collisionChecker);
 	}
 
 	//ATTRACT
