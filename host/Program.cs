@@ -16,7 +16,8 @@ public static class Host {
 		Directory.CreateDirectory(save);
 		Engine.persistentDataPath = save;
 		LoadScene(scene);
-		return Run(Console.In);
+		Run(Console.In);
+		return Close();
 	}
 
 	public static void LoadScene(string scene) {
@@ -71,6 +72,15 @@ public static class Host {
 				Console.WriteLine("unknown command: " + w[0]);
 				break;
 			}
+		}
+		return 0;
+	}
+
+	// The player closes: the game gets its OnApplicationQuit in one last frame.
+	static int Close() {
+		if(!Engine.quitRequested) {
+			Application.Quit();
+			Engine.Frame();
 		}
 		return 0;
 	}
