@@ -2,7 +2,6 @@
 // Play leaves it not playing.
 namespace UnityEngine {
 	public sealed class AudioSource : Behaviour {
-		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;

@@ -4,7 +4,7 @@ namespace UnityEngine {
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 
-		public Vector3 extents { get { return size * 0.5f; } set { size = value * 2f; } }
+		public Vector3 extents { set { size = value * 2f; } }
 		public override Bounds bounds { get { return WorldBounds(center, size); } }
 	}
 }

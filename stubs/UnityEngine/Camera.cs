@@ -36,10 +36,6 @@ namespace UnityEngine {
 			float h = orthographicSize, w = h * aspect;
 			return new Vector3(l.x / w * 0.5f + 0.5f, l.y / h * 0.5f + 0.5f, l.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p) {
-			Vector3 v = WorldToViewportPoint(p);
-			return new Vector3(rect.x * Screen.width + v.x * pixelWidth, rect.y * Screen.height + v.y * Screen.height * rect.height, v.z);
-		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
 		public Ray ScreenPointToRay(Vector3 s) {
 			Vector3 v = ScreenToViewportPoint(s);

@@ -19,22 +19,8 @@ namespace UnityEngine {
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) {
 			hitInfo = new RaycastHit();
 			if (!enabled || !gameObject.activeInHierarchy) return false;
-			Bounds b = bounds;
 			float d;
-			if (!b.IntersectRay(ray, out d) || d > distance) return false;
-			Vector3 p = ray.GetPoint(d);
-			Vector3 n = Vector3.zero;
-			float best = float.MaxValue;
-			for (int i = 0; i < 3; i++) {
-				float toMin = System.Math.Abs(p[i] - b.min[i]), toMax = System.Math.Abs(p[i] - b.max[i]);
-				if (toMin < best) { best = toMin; n = Vector3.zero; n[i] = -1f; }
-				if (toMax < best) { best = toMax; n = Vector3.zero; n[i] = 1f; }
-			}
-			hitInfo.point = p;
-			hitInfo.normal = n;
-			hitInfo.distance = d;
-			hitInfo.collider = this;
-			return true;
+			return bounds.IntersectRay(ray, out d) && d <= distance;
 		}
 	}
 }

@@ -1,4 +1,4 @@
 // Stand-in for the Unity engine (Unity 4 API as the game calls it): DeviceOrientation.
 namespace UnityEngine {
-	public enum DeviceOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, FaceUp = 5, FaceDown = 6 }
+	public enum DeviceOrientation { Portrait = 1 }
 }

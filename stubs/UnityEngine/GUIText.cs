@@ -2,6 +2,5 @@
 namespace UnityEngine {
 	public sealed class GUIText : Behaviour {
 		public string text = "";
-		public Color color = Color.white;
 	}
 }

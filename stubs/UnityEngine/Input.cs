@@ -8,7 +8,6 @@ namespace UnityEngine {
 
 		internal static HashSet<KeyCode> pressed = new HashSet<KeyCode>();   // queued for the next frame
 		static HashSet<KeyCode> down = new HashSet<KeyCode>();
-		static HashSet<KeyCode> up = new HashSet<KeyCode>();
 		internal static Queue<TouchEvent> touchEvents = new Queue<TouchEvent>();
 		static bool held, buttonDown, buttonUp;
 
@@ -19,7 +18,7 @@ namespace UnityEngine {
 		static Input() { Reset(); }
 
 		internal static void Reset() {
-			pressed.Clear(); down.Clear(); up.Clear(); touchEvents.Clear();
+			pressed.Clear(); down.Clear(); touchEvents.Clear();
 			held = buttonDown = buttonUp = false;
 			acceleration = new Vector3(0f, 0f, -1f);
 			mousePosition = Vector3.zero;
@@ -35,17 +34,12 @@ namespace UnityEngine {
 			else if (e.phase == "up") { held = false; buttonUp = true; }
 		}
 
-		// A key pressed in this frame is up in the next one.
 		internal static void EndFrame() {
-			up.Clear();
-			foreach (KeyCode k in down) up.Add(k);
 			down.Clear();
 			buttonDown = buttonUp = false;
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && buttonDown; }

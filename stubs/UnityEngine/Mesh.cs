@@ -9,9 +9,6 @@ namespace UnityEngine {
 		public Bounds bounds;
 
 		public void MarkDynamic() { }
-		public void Clear() {
-			vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0];
-		}
 		public void RecalculateBounds() {
 			if (vertices.Length == 0) { bounds = new Bounds(); return; }
 			Bounds b = new Bounds(vertices[0], Vector3.zero);

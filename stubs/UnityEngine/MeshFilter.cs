@@ -4,7 +4,6 @@ namespace UnityEngine {
 		public Mesh sharedMesh;
 
 		public Mesh mesh {
-			get { if (sharedMesh == null) sharedMesh = new Mesh(); return sharedMesh; }
 			set { sharedMesh = value; }
 		}
 	}

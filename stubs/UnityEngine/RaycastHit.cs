@@ -1,9 +1,6 @@
 // Stand-in for the Unity engine (Unity 4 API as the game calls it): RaycastHit.
 namespace UnityEngine {
 	public struct RaycastHit {
-		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public float distance { get; set; }
-		public Collider collider { get; set; }
 	}
 }

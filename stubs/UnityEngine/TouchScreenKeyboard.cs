@@ -9,7 +9,10 @@ namespace UnityEngine {
 
 		TouchScreenKeyboard(string text) { mText = text ?? ""; }
 
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) { return new TouchScreenKeyboard(text); }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) {
+			Debug.Log("TouchScreenKeyboard open: " + text);
+			return new TouchScreenKeyboard(text);
+		}
 
 		void Poll() {
 			if (!mDone && Engine.keyboardInput.Count > 0) { mText = Engine.keyboardInput.Dequeue(); mDone = true; }
