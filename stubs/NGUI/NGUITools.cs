@@ -1,4 +1,4 @@
-// Stand-in for the NGUI UI library: NGUITools, helpers to add, destroy and activate GameObjects.
+// Stand-in for the NGUI UI library: NGUITools, helpers to add and destroy GameObjects.
 using UnityEngine;
 
 static public class NGUITools {
@@ -25,15 +25,6 @@ static public class NGUITools {
 				go.transform.parent = null;
 			}
 			Object.Destroy(obj);
-		}
-	}
-
-	// Sets the GameObject and every child under it active or inactive.
-	static public void SetActive(GameObject go, bool state) {
-		go.SetActive(state);
-		Transform t = go.transform;
-		for (int i = 0; i < t.childCount; i++) {
-			SetActive(t.GetChild(i).gameObject, state);
 		}
 	}
 }

@@ -3,13 +3,10 @@ using UnityEngine;
 
 public class SpringPosition : MonoBehaviour {
 
-	public delegate void OnFinished(SpringPosition spring);
-
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
 	public bool worldSpace = false;
 	public bool ignoreTimeScale = false;
-	public OnFinished onFinished;
 
 	float mThreshold = 0f;
 
@@ -26,7 +23,6 @@ public class SpringPosition : MonoBehaviour {
 			transform.localPosition = pos;
 		}
 		if (arrived) {
-			if (onFinished != null) onFinished(this);
 			enabled = false;
 		}
 	}
@@ -36,7 +32,6 @@ public class SpringPosition : MonoBehaviour {
 		if (sp == null) sp = go.AddComponent<SpringPosition>();
 		sp.target = pos;
 		sp.strength = strength;
-		sp.onFinished = null;
 		if (!sp.enabled) {
 			sp.mThreshold = 0f;
 			sp.enabled = true;

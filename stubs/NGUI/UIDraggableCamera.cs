@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class UIDraggableCamera : MonoBehaviour {
 
-	public Transform rootForBounds;
-
 	// A press stops a spring that is moving the camera.
 	public void Press(bool isPressed) {
 		if (isPressed) {

@@ -1,8 +1,5 @@
-// Stand-in for the NGUI UI library: UISprite, an atlas sprite widget; keeps its sprite name and fill, draws nothing.
-using UnityEngine;
-
+// Stand-in for the NGUI UI library: UISprite, an atlas sprite widget; keeps its sprite name, draws nothing.
 public class UISprite : UIWidget {
 
 	public string spriteName = "";
-	public float fillAmount = 1f;
 }

@@ -1,5 +1,5 @@
 // Stand-in for the in-app billing store plug-in (the platform store): no payment can be made here,
-// so every purchase ends failed; only a test may set paidForTests to make one succeed.
+// so every purchase ends failed.
 using System;
 using UnityEngine;
 
@@ -9,19 +9,12 @@ public static class BillingStore {
 	public static Action<string> purchaseCancelled;
 	public static Action<string> purchaseFailed;
 
-	// For tests only: never set by the game, the host or any setting.
-	public static bool paidForTests;
-
 	public static void Init() {
 		Debug.Log("BillingStore: init (stand-in, answers unpaid)");
 	}
 
 	public static void PurchaseProduct(string productId) {
-		if(paidForTests) {
-			purchaseSucceeded(productId);
-		} else {
-			Debug.Log("BillingStore: purchase of " + productId + " failed: not paid");
-			purchaseFailed(productId);
-		}
+		Debug.Log("BillingStore: purchase of " + productId + " failed: not paid");
+		purchaseFailed(productId);
 	}
 }

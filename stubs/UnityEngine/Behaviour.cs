@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (Unity 4 API as the game calls it): Behaviour, a component that can be enabled.
-using System;
-
 namespace UnityEngine {
 	public class Behaviour : Component {
 		bool mEnabled = true;

@@ -5,7 +5,6 @@ namespace UnityEngine {
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
-		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		// The first enabled camera tagged "MainCamera" on an active object, as in Unity.
 		public static Camera main {
@@ -20,15 +19,15 @@ namespace UnityEngine {
 		}
 		public static Camera mainCamera { get { return main; } }
 
-		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
-		public float aspect { get { return pixelWidth / (Screen.height * rect.height); } }
+		public int pixelWidth { get { return Screen.width; } }
+		public float aspect { get { return pixelWidth / (float)Screen.height; } }
 
 		Vector3 ViewportToWorldPoint(Vector3 v) {
 			float h = orthographicSize, w = h * aspect;
 			return transform.position + transform.rotation * new Vector3((v.x * 2f - 1f) * w, (v.y * 2f - 1f) * h, v.z);
 		}
 		Vector3 ScreenToViewportPoint(Vector3 s) {
-			return new Vector3((s.x - rect.x * Screen.width) / pixelWidth, (s.y - rect.y * Screen.height) / (Screen.height * rect.height), s.z);
+			return new Vector3(s.x / pixelWidth, s.y / Screen.height, s.z);
 		}
 
 		public Vector3 WorldToViewportPoint(Vector3 p) {

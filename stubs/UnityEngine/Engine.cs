@@ -37,9 +37,7 @@ namespace UnityEngine {
 				foreach (MonoBehaviour mb in behaviours.ToArray())
 					if (!mb.destroyed && mb.gameObject.activeInHierarchy) Message(mb, "OnApplicationQuit");
 			}
-			Time.time += deltaTime * Time.timeScale;
-			Time.realtimeSinceStartup += deltaTime;
-			Time.frameCount++;
+			Time.time += deltaTime;
 			Input.EndFrame();
 		}
 
@@ -72,9 +70,6 @@ namespace UnityEngine {
 			quitSent = false;
 			keyboardInput.Clear();
 			Time.time = 0f;
-			Time.realtimeSinceStartup = 0f;
-			Time.frameCount = 0;
-			Time.timeScale = 1f;
 			Input.Reset();
 			PlayerPrefs.Reset();
 			Resources.Reset();
@@ -255,7 +250,7 @@ namespace UnityEngine {
 				if (mb.enabledSent) { mb.enabledSent = false; Message(mb, "OnDisable"); }
 				if (mb.awoken) Message(mb, "OnDestroy");
 				behaviours.Remove(mb);
-				CancelInvoke(mb, null);
+				CancelInvoke(mb);
 			}
 			c.destroyed = true;
 		}
@@ -278,29 +273,26 @@ namespace UnityEngine {
 
 		// ---- invoke ----
 
-		class Invocation { public MonoBehaviour target; public string method; public float due; public float repeat; }
+		class Invocation { public MonoBehaviour target; public string method; public float due; }
 		static List<Invocation> invokes = new List<Invocation>();
 
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat) {
-			invokes.Add(new Invocation { target = mb, method = method, due = Time.time + time, repeat = repeat });
+		internal static void AddInvoke(MonoBehaviour mb, string method, float time) {
+			invokes.Add(new Invocation { target = mb, method = method, due = Time.time + time });
 		}
-		internal static void CancelInvoke(MonoBehaviour mb, string method) {
-			invokes.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string method) {
-			return invokes.Exists(i => i.target == (object)mb && (method == null || i.method == method));
+		static void CancelInvoke(MonoBehaviour mb) {
+			invokes.RemoveAll(i => i.target == (object)mb);
 		}
 		static void RunInvokes() {
 			foreach (Invocation i in invokes.ToArray()) {
-				if (!invokes.Contains(i) || i.due > Time.time + deltaTime * Time.timeScale * 0.001f) continue;
-				if (i.repeat > 0f) i.due += i.repeat; else invokes.Remove(i);
+				if (!invokes.Contains(i) || i.due > Time.time + deltaTime * 0.001f) continue;
+				invokes.Remove(i);
 				if (!i.target.destroyed) Call(i.target, i.method, null, false);
 			}
 		}
 
 		// ---- Instantiate ----
 
-		internal static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation) {
+		internal static Object Clone(Object original) {
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject srcGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
 			if (srcGo != null) {
@@ -309,27 +301,18 @@ namespace UnityEngine {
 				copy.detached = true;
 				foreach (KeyValuePair<Object, Object> p in map.ToArray())
 					if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
-				if (place) {
-					copy.transform.position = position;
-					copy.transform.rotation = rotation;
-				}
 				copy.detached = false;
 				Refresh(copy);
 				return map[original];
 			}
-			ScriptableObject so = original as ScriptableObject;
-			Object clone = (Object)(so != null ? Activator.CreateInstance(original.GetType(), true) : MemberwiseCopy(original));
+			// otherwise a ScriptableObject
+			ScriptableObject clone = (ScriptableObject)Activator.CreateInstance(original.GetType(), true);
 			map[original] = clone;
-			if (so != null) CopyFields(original, clone, map);
-			clone.destroyed = false;
-			clone.markedForDestroy = false;
+			CopyFields(original, clone, map);
 			clone.name = original.name + "(Clone)";
-			if (so != null) AddScriptable((ScriptableObject)clone);
+			AddScriptable(clone);
 			return clone;
 		}
-
-		static MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-		static object MemberwiseCopy(object o) { return memberwiseClone.Invoke(o, null); }
 
 		static GameObject CloneHierarchy(GameObject src, Dictionary<Object, Object> map) {
 			GameObject go = new GameObject(src.name);

@@ -25,7 +25,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return mTransform; } }
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get { return mActiveSelf; } }
 		public bool activeInHierarchy {
@@ -60,25 +59,11 @@ namespace UnityEngine {
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component[] GetComponents(Type type) {
-			Array a = Collect(type, false, false);
-			Component[] r = new Component[a.Length];
-			a.CopyTo(r, 0);
-			return r;
-		}
-		public T[] GetComponents<T>() { return (T[])(object)Collect(typeof(T), false, false); }
 		public Component GetComponentInChildren(Type type) {
 			Array a = Collect(type, true, false);
 			return a.Length > 0 ? (Component)a.GetValue(0) : null;
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) {
-			Array a = Collect(type, true, includeInactive);
-			Component[] r = new Component[a.Length];
-			a.CopyTo(r, 0);
-			return r;
-		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return (T[])(object)Collect(typeof(T), true, includeInactive); }
 
@@ -105,27 +90,11 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) {
+		public void SendMessage(string methodName) { SendMessage(methodName, null); }
+		public void SendMessage(string methodName, object value) {
 			bool received = Engine.Send(this, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) {
-			bool received = Broadcast(this, methodName, parameter);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		static bool Broadcast(GameObject go, string methodName, object parameter) {
-			if (!go.activeInHierarchy) return false;
-			bool r = Engine.Send(go, methodName, parameter);
-			foreach (Transform t in go.transform.children.ToArray()) r |= Broadcast(t.gameObject, methodName, parameter);
-			return r;
 		}
 	}
 }

@@ -12,10 +12,7 @@ namespace UnityEngine {
 		public virtual string name { get { return mName; } set { mName = value; } }
 
 		public static Object Instantiate(Object original) {
-			return Engine.Clone(original, false, Vector3.zero, Quaternion.identity);
-		}
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			return Engine.Clone(original, true, position, rotation);
+			return Engine.Clone(original);
 		}
 
 		// Destroyed at the end of the frame.
@@ -51,6 +48,5 @@ namespace UnityEngine {
 
 		public override bool Equals(object o) { return base.Equals(o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 	}
 }

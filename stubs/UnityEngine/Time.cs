@@ -1,10 +1,7 @@
 // Stand-in for the Unity engine (Unity 4 API as the game calls it): Time, advanced by Engine.Frame().
 namespace UnityEngine {
 	public static class Time {
-		public static float timeScale = 1f;
 		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
-		public static float deltaTime { get { return Engine.deltaTime * timeScale; } }
+		public static float deltaTime { get { return Engine.deltaTime; } }
 	}
 }

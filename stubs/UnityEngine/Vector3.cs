@@ -18,7 +18,6 @@ namespace UnityEngine {
 
 		public float this[int i] {
 			get { return i == 0 ? x : (i == 1 ? y : z); }
-			set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
 		}
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
