@@ -25,14 +25,12 @@ public class Entity : IGenericIndexedPoolItem
 	public int behavioursCant;
 
 	public ClearEntityDelegate OnClearEntity;
-	public EntityManager mngr;
 	public EntityLocator locator;
 
 	int layersToCollide;
 
 	public Entity(EntityManager mngr, EntityLocator locator, string id)
 	{
-		this.mngr = mngr;
 		this.locator = locator;
 		this.id = id;
 	}
