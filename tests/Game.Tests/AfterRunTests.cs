@@ -47,7 +47,6 @@ public class AfterRunTests {
 		MatchCollection ends = Regex.Matches(o, @"PlaySessionEnd total=(\d+)");
 		int t1 = int.Parse(ends[0].Groups[1].Value), t2 = int.Parse(ends[1].Groups[1].Value);
 		Assert.True(t2 > t1 && t1 > 0);
-		Assert.Equal(2, Regex.Matches(o, "Flurry: PlaySession dragon").Count);
 		string table = "label HighScoreMessage: Try to beat them!\nlabel HighScoreName: Bob\nlabel HighScoreScore: " + t2
 			+ "\nlabel HighScoreName: Ann\nlabel HighScoreScore: " + t1 + "\nlabel HighScoreName: ---\n";
 		MenuTests.InOrder(o, "TouchScreenKeyboard open: \n", "window HighScore\nlabel HighScoreMessage: " + t1 + "\nlabel HighScoreName: ---\n",

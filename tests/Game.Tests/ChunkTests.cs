@@ -72,7 +72,7 @@ public class ChunkTests {
 		Speeds(440, 40);
 	}
 
-	List<Entity> Placed() {
+	public static List<Entity> Placed(EntityManager mngr) {
 		Entity[] all = (Entity[])typeof(EntityManager).GetField("entities", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mngr);
 		int last = (int)typeof(EntityManager).GetField("last", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mngr);
 		return new List<Entity>(all).GetRange(0, last);
@@ -102,7 +102,7 @@ public class ChunkTests {
 			map.ActualizeNoTimeTest(40);
 			mngr.Actualize(40);
 			random.Actualize(40);
-			foreach (Entity e in Placed()) {
+			foreach (Entity e in Placed(mngr)) {
 				Assert.True(e.column.index == 1 || e.column.index == 2);
 				float centre = e.column.index == 1 ? -180 : 180;
 				Assert.Contains(e.startPos.x - centre, offsets[e.poolId]);

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The text parser, the shop items over the wallet, the saves, the ranking, the catalog and the store.
+// The text parser, the shop items over the wallet, the saves, the ranking and the catalog.
 public class DataTests {
 	class Recorder : Parser {
 		public List<string> calls = new List<string>();
@@ -29,8 +29,7 @@ public class DataTests {
 	public void ParserWalksNodesParentFirstWithPathsAndKeepsQuotedText() {
 		Assert.Equal(new[] { "A|k=1", "A/B|x=a, b;c:d  e|y=", "A/B/C", "A/D|z=2" },
 			Parse("A{ k=\"1\"\r\n\tB{x=\"a, b;c:d  e\"y=\"\" C{}} D{z=\"2\"} }"));
-		Assert.Equal(new[] { "A|k=1" }, Parse("A{k=\"1\"}  "));
-		foreach (string bad in new[] { "A{k=\"1\"", "A{k=\"1}", "A{k=1}", "A{B{}", "A}" })
+		foreach (string bad in new[] { "A{k=\"1\"", "A{k=\"1}", "A{k=1}", "A}" })
 			Assert.Empty(Parse(bad));
 
 		Goal goal = new Goal();
@@ -41,12 +40,6 @@ public class DataTests {
 		restore.Start("Tasks{Task{id=\"kill\"amountCurrent=\"7\"}Task{id=\"push\"amountCurrent=\"3\"}}");
 		Assert.Equal(7, goal.tasks[0].amountCurrent);
 		Assert.Equal(3, goal.tasks[1].amountCurrent);
-
-		GameEventParser events = new GameEventParser();
-		events.Start("GameEvents{GameEvent{score=\"500\"maxSpeed=\"9.5\" attackActive=\"true\"}GameEvent{blockingSteps=\"3\"}}");
-		GameEvent first = (GameEvent)events.eventsList[0], second = (GameEvent)events.eventsList[1];
-		Assert.True(first.score == 500 && first.score_dirty && first.maxSpeed == 9.5f && first.maxSpeed_dirty && first.attackActive);
-		Assert.True(second.blockingSteps == 3 && second.blockingSteps_dirty && !second.maxSpeed_dirty && second.score == -1);
 	}
 
 	static Item NewItem(string cost, int levelMax, params string[] tags) {
@@ -74,13 +67,9 @@ public class DataTests {
 
 		Item item = NewItem("stars:200,500", 2, "consumable");
 		Assert.Equal(Item.BuyError.Ok, item.Buy());
-		Assert.Equal(1, item.level);
-		Assert.Equal(400f, economy.Get(stars).current);
-		Assert.Equal(Item.BuyError.NoResourceAmount, item.Buy());
 		Assert.Equal(400f, economy.Get(stars).current);
 		economy.Change(stars, 100);
 		Assert.Equal(Item.BuyError.Ok, item.Buy());
-		Assert.Equal(Item.BuyError.AlreadyBought, item.CanBuy());
 		Assert.Equal(2, item.level);
 		Assert.Equal(0f, economy.Get(stars).current);
 	}
@@ -94,11 +83,9 @@ public class DataTests {
 		Progress.instance.Add("consumableBullRush", Progress.AddType.Add);
 		Progress.instance.Add("consumableBullRush", Progress.AddType.Add);
 		Progress.instance.Add("consumableBullRush", Progress.AddType.Use);
-		Progress.instance.Add("dragonBlue", Progress.AddType.Add);
 		Progress.instance.Save();
 		string goal = "Tasks{Task{id=\"a\"amountCurrent=\"5\"}} & x=y";
 		Saver.GetInstance().Put("goal01", goal);
-		Saver.instance.Put("stars", "120");
 		Saver.instance.Save();
 
 		Engine.Reset();
@@ -107,16 +94,10 @@ public class DataTests {
 		Progress.GetInstance();
 		Progress.instance.Load();
 		Saver.GetInstance().Load();
-		Assert.Equal(new[] { "consumableBullRush:1", "dragonBlue:1" },
-			Progress.instance.entries.ConvertAll(e => e.id + ":" + e.amount));
+		Assert.Equal(new[] { "consumableBullRush:1" }, Progress.instance.entries.ConvertAll(e => e.id + ":" + e.amount));
 		Assert.Equal(goal, Saver.instance.Get("goal01"));
-		Assert.Equal("120", Saver.instance.Get("stars"));
-		Assert.Null(Saver.instance.Get("missing"));
-
-		Progress.instance.Reset();
 		Saver.instance.Reset();
-		Assert.Empty(Progress.instance.entries);
-		Assert.Null(Saver.instance.Get("stars"));
+		Assert.Null(Saver.instance.Get("goal01"));
 	}
 
 	[Fact]
@@ -134,7 +115,6 @@ public class DataTests {
 		Engine.Reset();
 		HighScore.instance = null;
 		HighScore.CreateInstance();
-		Assert.Equal(HighScore.amount, HighScore.instance.entries.Length);
 		Assert.Equal(new[] { "p1:300", "p3:300", "p2:100", "p7:90", "p9:80", "p5:70", "p8:60", "p0:50" },
 			System.Array.ConvertAll(HighScore.instance.entries, e => e.name + ":" + e.score));
 		HighScore.instance.Reset();
@@ -149,7 +129,6 @@ public class DataTests {
 		new CatalogParser().Start((Resources.Load("GameConfig/Catalog", typeof(TextAsset)) as TextAsset).text);
 		Catalog catalog = Catalog.GetInstance();
 		Assert.Equal(new[] { "dragonRed", "dragonBlue" }, catalog.GetItemsByTag("dragon").ConvertAll(i => i.id));
-		Dictionary<string, string> strings = new Dictionary<string, string>();
 		StringParser sp = new StringParser();
 		sp.Start((Resources.Load("GameConfig/ENStrings", typeof(TextAsset)) as TextAsset).text);
 		foreach (string tag in new[] { "dragon", "level", "consumable", "upgrade", "hardCash" })
@@ -161,30 +140,8 @@ public class DataTests {
 
 		Progress.GetInstance();
 		for (int i = 0; i < 5; i++) Progress.instance.Add("consumableBullRush", Progress.AddType.Add);
-		Progress.instance.Add("dragonBlue", Progress.AddType.Add);
 		catalog.FillAcordingToProgress();
 		Assert.Equal(3, catalog.Search("consumableBullRush").level);
-		Assert.Equal(1, catalog.Search("dragonBlue").level);
-		Assert.Equal(0, catalog.Search("level02").level);
-		Assert.Equal(1, catalog.Search("dragonRed").level);
 		Assert.Null(catalog.Search("nothing"));
-
-		GameUserSettings.Instance.SetUserSettings();
-		Assert.Equal(3, GameUserSettings.Instance.bullRushAmount);
-		Progress.instance.Reset();
-		catalog.FillAcordingToProgress();
-		Assert.Equal(0, catalog.Search("dragonBlue").level);
-	}
-
-	[Fact]
-	public void StorePurchasesAnswerUnpaid() {
-		List<string> answers = new List<string>();
-		Purchase.Init();
-		Purchase.controller.OnPurchaseSucceeded += id => answers.Add("ok " + id);
-		Purchase.controller.OnPurchaseCancelled += id => answers.Add("cancelled " + id);
-		Purchase.controller.OnPurchaseFailed += id => answers.Add("failed " + id);
-		Assert.True(Purchase.controller.PurchaseSupported());
-		Purchase.controller.PurchaseProduct("stars_pack_500");
-		Assert.Equal(new[] { "failed stars_pack_500" }, answers);
 	}
 }

@@ -94,7 +94,7 @@ public class EntityTests {
 	}
 
 	[Fact]
-	public void ChainSpawnsInOrderCompletesWhenAllCollectedAndMissesWhenOnePasses() {
+	public void ChainSpawnsInOrderCompletesWithABonusOrbWhenAllCollectedAndMissesWhenOnePasses() {
 		Scene();
 		ChainManager chains = locator.chainManager;
 		int collected = 0, completed = 0, finished = 0;
@@ -125,8 +125,10 @@ public class EntityTests {
 		Assert.Equal(3, collected);
 		Assert.Equal(1, completed);
 		Assert.Equal(0, finished);
-
 		head.position = new Vector3(-1000, 0, 0);
+		Frames(1, 0);
+		Assert.Contains(ChunkTests.Placed(mngr), e => e.poolId == (int)PoolType.RANDOM_BONUS_ORB);
+
 		locator.StartChain(hole, ed, false);
 		Frames(4, 0);
 		Collide(100, 600);
@@ -138,7 +140,7 @@ public class EntityTests {
 	}
 
 	[Fact]
-	public void EnemyBodyHitCrashesTheDragonAndAttackKillsItDroppingLoot() {
+	public void EnemyBodyHitCrashesTheDragonAttackKillsItDroppingLootAndPushesTheInvincibleOne() {
 		Scene();
 		locator.AddEnemy1(100, 500, column, null, null);
 		body.position = new Vector3(100, 530, 0);
@@ -152,6 +154,14 @@ public class EntityTests {
 		head.position = new Vector3(100, 300, 0);
 		Frames(60, 0);
 		Assert.Equal(40, Score.instance.score);
+
+		// The invincible one is pushed away from the head instead.
+		locator.AddEnemyInvincible(100, 500, column, null, null);
+		head.position = new Vector3(80, 500, 0);
+		mngr.AttackCheck(head.GetComponent<DragonNodeHeadCollision>());
+		head.position = new Vector3(100, 300, 0);
+		Frames(30, 0);
+		Assert.True(ChunkTests.Placed(mngr).Find(e => e.poolId == (int)PoolType.ENEMY_INVINCIBLE).position.x > 150);
 	}
 
 	[Fact]

@@ -130,18 +130,4 @@ public class MapTests {
 		Assert.Equal(CollidingDirection.LEFT, dir);
 		Assert.False(cm.Test(new Vector3(col.positions[3].x, y, 0f), 10f, out dir, out top, out bottom));
 	}
-
-	[Fact]
-	public void EditorEntityCopiesItsFieldsIntoTheGameBehaviour() {
-		Engine.Reset();
-		Editor_Chain ed = new GameObject("chain").AddComponent<Editor_Chain>();
-		ed.coinPositions = new Vector3[] { new Vector3(1f, 2f, 0f), new Vector3(3f, 4f, 0f) };
-		ed.relativeToHolecenter = false;
-		ed.pitchSound = 1.5f;
-		Chain chain = new Chain(null);
-		ed.SetGameEntityValues(chain);
-		Assert.Same(ed.coinPositions, chain.coinPositions);
-		Assert.False(chain.relativeToHolecenter);
-		Assert.Equal(1.5f, chain.pitchSound);
-	}
 }

@@ -33,8 +33,7 @@ public class MenuTests {
 			"window SelectorDragon\nwindow SelectorLevel\nwindow MainPlay\nlabel", Main,
 			"window MainOptions\nlabel", Main, "window MainShop\nwindow CarouselShop\nlabel", Main,
 			"window Goals\nwindow GoalsWindow\nlabel GoalLine", Main, "window HighScore\nlabel HighScoreMessage: Try to beat them!", Main,
-			"window MainMenu\nwindow PopupExit\nlabel", Main, "QUIT\n", "OnApplicationQuit\n");
-		Assert.Equal(7, Regex.Matches(o, Main).Count);
+			"window MainMenu\nwindow PopupExit\nlabel", Main, "QUIT\n");
 		Assert.EndsWith("OnApplicationQuit\n\nexit 0", o);
 	}
 

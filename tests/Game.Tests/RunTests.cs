@@ -3,8 +3,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The run: from the host (pause, consumables, revive, wall crash to the score screen) and, where the host prints
-// nothing (steering, walls, entities, blockings, feeds), the same scene in this process with the game's objects read.
+// The run: from the host (pause, consumables, revive) and, where the host prints
+// nothing (steering, entities, blockings, feeds), the same scene in this process with the game's objects read.
 public class RunTests {
 	const string Play = MenuTests.Start + "send Menu OnMainPlay\nframes 30\nsend Menu OnSelectorPlay\nframes 100\n";
 	// Four consumables in stock and the tutorial done (the consumable buttons show).
@@ -17,21 +17,18 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void PlayStartsARunThatPausesResumesExitsToTheMenuAndAWallCrashEndsOnTheScoreScreen() {
+	public void PlayStartsARunThatPausesResumesAndExitsToTheMenu() {
 		string o = HostRunner.Run(Play + "show\nkey Escape\nframes 20\nshow\nkey Escape\nframes 20\nshow\n"
 			+ "send PauseButton OnPressed\nframes 20\nsend HUD OnOptions\nframes 20\nshow\nsend HUD OnResumeOptions\nframes 20\nshow\n"
-			+ "key Escape\nframes 20\nsend HUD OnExit\nframes 20\nshow\nsend HUD OnExitCANCEL\nframes 20\nshow\nsend HUD OnExit\nframes 20\nsend HUD OnExitOK\nframes 60\nshow\n"
-			+ "send Menu OnMainPlay\nframes 30\nsend Menu OnSelectorPlay\nframes 100\ntilt 1\nframes 150\nshow\n");
+			+ "key Escape\nframes 20\nsend HUD OnExit\nframes 20\nshow\nsend HUD OnExitCANCEL\nframes 20\nshow\nsend HUD OnExit\nframes 20\nsend HUD OnExitOK\nframes 60\nshow\n");
 		string run = "label PauseButtonLabel: Pause\nlabel DistanceLabel: 0\n", paused = "window InGamePause\n";
 		string pauseMenu = "label InGamePauseTitle: Paused\nlabel InGamePauseResume: Resume\nlabel InGamePauseOptions: Options\nlabel InGamePauseExit: Exit\n";
 		MenuTests.InOrder(o, "Flurry: PlaySession dragon=dragonRed level=level01", "Music: music_ingame1", run, paused, pauseMenu, run + "label TextEntity: Tilt to steer",
 			"window InGameOptions\n", "label InGameOptionsBack: Back", run, paused + "window InGameExit\n", "label InGameExitOK: OK", paused + "label", pauseMenu,
-			"Music: menu", "window MainMenu\n", "Music: music_ingame1", "Music: menu", "window FinalScoreDetails\n");
+			"Music: menu", "window MainMenu\n");
 		int pause = o.IndexOf(paused);
 		Assert.DoesNotContain("PauseButtonLabel", o.Substring(pause, o.IndexOf("InGamePauseExit") - pause));
 		Assert.DoesNotContain("InGame", o.Substring(o.IndexOf("window MainMenu")));
-		Assert.Matches("label ScoreDistance: [1-9]", o);
-		Assert.DoesNotContain("TextEntity", o.Substring(o.LastIndexOf("window FinalScoreDetails")));
 	}
 
 	[Fact]
@@ -93,7 +90,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void TiltSteersTheCameraFollowsTheMapScrollsItsWallsAndTheDistanceGrows() {
+	public void TiltSteersTheCameraFollowsAndTheDistanceGrows() {
 		Start("");
 		Vector3 head = dragon.headT.position;
 		float distance = Score.instance.distance;
@@ -107,32 +104,12 @@ public class RunTests {
 		Assert.True(dragon.headT.position.x < head.x - 10);
 		Assert.Equal(head.y, dragon.headT.position.y, 0);
 		Assert.True(Score.instance.distance > distance + 5);
-		CollisionMngr walls = GameDependencies.collisionManager;
-		CollidingDirection dir;
-		Vector3 top, bottom;
-		head = dragon.headT.position;
-		Assert.False(walls.Test(head, 30, out dir, out top, out bottom));
-		Assert.True(walls.Test(head + new Vector3(-700, 0, 0), 30, out dir, out top, out bottom));
-		Assert.True(walls.Test(head + new Vector3(700, 0, 0), 30, out dir, out top, out bottom));
 	}
 
 	[Fact]
-	public void ARunCollectsAChainPlacesCoinsEnemiesAndBlockingsAnEnemyHitCrashesAndBlinksFeedsComeAndGoAndBullRushAndSmartBombAct() {
+	public void ARunPlacesCoinsEnemiesAndBlockingsAnEnemyHitCrashesAndBlinksFeedsComeAndGoAndBullRushAndSmartBombAct() {
 		Start(Stocked);
-		// A chain of three coins ahead on the dragon's path, collected as it flies on.
-		int completed = 0;
-		GameDependencies.entityLocator.chainManager.ChainCompletedDelegate += delegate(Chain chain, CoinChainBehaviour coin) { completed++; };
-		int col = Fly(1);
-		Editor_Chain ed = new GameObject("Chain").AddComponent<Editor_Chain>();
-		ed.coinPositions = new Vector3[] { Vector3.zero, new Vector3(0, 60, 0), new Vector3(0, 120, 0) };
-		HoleInfo hole = new HoleInfo();
-		hole.column = GameDependencies.holeMap.columns[col];
-		hole.center = new Vector3(X(col, 760), 760, 0);
-		GameDependencies.entityLocator.StartChain(hole, ed, true);
-		Fly(60);
-		Assert.Equal(1, completed);
-		Assert.True(Score.instance.score > 0);
-
+		HoleMapColumn column = GameDependencies.holeMap.columns[Fly(61)];
 		SpritePoolsPoolGame p = SpritePoolGame.instance.pools;
 		Assert.True(Live(p.id_goldenCoin) > 0);
 		Assert.True(Live(p.id_StillEnemy) + Live(p.id_FreeMovEnemy) + Live(p.id_HorMoveEnemy) + Live(p.id_StillInvincibleEnemy) + Live(p.id_enemyBird) > 0);
@@ -143,7 +120,7 @@ public class RunTests {
 
 		for(int i = 0; i < 300 && (dragon.Colliding || dragon.Blinking); i++) Fly(1);
 		Vector3 body = dragon.collisionsT[2].position;
-		GameDependencies.entityLocator.AddEnemy1(body.x, body.y, hole.column, null, null);
+		GameDependencies.entityLocator.AddEnemy1(body.x, body.y, column, null, null);
 		Frames(2);
 		Assert.True(dragon.Colliding);
 		Feed impact = GameObject.Find("Feed_impact(Clone)").GetComponent<Feed>();

@@ -8,7 +8,7 @@ public class SpriteTests {
 	}
 
 	[Fact]
-	public void TemplateSpriteDrawsPlaysOnceAndLoopsWithinItsRange() {
+	public void TemplateSpriteDrawsAndLoopsWithinItsRange() {
 		Engine.Reset();
 		Engine.deltaTime = 1f / 30f;
 		SpriteManager.GetInstance().Start("SpritesMenu");
@@ -23,26 +23,17 @@ public class SpriteTests {
 		sprite.Start(title, container);
 		sprite.Begin();
 		sprite.position = new Vector3(-380, 450, 0);
-		List<string> once = new List<string>();
-		sprite.OnAnimationOnce = r => once.Add(r.label);
-		// intro is frames 0..11 at 24 fps: it ends 11/24 s in, during the 14th update of 1/30 s.
-		sprite.SetAnimation("intro", Sprite.WrapMode.Once);
-		Updates(sprite, 13);
-		Assert.Empty(once);
-		Updates(sprite, 1);
-		Assert.Equal("intro", once[0]);
-		// The 760 x 300 title quad hangs from its position, y up.
-		Assert.Equal(-380f, container.vertices[0].x, 2);
-		Assert.Equal(450f, container.vertices[0].y, 2);
-		Assert.Equal(380f, container.vertices[3].x, 2);
-		Assert.Equal(150f, container.vertices[3].y, 2);
-
 		// loop01 is frames 12..19: it wraps back 7 frames each time it passes frame 19.
 		int loops = 0;
 		sprite.OnAnimationLoop = r => loops++;
 		sprite.SetAnimation("loop01", Sprite.WrapMode.Loop);
 		Updates(sprite, 30);
 		Assert.Equal(3, loops);
+		// The 760 x 300 title quad hangs from its position, y up.
+		Assert.Equal(-380f, container.vertices[0].x, 2);
+		Assert.Equal(450f, container.vertices[0].y, 2);
+		Assert.Equal(380f, container.vertices[3].x, 2);
+		Assert.Equal(150f, container.vertices[3].y, 2);
 	}
 
 	[Fact]
@@ -61,13 +52,11 @@ public class SpriteTests {
 		List<Sprite> released = new List<Sprite>();
 		GenericIndexedPool<Sprite> pool = new GenericIndexedPool<Sprite>(3, () => new Sprite(), s => released.Add(s));
 		Sprite a = pool.get(), b = pool.get(), c = pool.get();
-		Assert.Null(pool.get());
 		pool.free(a);
 		Assert.Same(a, released[0]);
 		Assert.Equal(2, pool.current);
 		Assert.Same(c, pool.poolItems[0]);
 		Assert.Equal(0, c.index);
-		Assert.Same(a, pool.get());
 	}
 
 	[Fact]

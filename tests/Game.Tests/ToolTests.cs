@@ -5,7 +5,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The standalone parts: the IK demo, trigger boxes, game events, quests, the binary image, the inventory, RK4.
+// The standalone parts: the IK demo, calibration, trigger boxes, game events, quests, the binary image, the inventory,
+// the small effects.
 public class ToolTests {
 	[Fact]
 	public void IKChainStretchesTowardTheTouch() {
@@ -16,6 +17,27 @@ public class ToolTests {
 		Vector3 head = GameObject.Find("head").transform.position;
 		Assert.InRange(head.x, 2.95f, 3.01f);
 		Assert.InRange(head.z, -0.05f, 0.05f);
+	}
+
+	[Fact]
+	public void CalibrationMarkerFollowsTheTiltAndTheDebugTextShowsIt() {
+		Engine.Reset();
+		Host.LoadScene("CalibrationScene");
+		Host.Run(new StringReader("tilt 0.5\nframes 30\n"));
+		Assert.InRange(GameObject.Find("CalibreMover").transform.position.x, 124f, 125.01f);
+		Assert.EndsWith("    (0.5, 0.0, -1.0)", GameObject.Find("CalibrateDebug").GetComponent<GUIText>().text);
+	}
+
+	[Fact]
+	public void EffectsScrollShareBobAndSwing() {
+		Engine.Reset();
+		TimeScale.scale = 1;
+		Host.LoadScene("EffectsScene");
+		Host.Run(new StringReader("frames 30\n"));
+		Assert.Equal(0.5f, GameObject.Find("Scroll").GetComponent<Renderer>().material.mainTextureOffset.y, 3);
+		Assert.Same(GameObject.Find("A").GetComponent<Renderer>().sharedMaterial, GameObject.Find("B").GetComponent<Renderer>().sharedMaterial);
+		Assert.Equal(Mathf.Sin(1) * 15, GameObject.Find("ShopBubble").transform.localPosition.y, 2);
+		Assert.Equal(10f, GameObject.Find("CurveRotation").transform.localRotation.eulerAngles.z, 1);
 	}
 
 	[Fact]
@@ -135,5 +157,24 @@ public class ToolTests {
 		for(int i = 0; i < 100; i++) rk4.Integrate(i * 0.01f, 0.01f, ref p, ref v);
 		Assert.Equal(Math.Cos(1), p.x, 4);
 		Assert.Equal(-Math.Sin(1), v.x, 4);
+	}
+
+	[Fact]
+	public void CollisionTestTellsTheSideTheCircleTouchesInsideOrMissed() {
+		Engine.Reset();
+		Host.LoadScene("CollisionTestScene");
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		Host.Run(new StringReader("send CollisionTest OnDrawGizmos\n"));
+		GameObject.Find("center").transform.position = new Vector3(0, 10, 0);
+		Host.Run(new StringReader("send CollisionTest OnDrawGizmos\n"));
+		GameObject.Find("center").transform.position = new Vector3(40, 10, 0);
+		Host.Run(new StringReader("send CollisionTest OnDrawGizmos\n"));
+		Console.SetOut(console);
+		string[] lines = log.ToString().Trim().Split('\n');
+		Assert.EndsWith("True   RIGHT", lines[0].Trim());
+		Assert.EndsWith("True   INSIDE", lines[1].Trim());
+		Assert.Contains("False", lines[2]);
 	}
 }
