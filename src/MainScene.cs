@@ -172,13 +172,13 @@ public static class MainScene {
 		Go("ApplicationHelper", null).AddComponent<ApplicationHelper>().fbLikeButton = m.fbLikeButton;
 	}
 
-	static GameObject Go(string name, Transform parent) {
+	internal static GameObject Go(string name, Transform parent) {
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
 		return go;
 	}
 
-	static UILabel Label(string name, Transform parent, string text) {
+	internal static UILabel Label(string name, Transform parent, string text) {
 		UILabel label = Go(name, parent).AddComponent<UILabel>();
 		label.text = text;
 		return label;

@@ -11,24 +11,24 @@ public static class RunPrefab {
 		root.SetActive(false);
 		Transform r = root.transform;
 
-		GameObject pools = Go("SpritePools", r);
+		GameObject pools = MainScene.Go("SpritePools", r);
 		pools.AddComponent<SpritePoolGame>();
 		pools.AddComponent<SpritePoolDragons>();
 		pools.AddComponent<Feedback>().feeds = FeedbackPrefabs.Build(pools.transform);
 
-		GameObject mapGo = Go("Map", r);
+		GameObject mapGo = MainScene.Go("Map", r);
 		HoleMap map = mapGo.AddComponent<HoleMap>();
 		DynamicMap dMap = mapGo.AddComponent<DynamicMap>();
 		dMap.material = Mat(256, 128);
 		dMap.frames = Text("Map/WallAtlas");
-		BorderCreatorSwitcher borders = Go("Borders", r).AddComponent<BorderCreatorSwitcher>();
+		BorderCreatorSwitcher borders = MainScene.Go("Borders", r).AddComponent<BorderCreatorSwitcher>();
 		borders.material = Mat(64, 128);
 		borders.frames = Text("Map/BorderAtlas");
-		Go("Background", r).AddComponent<StructuredLayer>();
+		MainScene.Go("Background", r).AddComponent<StructuredLayer>();
 
 		BuildDragon(r);
 
-		GameObject entities = Go("Entities", r);
+		GameObject entities = MainScene.Go("Entities", r);
 		entities.AddComponent<EntityManager>();
 		entities.AddComponent<EntityLocator>();
 		entities.AddComponent<ScoringController>();
@@ -40,23 +40,23 @@ public static class RunPrefab {
 		entities.AddComponent<SpeedUpController>();
 		entities.AddComponent<SpeedDownController>();
 
-		GameObject chunks = Go("Chunks", r);
+		GameObject chunks = MainScene.Go("Chunks", r);
 		GameObject blank = new GameObject("BlankChunk");
 		blank.AddComponent<RandomChunkDefinition>().stepCount = 5;
 		chunks.AddComponent<ChunksManager>().defaultRandomChunk = Engine.Prefab(blank).GetComponent<RandomChunkDefinition>();
 		chunks.AddComponent<CustomChunksLocator>();
 		chunks.AddComponent<RandomChunksLocator>();
-		BlockingLocator blockings = Go("Blockings", r).AddComponent<BlockingLocator>();
+		BlockingLocator blockings = MainScene.Go("Blockings", r).AddComponent<BlockingLocator>();
 		blockings.blockingsMaterial = Mat(128, 128);
 		blockings.blockingsDefinition = Text("Map/Blockings");
 		blockings.map = dMap;
 		blockings.hMap = map;
 
 		// The camera rig: CamController follows the head's x; the child holds the camera and shakes.
-		GameObject rig = Go("GameCamera", r);
+		GameObject rig = MainScene.Go("GameCamera", r);
 		rig.transform.position = new Vector3(0f, 480f, 0f);
 		rig.AddComponent<CamController>();
-		GameObject cam = Go("MainCamera", rig.transform);
+		GameObject cam = MainScene.Go("MainCamera", rig.transform);
 		cam.tag = "MainCamera";
 		cam.transform.localPosition = new Vector3(0f, 0f, -10f);
 		Camera c = cam.AddComponent<Camera>();
@@ -64,7 +64,7 @@ public static class RunPrefab {
 		c.orthographicSize = Screen.height / 2f;
 		cam.AddComponent<CamShake>();
 
-		Go("Calibre", r).AddComponent<Calibre>();
+		MainScene.Go("Calibre", r).AddComponent<Calibre>();
 		BuildHUD(r);
 		return Engine.Prefab(root);
 	}
@@ -73,7 +73,7 @@ public static class RunPrefab {
 	// on node 0, a body circle on the others; the head mesh gives way to the head sprite. The head flies at
 	// y 560, above the line (y 490) below which a chain orb counts as missed.
 	static void BuildDragon(Transform parent) {
-		DragonController dragon = Go("Dragon", parent).AddComponent<DragonController>();
+		DragonController dragon = MainScene.Go("Dragon", parent).AddComponent<DragonController>();
 		dragon.attributeAttackSize = 60f;
 		dragon.attributeAttackCooldown = 0.5f;
 		dragon.patternMeterDistance = 1000f;
@@ -83,13 +83,13 @@ public static class RunPrefab {
 		dragon.musicSound = dragon.gameObject.AddComponent<AudioSource>();
 		dragon.soundCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f), new Keyframe(3f, 1f));
 		for(int i = 0; i < dragon.maxLength; i++) {
-			GameObject node = Go("Node" + i, dragon.transform);
+			GameObject node = MainScene.Go("Node" + i, dragon.transform);
 			node.transform.localPosition = new Vector3(0f, 560f - i * 30f, 0f);
 			node.AddComponent<DragonNodeBehaviour>().id = i;
 			Rend(node);
 			if(i == 0) {
 				node.AddComponent<DragonNodeHeadCollision>().radius = 30f;
-				GameObject head = Go("HeadMesh", node.transform);
+				GameObject head = MainScene.Go("HeadMesh", node.transform);
 				Rend(head);
 				head.AddComponent<DragonIgnoreBlinkRender>();
 				head.AddComponent<DragonSpriteReplace>().id = "head";
@@ -97,7 +97,7 @@ public static class RunPrefab {
 			}
 			node.AddComponent<DragonNodeCollision>().radius = 15f;
 			if(i % 3 == 0) {
-				CurveRotation fin = Go("Fin", node.transform).AddComponent<CurveRotation>();
+				CurveRotation fin = MainScene.Go("Fin", node.transform).AddComponent<CurveRotation>();
 				fin.rotationCurve = new AnimationCurve(new Keyframe(0f, -1f), new Keyframe(1f, 1f));
 				Rend(fin.gameObject);
 			}
@@ -108,18 +108,18 @@ public static class RunPrefab {
 	// The HUD: pause button, consumable buttons and distance always on; the pause, options and exit
 	// windows under the UI root that the HUD switches on when pausing.
 	static void BuildHUD(Transform parent) {
-		GameObject hudGo = Go("HUD", parent);
+		GameObject hudGo = MainScene.Go("HUD", parent);
 		Button<PauseButton>("PauseButton", hudGo.transform, "Pause");
 		Button<WarpButton>("WarpButton", hudGo.transform, "Warp");
 		Button<SmartBombButton>("SmartBombButton", hudGo.transform, "Smart bomb");
 		Button<BullRushButton>("BullRushButton", hudGo.transform, "Bull rush");
 		Button<ReviveButton>("ReviveButton", hudGo.transform, "Revive");
-		DistanceUIController distance = Go("Distance", hudGo.transform).AddComponent<DistanceUIController>();
-		distance.label = Label("DistanceLabel", distance.transform, "0");
+		DistanceUIController distance = MainScene.Go("Distance", hudGo.transform).AddComponent<DistanceUIController>();
+		distance.label = MainScene.Label("DistanceLabel", distance.transform, "0");
 
 		HUD hud = hudGo.AddComponent<HUD>();
-		hud.uiRoot = Go("InGameUI", hudGo.transform);
-		hud.uiRootCam = Go("InGameUICamera", hudGo.transform);
+		hud.uiRoot = MainScene.Go("InGameUI", hudGo.transform);
+		hud.uiRootCam = MainScene.Go("InGameUICamera", hudGo.transform);
 		hud.uiRootCam.AddComponent<Camera>();
 		hud.uiRoot.SetActive(false);
 		hud.uiRootCam.SetActive(false);
@@ -130,32 +130,20 @@ public static class RunPrefab {
 	}
 
 	static T Button<T>(string name, Transform parent, string text) where T : InGameButton {
-		GameObject go = Go(name, parent);
-		Label(name + "Label", go.transform, text);
+		GameObject go = MainScene.Go(name, parent);
+		MainScene.Label(name + "Label", go.transform, text);
 		go.AddComponent<BoxCollider>();
 		return go.AddComponent<T>();
 	}
 
 	static Window Win(string name, Transform parent, string title, params string[] buttons) {
-		GameObject go = Go(name, parent);
+		GameObject go = MainScene.Go(name, parent);
 		go.SetActive(false);
-		Label(name + "Title", go.transform, title);
+		MainScene.Label(name + "Title", go.transform, title);
 		foreach(string b in buttons) {
-			Label(name + b, go.transform, b).gameObject.AddComponent<BoxCollider>();
+			MainScene.Label(name + b, go.transform, b).gameObject.AddComponent<BoxCollider>();
 		}
 		return go.AddComponent<Window>();
-	}
-
-	static GameObject Go(string name, Transform parent) {
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		return go;
-	}
-
-	static UILabel Label(string name, Transform parent, string text) {
-		UILabel label = Go(name, parent).AddComponent<UILabel>();
-		label.text = text;
-		return label;
 	}
 
 	static void Rend(GameObject go) {
