@@ -19,7 +19,7 @@ public static class MainScene {
 		// The goals asset: quest i follows quest i-1; the task ids are those the code feeds.
 		GoalsManager goals = ScriptableObject.CreateInstance<GoalsManager>();
 		AddGoal(goals, "goalBuyBullRush", "itemBuyconsumableBullRush", 1, 50);
-		AddGoal(goals, "goalUseBullRush", "itemUseBullRush", 3, 100);
+		AddGoal(goals, "goalUseBullRush", "itemUseBullRush", 1, 100);
 		AddGoal(goals, "goalBuyDragon", "itemBuydragonBlue", 1, 100);
 		AddGoal(goals, "goalBuyLevel", "itemBuylevel02", 1, 100);
 		AddGoal(goals, "goalBuyScoreBonus", "itemBuyupgradeScoreBonus", 1, 150);
@@ -66,7 +66,7 @@ public static class MainScene {
 		Win<Window>("Story", w);
 		Win<Window>("MainStory", w);
 		Win<PopupExit>("PopupExit", w);
-		Win<PopupRate>("PopupRate", w);
+		Win<PopupRate>("PopupRate", w).url = "https://play.google.com/store/apps/details?id=com.examplestudio.game";
 		Win<PopupDebug>("PopupDebug", w);
 		PopupSimple popup = Win<PopupSimple>("PopupSimple", w);
 		popup.label = Label("PopupSimpleText", popup.transform, "");

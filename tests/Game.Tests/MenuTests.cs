@@ -55,7 +55,8 @@ public class MenuTests {
 		Assert.Contains("label OptionsValues: sound 0.3 music 0.5 sensibility 0.5 tutorial False", second);
 		Assert.Contains("Loaded Tut text: False", second);
 		Assert.DoesNotContain("PopupRate", first + second);
-		Assert.Contains("window PopupRate", HostRunner.Run(Start + "show\n", save));
+		InOrder(HostRunner.Run(Start + "show\nsend PopupRate OnRate\n", save), "window PopupRate\n", "OpenURL https://play.google.com/store/apps/details?id=com.examplestudio.game\n");
+		Assert.DoesNotContain("PopupRate", HostRunner.Run(Start + "show\n", save));
 	}
 
 	[Fact]
@@ -77,12 +78,15 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void GoalFedByPurchaseRewardsShowsNextAndIsRestored() {
+	public void GoalFedByPurchaseRewardsShowsNextIsMetByPlayAndIsRestored() {
 		string save = HostRunner.NewSave();
-		string o = HostRunner.Run(Start + "send Menu OnMainShop\nframes 30\nsend Menu OnTabConsumables\nframes 5\nsend Menu OnBuyItem\nframes 5\nshow\nframes 200\nshow\nquit\n", save);
+		string o = HostRunner.Run(Start + "send Menu OnMainShop\nframes 30\nsend Menu OnTabConsumables\nframes 5\nsend Menu OnBuyItem\nframes 5\nshow\nframes 200\nshow\n"
+			+ "send Menu OnShopBack\nframes 30\nsend Menu OnMainOptions\nframes 30\nsend MainOptions OnTutorialChange False\nkey Escape\nframes 30\n"
+			+ "send Menu OnMainPlay\nframes 30\nsend Menu OnSelectorPlay\nframes 130\nshow\nsend BullRushButton OnPressed\nframes 5\nquit\n", save);
 		InOrder(o, "GOAL COMPLETED: goalBuyBullRush   CURRENT: goalUseBullRush", "label GoalPopupTitle: Goal completed!\nlabel GoalPopupDescription: Buy a Bull Rush in the shop\nlabel GoalPopupReward:  +50",
-			"label Stars: 100", "label GoalPopupTitle: Current goal\nlabel GoalPopupDescription: Use Bull Rush 3 times");
+			"label Stars: 100", "label GoalPopupTitle: Current goal\nlabel GoalPopupDescription: Use a Bull Rush in a run",
+			"label BullRushButtonLabel: Bull rush", "GOAL COMPLETED: goalUseBullRush   CURRENT: goalBuyDragon");
 		o = HostRunner.Run(Start + "send Menu OnGoals\nframes 30\nshow\n", save);
-		InOrder(o, "current: goalUseBullRush", "label GoalLine(Clone): [00ff00]Buy a Bull Rush in the shop[-]\nlabel GoalLine(Clone): Use Bull Rush 3 times 0/3");
+		InOrder(o, "current: goalBuyDragon", "label GoalLine(Clone): [00ff00]Buy a Bull Rush in the shop[-]\nlabel GoalLine(Clone): [00ff00]Use a Bull Rush in a run[-]\nlabel GoalLine(Clone): Buy the blue dragon 0/1");
 	}
 }
