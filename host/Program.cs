@@ -59,6 +59,7 @@ public static class Host {
 			case "send":
 				GameObject go = GameObject.Find(w[1]);
 				if(go == null) Console.WriteLine("send: no active object " + w[1]);
+				else if(w[2].StartsWith("OnPurchase")) Console.WriteLine("send: " + w[2] + " is the billing store's answer, not a button");
 				else if(w.Length > 3) go.SendMessage(w[2], w[3]);
 				else go.SendMessage(w[2]);
 				if(Engine.quitRequested) Engine.Frame();	// a button's frame ends, sending OnApplicationQuit

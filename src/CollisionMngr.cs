@@ -29,7 +29,6 @@ public class CollisionMngr : MonoBehaviour {
 	}
 
 	void LateUpdate(){
-		if(dragon == null || map == null || map.blockRows == null) return;
 		Check();
 	}
 

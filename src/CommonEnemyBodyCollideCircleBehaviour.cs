@@ -31,7 +31,7 @@ public class CommonEnemyBodyCollideCircleBehaviour : EntityBehaviour, IBodyColis
 	{
 	}
 
-	public void OnBodyCollideBullRush(Vector3 collidePos, Vector3 penetration)
+	public virtual void OnBodyCollideBullRush(Vector3 collidePos, Vector3 penetration)
 	{
 		CommonEnemyAttackCollideCircleBehaviour.Kill(entity);
 	}

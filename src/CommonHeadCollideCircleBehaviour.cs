@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Collected by the dragon's head inside radius: any hit clears the entity.
 /// </summary>
-public class CommonHeadCollideCircleBehaviour : EntityBehaviour, IHeadColisionableBehaviour, IDrawGizmosBehaviour
+public class CommonHeadCollideCircleBehaviour : EntityBehaviour, IHeadColisionableBehaviour
 {
 	public float radius;
 
@@ -54,14 +54,7 @@ public class CommonHeadCollideCircleBehaviour : EntityBehaviour, IHeadColisionab
 
 		int score = coins * GameDependencies.scoringController.coinNormalScore * GameDependencies.multiplierController.CurrentMultiplier;
 		FeedTextINTN feed = Feedback.instance.Get(FeedIndexer.indexFeedText2, frame) as FeedTextINTN;
-		if (feed != null) {
-			feed.SetText("+" + score, Color.yellow);
-		}
+		feed.SetText("+" + score, Color.yellow);
 		GameDependencies.scoringController.AddScore(score);
-	}
-
-	public void OnDrawGizmos()
-	{
-		Utils.DrawXYCircleGizmo(entity.position, radius, Color.green);
 	}
 }

@@ -48,9 +48,6 @@ public class ConsumableButton : InGameButton
 			GoalsController.instance.gm.UpdateGoals(goalId, string.Empty, 1, false);
 		}
 
-		if(AudioListenerController.instance != null)
-		{
-			AudioListenerController.instance.PlaySound(sound, false);
-		}
+		AudioListenerController.instance.PlaySound(sound, false);
 	}
 }

@@ -42,9 +42,7 @@ public class EntityLocator : MonoBehaviour
 
 	void OnDestroy()
 	{
-		if (pools != null) {
-			pools.Destroy();
-		}
+		pools.Destroy();
 	}
 
 	Entity Add(PoolType type, float x, float y, HoleMapColumn column, BaseEditorEntity edEntity)
@@ -200,9 +198,6 @@ public class EntityLocator : MonoBehaviour
 	public void SetCoinsChunkPattern(CoinPatternChunkDefinition pattern)
 	{
 		coinsPattern = pattern;
-		if (pattern == null) {
-			return;
-		}
 		HoleMap map = GameDependencies.holeMap;
 		coinSpacers = new SpacerPosition[map.columns.Length];
 		coinDistances = new float[map.columns.Length];
@@ -211,7 +206,7 @@ public class EntityLocator : MonoBehaviour
 		for (int i = 0; i < coinSpacers.Length; i++) {
 			coinSpacers[i] = new SpacerPosition();
 			coinSpacers[i].SetColumn(map.columns[i]);
-			coinNext[i] = pattern.entities.Count > 0 ? pattern.entities[0].chunkPosition.y : 0;
+			coinNext[i] = pattern.entities[0].chunkPosition.y;
 		}
 	}
 
@@ -247,7 +242,7 @@ public class EntityLocator : MonoBehaviour
 			pending[i](dy);
 		}
 		pending.Clear();
-		if (coinsPattern != null && coinsPattern.entities.Count > 0) {
+		if (coinsPattern != null) {
 			ActualizeCoins(dy);
 		}
 	}

@@ -150,7 +150,6 @@ public class HoleMap : MonoBehaviour {
 		for(int i = 0; i < pattern.steps.Count; i++){
 			HoleMapStep s = pattern.steps[i];
 			Point to = Layout(s.paths, s.widths, s.interWidths, 0f);
-			if(from == null) from = to;
 			QueueSteps(from, to, pattern.intermediateSteps, s.steps);
 			from = to;
 		}
@@ -212,7 +211,6 @@ public class HoleMap : MonoBehaviour {
 	}
 
 	float Center(Point p){
-		if(p == null) return 0f;
 		float min = float.MaxValue, max = float.MinValue;
 		for(int i = 0; i < maxPaths; i++){
 			if(!p.open[i]) continue;

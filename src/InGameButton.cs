@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A HUD button pressed through OnPressed (sent by the NGUI button). SetActive shows or hides its
-/// parts (children and collider) while the GameObject stays as it is, so a button a subclass has
+/// parts (its children) while the GameObject stays as it is, so a button a subclass has
 /// switched off (none left, already used) stays off when the HUD shows its buttons again.
 /// </summary>
 public class InGameButton : MonoBehaviour
@@ -16,12 +16,6 @@ public class InGameButton : MonoBehaviour
 		for(int i = 0; i < transform.childCount; i++)
 		{
 			transform.GetChild(i).gameObject.SetActive(active);
-		}
-
-		Collider c = GetComponent<Collider>();
-		if(c != null)
-		{
-			c.enabled = active;
 		}
 	}
 }

@@ -166,7 +166,7 @@ public static class MainScene {
 
 		GameScene gameScene = sys.AddComponent<GameScene>();
 		gameScene.menu = m;
-		// the run's part: issue "The run"
+		// The run: built once here, cloned by GameScene.LoadMap for each run.
 		gameScene.scenePrefab = RunPrefab.Build();
 
 		Go("ApplicationHelper", null).AddComponent<ApplicationHelper>().fbLikeButton = m.fbLikeButton;

@@ -143,7 +143,7 @@ public class MeshPool : MonoBehaviour
 		}
 		
 		// Lookup tables are indexed in tenths of a degree, so an angle of -45 gives index 450; a
-		// positive angle gives a negative index.
+		// positive angle wraps round the table, so 45 gives index 3150.
 		indexAngle = ((int)(-angle * 10) % 3600 + 3600) % 3600;
 		
 		cos = MathEx.cos[indexAngle];

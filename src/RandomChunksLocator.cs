@@ -87,11 +87,4 @@ public class RandomChunksLocator : MonoBehaviour {
 		if (t == typeof(Editor_Text)) entityLocator.AddTextEntity(x, y, holeInfo.column, edEntity);
 		if (t == typeof(Editor_TutorialActivator)) entityLocator.AddTutorialEntity(x, y, holeInfo.column, edEntity);
 	}
-
-	void OnDrawGizmos() {
-		if (spacers == null) return;
-		for (int i = 0; i < spacers.Length; i++) {
-			spacers[i].OnDrawGizmos();
-		}
-	}
 }

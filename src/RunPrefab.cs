@@ -132,7 +132,6 @@ public static class RunPrefab {
 	static T Button<T>(string name, Transform parent, string text) where T : InGameButton {
 		GameObject go = MainScene.Go(name, parent);
 		MainScene.Label(name + "Label", go.transform, text);
-		go.AddComponent<BoxCollider>();
 		return go.AddComponent<T>();
 	}
 

@@ -24,13 +24,11 @@ public class SpritePoolDragons : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The head sprite, begun; null when its pool is used up.
+	/// The head sprite, begun.
 	/// </summary>
 	public Sprite GetHeadSprite() {
 		head = pools.Get(pools.id_head);
-		if(head != null) {
-			head.Begin();
-		}
+		head.Begin();
 		return head;
 	}
 
@@ -52,20 +50,14 @@ public class SpritePoolDragons : MonoBehaviour
 	}
 
 	public void SetColor(Color color) {
-		if(head != null) {
-			head.color = color;
-		}
+		head.color = color;
 	}
 
 	void LateUpdate() {
-		if(pools != null) {
-			pools.Update();
-		}
+		pools.Update();
 	}
 
 	void OnDestroy() {
-		if(pools != null) {
-			pools.Restart();
-		}
+		pools.Restart();
 	}
 }

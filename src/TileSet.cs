@@ -31,9 +31,6 @@ public class TileSet {
 			tiles[i].mesh = mesh;
 			tiles[i].material = material;
 		}
-		if(anims != null){
-			anims.Create(this);
-		}
 	}
 
 	public int GetIndexFromId(string id){

@@ -52,8 +52,6 @@ public class TouchManager : MonoBehaviour {
 		}
 		f.positionDelta = pos - f.positionCurrent;
 		f.positionCurrent = pos;
-		if(cam != null) {
-			f.ray = cam.ScreenPointToRay(pos);
-		}
+		f.ray = cam.ScreenPointToRay(pos);
 	}
 }

@@ -77,7 +77,7 @@ public class Window : MonoBehaviour {
 			GetWidgets(true);
 		}
 		foreach(UIWidget w in widgets) {
-			if(w != null) { w.alpha = alpha; }
+			w.alpha = alpha;
 		}
 	}
 }

@@ -1,15 +1,13 @@
 // Stand-in for the Unity engine (Unity 4 API as the game calls it): AnimationCurve and Keyframe, evaluated as
-// Hermite splines between the keys (the value is held before the first key and after the last).
+// Hermite splines with flat tangents between the keys (the value is held before the first key and after the last).
 using System;
 
 namespace UnityEngine {
 	public struct Keyframe {
 		public float time;
 		public float value;
-		public float inTangent;
-		public float outTangent;
 
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	[Serializable]
@@ -31,10 +29,8 @@ namespace UnityEngine {
 			Keyframe k0 = keys[i - 1], k1 = keys[i];
 			float dt = k1.time - k0.time;
 			if (dt <= 0f) return k1.value;
-			if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent)) return k0.value;
 			float s = (time - k0.time) / dt, s2 = s * s, s3 = s2 * s;
-			float m0 = k0.outTangent * dt, m1 = k1.inTangent * dt;
-			return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * m0 + (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * m1;
+			return (2f * s3 - 3f * s2 + 1f) * k0.value + (-2f * s3 + 3f * s2) * k1.value;
 		}
 	}
 }

@@ -10,16 +10,14 @@ namespace UnityEngine {
 
 		internal static void Reset() { loaded.Clear(); }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type systemTypeInstance) {
-			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
 			TextAsset asset;
 			if (loaded.TryGetValue(path, out asset) && asset) return asset;
 			string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			string dir = Path.GetDirectoryName(full), file = Path.GetFileName(full);
 			if (!Directory.Exists(dir)) return null;
 			foreach (string f in Directory.GetFiles(dir)) {
-				if (Path.GetFileNameWithoutExtension(f) != file || f.EndsWith(".meta")) continue;
+				if (Path.GetFileNameWithoutExtension(f) != file) continue;
 				asset = new TextAsset();
 				asset.data = File.ReadAllBytes(f);
 				asset.name = file;

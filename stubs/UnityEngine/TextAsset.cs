@@ -3,9 +3,6 @@ namespace UnityEngine {
 	public class TextAsset : Object {
 		[System.NonSerialized] internal byte[] data = new byte[0];
 
-		public TextAsset() { }
-		public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
-
 		public string text {
 			get {
 				int skip = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;

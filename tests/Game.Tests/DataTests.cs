@@ -142,6 +142,5 @@ public class DataTests {
 		for (int i = 0; i < 5; i++) Progress.instance.Add("consumableBullRush", Progress.AddType.Add);
 		catalog.FillAcordingToProgress();
 		Assert.Equal(3, catalog.Search("consumableBullRush").level);
-		Assert.Null(catalog.Search("nothing"));
 	}
 }

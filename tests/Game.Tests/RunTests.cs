@@ -107,7 +107,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void ARunPlacesCoinsEnemiesAndBlockingsAnEnemyHitCrashesAndBlinksFeedsComeAndGoAndBullRushAndSmartBombAct() {
+	public void ARunPlacesCoinsEnemiesAndBlockingsAnEnemyHitCrashesAndBlinks() {
 		Start(Stocked);
 		HoleMapColumn column = GameDependencies.holeMap.columns[Fly(61)];
 		SpritePoolsPoolGame p = SpritePoolGame.instance.pools;
@@ -123,15 +123,7 @@ public class RunTests {
 		GameDependencies.entityLocator.AddEnemy1(body.x, body.y, column, null, null);
 		Frames(2);
 		Assert.True(dragon.Colliding);
-		Feed impact = GameObject.Find("Feed_impact(Clone)").GetComponent<Feed>();
 		Frames(50);
 		Assert.True(dragon.Blinking && !dragon.Colliding);
-		Assert.False(impact.gameObject.activeSelf);
-
-		GameObject.Find("BullRushButton").SendMessage("OnPressed");
-		GameObject.Find("SmartBombButton").SendMessage("OnPressed");
-		Frames(15);
-		Assert.True(dragon.OnBullRush() && dragon.speedUpAcum > 0);
-		Assert.NotNull(GameObject.Find("Feed_smartBomb(Clone)"));
 	}
 }

@@ -25,9 +25,10 @@ public class ShopTests {
 	}
 
 	[Fact]
-	public void BuyingStarsEndsInTheFailedPopup() {
-		string o = HostRunner.Run(Shop + "send Menu OnTabStars\nframes 5\nsend Menu OnBuyItem\nframes 20\nshow\n");
-		MenuTests.InOrder(o, "BillingStore: purchase of stars_pack_500 failed", "window PopupSimple\n", "label PopupSimpleText: The purchase failed.", "label Stars: 100");
+	public void BuyingStarsEndsInTheFailedPopupAndNoInputAnswersForTheStore() {
+		string o = HostRunner.Run(Shop + "send Menu OnTabStars\nframes 5\nsend Menu OnBuyItem\nframes 20\nshow\nsend Menu OnPurchaseSucceeded stars_pack_500\nframes 5\nshow\n");
+		MenuTests.InOrder(o, "BillingStore: purchase of stars_pack_500 failed", "window PopupSimple\n", "label PopupSimpleText: The purchase failed.", "label Stars: 100",
+			"send: OnPurchaseSucceeded is the billing store's answer, not a button", "label Stars: 100");
 	}
 
 	[Fact]

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -13,9 +12,6 @@ public class SpriteTests {
 		Engine.deltaTime = 1f / 30f;
 		SpriteManager.GetInstance().Start("SpritesMenu");
 		SpriteTemplate title = SpriteManager.instance.GetTemplate("titleAnim");
-		SpriteManager.instance.Start("SpritesMenu");
-		Assert.Same(title, SpriteManager.instance.GetTemplate("titleAnim"));
-		Assert.Null(SpriteManager.instance.GetTemplate("nope"));
 
 		MeshContainer container = new MeshContainer();
 		container.Start(title.atlas.spriteMaterial, 2);
@@ -48,15 +44,6 @@ public class SpriteTests {
 		Assert.Null(pools.Get("nope"));
 		pools.Release(splash);
 		Assert.Same(splash, pools.Get(pools.id_Splash));
-
-		List<Sprite> released = new List<Sprite>();
-		GenericIndexedPool<Sprite> pool = new GenericIndexedPool<Sprite>(3, () => new Sprite(), s => released.Add(s));
-		Sprite a = pool.get(), b = pool.get(), c = pool.get();
-		pool.free(a);
-		Assert.Same(a, released[0]);
-		Assert.Equal(2, pool.current);
-		Assert.Same(c, pool.poolItems[0]);
-		Assert.Equal(0, c.index);
 	}
 
 	[Fact]

@@ -76,11 +76,11 @@ public class ToolTests {
 		GameObject go = new GameObject("Events");
 		go.SetActive(false);
 		GameEventController controller = go.AddComponent<GameEventController>();
-		controller.gameEventsDef = new TextAsset("GameEvents{GameEvent{score=\"300\" maxSpeed=\"9\"} GameEvent{score=\"100\" attackActive=\"true\"}}");
+		controller.gameEventsDef = (TextAsset)Resources.Load("GameConfig/GameEvents", typeof(TextAsset));
 		go.SetActive(true);
 		List<GameEventBase> events = ((GameEventParser)typeof(GameEventController).GetField("parser", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller)).eventsList;
-		Assert.Equal(new[] { 100, 300 }, events.ConvertAll(e => e.score));
-		Assert.True(((GameEvent)events[0]).attackActive && ((GameEvent)events[0]).attackActive_dirty);
+		Assert.Equal(new[] { 0, 5000 }, events.ConvertAll(e => e.score));
+		Assert.True(((GameEvent)events[1]).attackActive && ((GameEvent)events[1]).attackActive_dirty);
 
 		Countdown custom = new Countdown(controller, 200), next = new Countdown(controller, 0);
 		custom.endGameEvent = next;
@@ -126,7 +126,7 @@ public class ToolTests {
 		BinaryExecutor executor = new GameObject("Binary").AddComponent<BinaryExecutor>();
 		executor.SendMessage("Save");
 		File.Copy(Path.Combine(Application.dataPath, "testBinary.bytes"), Path.Combine(Application.dataPath, "Resources", "testBinary.bytes"), true);
-		executor.asset = (TextAsset)Resources.Load("testBinary");
+		executor.asset = (TextAsset)Resources.Load("testBinary", typeof(TextAsset));
 		StringWriter output = new StringWriter();
 		TextWriter console = Console.Out;
 		Console.SetOut(output);
