@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The run's scene: LoadMap creates it anew from its prefab (removing a previous one) (every run object registers itself again in
-/// its Awake), DisableScene switches it off behind the score screen and Reset removes it.
+/// The run's scene: LoadMap creates it anew from its prefab, built for the picked dragon and level (removing a previous one)
+/// (every run object registers itself again in its Awake), DisableScene switches it off behind the score screen and Reset removes it.
 /// </summary>
 public class GameScene : MonoBehaviour {
 
@@ -29,6 +29,7 @@ public class GameScene : MonoBehaviour {
 		Score s = Score.instance;
 		s.score = s.gameStars = s.goalsStars = 0;
 		s.distance = 0;
+		scenePrefab = RunPrefab.Build(selectedDragonId, selectedLevelId);
 		scene = (GameObject)Instantiate(scenePrefab);
 		scene.SetActive(true);
 		if(OnLoadComplete != null) {

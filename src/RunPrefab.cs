@@ -1,32 +1,42 @@
 using UnityEngine;
 
-// Scene data: the run's part of the main scene as one prefab (GameScene.scenePrefab), built inactive; GameScene.LoadMap
-// instantiates and activates it, so every object registers itself in GameDependencies in its Awake. Children come in
+// Scene data: the run's part of the main scene as one prefab (GameScene.scenePrefab), built inactive for the picked dragon
+// and level, as Unity's prefab per dragon and scene per level would be: by catalog id, the dragon's inspector values and
+// head sprite template, the level's wall and border atlases. GameScene.LoadMap builds it for the pick, instantiates and
+// activates it, so every object registers itself in GameDependencies in its Awake. Children come in
 // Start order: the dragon starts (building the entity pools) before the chunk locators place their first entities.
 // From the host: the HUD's buttons are `send PauseButton|WarpButton|SmartBombButton|BullRushButton|ReviveButton OnPressed`,
 // the pause windows' buttons `send HUD OnResume|OnOptions|OnExit|OnResumeOptions|OnExitOK|OnExitCANCEL`.
 public static class RunPrefab {
-	public static GameObject Build() {
+	public static GameObject Build(string dragonId = "dragonRed", string levelId = "level01") {
 		GameObject root = new GameObject("Run");
 		root.SetActive(false);
 		Transform r = root.transform;
 
 		GameObject pools = MainScene.Go("SpritePools", r);
 		pools.AddComponent<SpritePoolGame>();
-		pools.AddComponent<SpritePoolDragons>();
+		pools.AddComponent<SpritePoolDragons>().headTemplate = dragonId + "Head";
 		pools.AddComponent<Feedback>().feeds = FeedbackPrefabs.Build(pools.transform);
 
 		GameObject mapGo = MainScene.Go("Map", r);
 		HoleMap map = mapGo.AddComponent<HoleMap>();
 		DynamicMap dMap = mapGo.AddComponent<DynamicMap>();
-		dMap.material = Mat(256, 128);
-		dMap.frames = Text("Map/WallAtlas");
 		BorderCreatorSwitcher borders = MainScene.Go("Borders", r).AddComponent<BorderCreatorSwitcher>();
-		borders.material = Mat(64, 128);
-		borders.frames = Text("Map/BorderAtlas");
+		if(levelId == "level01") {
+			dMap.material = Mat(256, 128);
+			dMap.frames = Text("Map/WallAtlas");
+			borders.material = Mat(64, 128);
+			borders.frames = Text("Map/BorderAtlas");
+		}
+		if(levelId == "level02") {
+			dMap.material = Mat(512, 128);
+			dMap.frames = Text("Map/WallAtlasLevel02");
+			borders.material = Mat(128, 128);
+			borders.frames = Text("Map/BorderAtlasLevel02");
+		}
 		MainScene.Go("Background", r).AddComponent<StructuredLayer>();
 
-		BuildDragon(r);
+		BuildDragon(r, dragonId);
 
 		GameObject entities = MainScene.Go("Entities", r);
 		entities.AddComponent<EntityManager>();
@@ -72,10 +82,20 @@ public static class RunPrefab {
 	// Ten nodes (DragonController.maxLength) stacked downwards from the head, id 0 on top: the head's circle
 	// on node 0, a body circle on the others; the head mesh gives way to the head sprite. The head flies at
 	// y 560, above the line (y 490) below which a chain orb counts as missed.
-	static void BuildDragon(Transform parent) {
+	static void BuildDragon(Transform parent, string dragonId) {
 		DragonController dragon = MainScene.Go("Dragon", parent).AddComponent<DragonController>();
-		dragon.attributeAttackSize = 60f;
-		dragon.attributeAttackCooldown = 0.5f;
+		if(dragonId == "dragonRed") {
+			dragon.attributeAttackSize = 60f;
+			dragon.attributeAttackCooldown = 0.5f;
+		}
+		if(dragonId == "dragonBlue") {
+			dragon.attributeAttackSize = 45f;
+			dragon.attributeAttackCooldown = 0.8f;
+			dragon.attributeMagnetSize = 120f;
+			dragon.attributeSpeedModifier = -30f;
+			dragon.attributeWarpIncDist = 50f;
+			dragon.attributeMaxAngle = 50f;
+		}
 		dragon.patternMeterDistance = 1000f;
 		dragon.distancePattern = 50;
 		dragon.maxSpeed = 300f;

@@ -7,6 +7,7 @@ public class SpritePoolDragons : MonoBehaviour
 {
 	public static SpritePoolDragons instance;
 	public string spriteSet = "SpritesGame";
+	public string headTemplate;
 	public SpritePoolsPoolDragons pools;
 	public string[] headAnims = { "idle01", "idle02", "idle03" };
 	public string magnetAnim = "magnet";
@@ -20,7 +21,7 @@ public class SpritePoolDragons : MonoBehaviour
 	public void Init() {
 		SpriteManager.GetInstance().Start(spriteSet);
 		pools = new SpritePoolsPoolDragons();
-		pools.Init();
+		pools.Init(headTemplate);
 	}
 
 	/// <summary>

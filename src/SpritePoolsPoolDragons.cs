@@ -9,8 +9,8 @@ public class SpritePoolsPoolDragons : GenericIndexedPoolsPool<Sprite>
 	public int id_head;
 	public SpriteTemplate templateHead;
 
-	public void Init() {
-		templateHead = SpriteManager.instance.GetTemplate("dragonHead");
+	public void Init(string head) {
+		templateHead = SpriteManager.instance.GetTemplate(head);
 		container = new MeshContainer();
 		container.Start(templateHead.atlas.spriteMaterial, 4);
 		container.go.transform.position = new Vector3(0, 0, -10);

@@ -9,6 +9,9 @@ public class RunTests {
 	const string Play = MenuTests.Start + "send Menu OnMainPlay\nframes 30\nsend Menu OnSelectorPlay\nframes 100\n";
 	// Four consumables in stock and the tutorial done (the consumable buttons show).
 	const string Stocked = "s\tprogress\tconsumableBullRush:3;consumableWarp:3;consumableSmartBomb:3;consumableRevive:1\ns\tsaver\ttutorialActive=False\n";
+	// The blue dragon and the second level bought; Picked adds the carousel picks of both (index 1).
+	const string Bought = "s\tprogress\tdragonBlue:1;level02:1\ns\tsaver\ttutorialActive=False";
+	const string Picked = "&indexDragon=1&indexLevel=1";
 
 	static string Save(string prefs) {
 		string save = HostRunner.NewSave();
@@ -87,6 +90,26 @@ public class RunTests {
 
 	static int Blockings() {
 		return (int)typeof(BlockingLocator).GetField("last", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameDependencies.blockingLocator);
+	}
+
+	// The points a coin placed beside the head (out of the head's reach) brings in half a second; the head sprite and map atlases.
+	string CoinBesideTheHeadAndParts() {
+		Vector3 head = dragon.headT.position, c;
+		int col;
+		GameDependencies.holeMap.ClosestPointColumn(head, out c, out col);
+		GameDependencies.entityLocator.AddCoin(head.x + 90f, head.y + 60f, GameDependencies.holeMap.columns[col]);
+		int score = Score.instance.score;
+		Frames(15);
+		return (Score.instance.score - score) + " " + SpritePoolDragons.instance.pools.templateHead.id + " "
+			+ GameDependencies.dynamicMap.frames.name + " " + GameDependencies.borderCreatorSwitcher.frames.name;
+	}
+
+	[Fact]
+	public void ThePickedDragonAndLevelShapeTheRunOnlyTheBlueDragonsMagnetPullsACoin() {
+		Start(Bought + "\n");
+		Assert.Equal("0 dragonRedHead WallAtlas BorderAtlas", CoinBesideTheHeadAndParts());
+		Start(Bought + Picked + "\n");
+		Assert.Equal("10 dragonBlueHead WallAtlasLevel02 BorderAtlasLevel02", CoinBesideTheHeadAndParts());
 	}
 
 	[Fact]
