@@ -29,6 +29,7 @@ public class GameScene : MonoBehaviour {
 		Score s = Score.instance;
 		s.score = s.gameStars = s.goalsStars = 0;
 		s.distance = 0;
+		Destroy(scenePrefab);
 		scenePrefab = RunPrefab.Build(selectedDragonId, selectedLevelId);
 		scene = (GameObject)Instantiate(scenePrefab);
 		scene.SetActive(true);

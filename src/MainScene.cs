@@ -166,8 +166,6 @@ public static class MainScene {
 
 		GameScene gameScene = sys.AddComponent<GameScene>();
 		gameScene.menu = m;
-		// The run: built once here, cloned by GameScene.LoadMap for each run.
-		gameScene.scenePrefab = RunPrefab.Build();
 
 		Go("ApplicationHelper", null).AddComponent<ApplicationHelper>().fbLikeButton = m.fbLikeButton;
 	}

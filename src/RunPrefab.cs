@@ -8,7 +8,7 @@ using UnityEngine;
 // From the host: the HUD's buttons are `send PauseButton|WarpButton|SmartBombButton|BullRushButton|ReviveButton OnPressed`,
 // the pause windows' buttons `send HUD OnResume|OnOptions|OnExit|OnResumeOptions|OnExitOK|OnExitCANCEL`.
 public static class RunPrefab {
-	public static GameObject Build(string dragonId = "dragonRed", string levelId = "level01") {
+	public static GameObject Build(string dragonId, string levelId) {
 		GameObject root = new GameObject("Run");
 		root.SetActive(false);
 		Transform r = root.transform;
