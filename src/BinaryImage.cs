@@ -2,8 +2,8 @@ using UnityEngine;
 using System.IO;
 
 /// <summary>
-/// Writes values one after another into a byte buffer (Save puts it in a file) and reads them back
-/// in the same order from a TextAsset's bytes.
+/// Writes values one after another into a byte buffer (Save puts it in a file and empties it) and
+/// reads them back in the same order from a TextAsset's bytes.
 /// </summary>
 public class BinaryImage {
 	MemoryStream stream = new MemoryStream();
@@ -23,6 +23,7 @@ public class BinaryImage {
 	public void Save(string path) {
 		writer.Flush();
 		File.WriteAllBytes(path, stream.ToArray());
+		stream.SetLength(0);
 	}
 
 	public void Open(TextAsset asset) {

@@ -19,6 +19,7 @@ public class CamDrunk : MonoBehaviour
 		instance = this;
 		divTime = maxTime/divisions;
 		curr = transform.localPosition;
+		start = true;
 	}
 	
 	Vector2 vecPos = new Vector2();

@@ -38,8 +38,7 @@ public class Catalog {
 	public void FillAcordingToProgress() {
 		Progress.GetInstance();
 		foreach(Item item in items) {
-			Progress.Entry entry = Progress.instance.entries.Find(e => e.id == item.id);
-			int amount = (entry == null ? 0 : entry.amount) + (item.HasTags("preowned") ? 1 : 0);
+			int amount = Progress.instance.entries.FindAll(e => e.id == item.id).Count + (item.HasTags("preowned") ? 1 : 0);
 			item.level = Mathf.Clamp(amount, 0, item.levelMax);
 		}
 	}

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// How many of each item the player has bought (Add) less those spent (Use); kept in PlayerPrefs
-/// under its own key as "id:amount;id:amount".
+/// One entry of amount 1 for each item the player has bought (Add); spending one (Use) removes an
+/// entry of that id. Kept in PlayerPrefs under its own key as "id:amount;id:amount".
 /// </summary>
 public class Progress {
 	public enum AddType { Add, Use }
@@ -26,13 +26,14 @@ public class Progress {
 	}
 
 	public void Add(string id, AddType type) {
-		Entry entry = entries.Find(e => e.id == id);
-		if(entry == null) {
-			entry = new Entry();
-			entry.id = id;
-			entries.Add(entry);
+		if(type == AddType.Use) {
+			entries.Remove(entries.Find(e => e.id == id));
+			return;
 		}
-		entry.amount += type == AddType.Add ? 1 : -1;
+		Entry entry = new Entry();
+		entry.id = id;
+		entry.amount = 1;
+		entries.Add(entry);
 	}
 
 	public void Load() {

@@ -53,31 +53,4 @@ public class FeedbackTests {
 		Assert.False(feed.gameObject.activeSelf);
 		Assert.Equal(0, pools.pools[pools.id_impact].current);
 	}
-
-	[Fact]
-	public void CoinTrailReachesItsScrolledTargetAndCallsBack() {
-		Feedback feedback = NewFeedback();
-		new GameObject("Adds").AddComponent<AddsManager>();
-		GameObject prefab = new GameObject("TrailCoin");
-		prefab.SetActive(false);
-		prefab.AddComponent<TrailRenderer>();
-		feedback.feeds = new Feed[] { prefab.AddComponent<FeedTrailCoin>() };
-
-		FeedTrailCoin feed = feedback.Get(0, At(0, 0)) as FeedTrailCoin;
-		feed.FromPos = Vector3.zero;
-		feed.TargetPos = new Vector3(100, 200, 0);
-		feed.SetChain(null, true);
-		int calls = 0;
-		bool last = false;
-		feed.OnEndDelegate = (chain, f, l) => { calls++; last = l; };
-		GameDependencies.addsManager.Actualize(50);
-		Frames(8);
-		Assert.Equal(0, calls);
-		Frames(12);
-		Assert.Equal(1, calls);
-		Assert.True(last);
-		Assert.Equal(100f, feed.transform.position.x, 2);
-		Assert.Equal(150f, feed.transform.position.y, 2);
-		Assert.False(feed.gameObject.activeSelf);
-	}
 }

@@ -8,7 +8,8 @@ using Xunit;
 public class RunTests {
 	const string Play = MenuTests.Start + "send Menu OnMainPlay\nframes 30\nsend Menu OnSelectorPlay\nframes 100\n";
 	// Four consumables in stock and the tutorial done (the consumable buttons show).
-	const string Stocked = "s\tprogress\tconsumableBullRush:3;consumableWarp:3;consumableSmartBomb:3;consumableRevive:1\ns\tsaver\ttutorialActive=False\n";
+	const string Stocked = "s\tprogress\tconsumableBullRush:1;consumableBullRush:1;consumableBullRush:1;consumableWarp:1;consumableWarp:1;consumableWarp:1;"
+		+ "consumableSmartBomb:1;consumableSmartBomb:1;consumableSmartBomb:1;consumableRevive:1\ns\tsaver\ttutorialActive=False\n";
 
 	static string Save(string prefs) {
 		string save = HostRunner.NewSave();

@@ -1,12 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The standalone parts: the IK demo, calibration, trigger boxes, game events, quests, the binary image, the inventory,
-// the small effects.
+// The standalone parts: the IK demo, calibration, the small effects, the parts example (trigger boxes, game events, quests,
+// the binary image, the inventory, RK4, icons, mesh pool, camera sway, trails), the collision test.
 public class ToolTests {
 	[Fact]
 	public void IKChainStretchesTowardTheTouch() {
@@ -41,122 +39,22 @@ public class ToolTests {
 	}
 
 	[Fact]
-	public void TriggerBoxCallsGotInInsideAndGotOut() {
-		Engine.Reset();
-		TriggerAction trigger = new GameObject("Trigger").AddComponent<TriggerAction>();
-		trigger.transform.position = new Vector3(10, 0, 0);
-		trigger.transform.localScale = new Vector3(2, 1, 1);
-		trigger.size = new Vector3(2, 2, 2);
-		Receiver receiver = new GameObject("Receiver").AddComponent<Receiver>();
-		List<string> calls = new List<string>();
-		receiver.gotIn = () => calls.Add("in");
-		receiver.inside = () => calls.Add("inside");
-		receiver.gotOut = () => calls.Add("out");
-		trigger.receiver = new Receiver[] { receiver };
-		Transform t = new GameObject("Mover").transform;
-		// The scaled box spans x 8 (inside) to 12 (outside).
-		foreach(float x in new float[] { 7.9f, 8, 10, 11.9f, 12, 13 }) {
-			t.position = new Vector3(x, 0, 0);
-			trigger.Check(t);
-		}
-		Assert.Equal(new[] { "in", "inside", "inside", "out" }, calls);
-	}
-
-	class Countdown : GameCustomEvent {
-		public int starts, updates;
-		public Countdown(GameEventController controller, int score) : base(controller) { this.score = score; }
-		public override void StartEvent() { starts++; }
-		public override void Update() { if(++updates == 2) EndEvent(); }
-	}
-
-	[Fact]
-	public void GameEventsSortedByScoreAndStartedAsTheScorePasses() {
-		Engine.Reset();
-		Score score = new GameObject("Score").AddComponent<Score>();
-		GameObject go = new GameObject("Events");
-		go.SetActive(false);
-		GameEventController controller = go.AddComponent<GameEventController>();
-		controller.gameEventsDef = new TextAsset("GameEvents{GameEvent{score=\"300\" maxSpeed=\"9\"} GameEvent{score=\"100\" attackActive=\"true\"}}");
-		go.SetActive(true);
-		List<GameEventBase> events = ((GameEventParser)typeof(GameEventController).GetField("parser", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller)).eventsList;
-		Assert.Equal(new[] { 100, 300 }, events.ConvertAll(e => e.score));
-		Assert.True(((GameEvent)events[0]).attackActive && ((GameEvent)events[0]).attackActive_dirty);
-
-		Countdown custom = new Countdown(controller, 200), next = new Countdown(controller, 0);
-		custom.endGameEvent = next;
-		events.Insert(1, custom);
-		score.score = 150;
-		controller.Actualize();
-		Assert.Equal(0, custom.starts);
-		score.score = 250;
-		controller.Actualize();
-		Assert.True(custom.started);
-		controller.Actualize();
-		controller.Actualize();
-		// Updated until it ends, then its follow-up starts and it is not updated again.
-		Assert.Equal(new[] { 1, 2, 1 }, new[] { custom.starts, custom.updates, next.starts });
-		Assert.False(custom.started);
-	}
-
-	[Fact]
-	public void QuestsMatchErrandsAndActivateSequels() {
-		Adventure.instance = null;
-		Adventure.CreateInstance();
-		Adventure adventure = Adventure.instance;
-		Quest first = adventure.Add("q1", "First");
-		first.AddErrand("kill", "bird", "", 3, "Kill 3 birds");
-		Quest second = adventure.Add("q2", "Second");
-		second.AddErrand("coin", "", "", 1, "Take a coin");
-		second.SetParent("q1");
-		adventure.SetAsActive("q1");
-		adventure.Update("coin", "", "", 1);
-		adventure.Update("kill", "bat", "", 5);
-		adventure.Update("kill", "bird", "", 2);
-		Assert.False(first.done);
-		adventure.Update("kill", "", "", 1);
-		Assert.True(first.done);
-		Assert.Equal(0, second.errands[0].amountCurrent);
-		adventure.Update("coin", "", "", 1);
-		Assert.True(second.done);
-	}
-
-	[Fact]
-	public void BinaryExecutorSavesValuesInOrderAndLoadsThemBack() {
-		Engine.Reset();
-		BinaryExecutor executor = new GameObject("Binary").AddComponent<BinaryExecutor>();
-		executor.SendMessage("Save");
-		File.Copy(Path.Combine(Application.dataPath, "testBinary.bytes"), Path.Combine(Application.dataPath, "Resources", "testBinary.bytes"), true);
-		executor.asset = (TextAsset)Resources.Load("testBinary");
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		executor.SendMessage("Load");
-		Console.SetOut(console);
-		Assert.Equal("3.141\n255\n15\n65\nHola Mundo\n", output.ToString().Replace("\r", ""));
-	}
-
-	[Fact]
-	public void InventoryCountsEachProgressEntry() {
-		Progress.instance = null;
-		Progress.GetInstance();
-		Progress.instance.Add("dragonBlue", Progress.AddType.Add);
-		Progress.instance.Add("consumableWarp", Progress.AddType.Add);
-		Progress.instance.Add("consumableWarp", Progress.AddType.Add);
-		Progress.instance.entries.Add(new Progress.Entry { id = "null", amount = 1 });
-		Inventory.GetInstance();
-		Inventory.instance.Add("old");
-		Inventory.instance.FillAcordingToProgress();
-		Assert.Equal(new[] { 1, 1, 0, 0 }, new[] { Inventory.instance.Get("dragonBlue"), Inventory.instance.Get("consumableWarp"), Inventory.instance.Get("null"), Inventory.instance.Get("old") });
-	}
-
-	[Fact]
-	public void RK4IntegratesASpring() {
-		RK4Behavior rk4 = new RK4Behavior();
-		rk4.Acceleration = (ref Vector3 pos, ref Vector3 vel, float t, out Vector3 accel) => { accel = -pos; };
-		Vector3 p = new Vector3(1, 0, 0), v = Vector3.zero;
-		for(int i = 0; i < 100; i++) rk4.Integrate(i * 0.01f, 0.01f, ref p, ref v);
-		Assert.Equal(Math.Cos(1), p.x, 4);
-		Assert.Equal(-Math.Sin(1), v.x, 4);
+	public void PartsExampleShowsEachPartWorkAndTheInventoryOfTheGamesSaves() {
+		string save = HostRunner.NewSave();
+		File.WriteAllText(Path.Combine(save, "PlayerPrefs.txt"), "s\tsaver\ttutorialActive=False\n");
+		// Three Bull Rushes bought (100 stars and the first goal's 50), one spent in a run.
+		string buy = "send Menu OnBuyItem\nframes 5\n";
+		HostRunner.Run(MenuTests.Start + "send Menu OnMainShop\nframes 30\nsend Menu OnTabConsumables\nframes 5\n" + buy + buy + buy
+			+ "send Menu OnShopBack\nframes 30\nsend Menu OnMainPlay\nframes 30\nsend Menu OnSelectorPlay\nframes 100\nsend BullRushButton OnPressed\nframes 5\n", save);
+		string o = HostRunner.Run("frames 150\n", save, "PartsScene");
+		MenuTests.InOrder(o, "MeshPool: 3 frames; two quads got, the first released: 1 live, from (200.0, 0.0, 0.0) to (264.0, 128.0, 0.0)",
+			"score: 0\n", "score: 5000\n", "BinaryExecutor: saved 22 bytes\nBinaryExecutor: saved 22 bytes\n3.141\n255\n15\n65\nHola Mundo\n",
+			"Inventory: consumableBullRush 2 consumableWarp 0", "IconContainer: icons at (0.0, -30.0, 0.0) (260.0, -30.0, 0.0) (520.0, -30.0, 0.0), index 1\nwhat wave",
+			"Quests: Kill 3 birds 2/3, Take 2 coins 0/2\nQuests: Kill 3 birds 3/3 done, Take 2 coins 1/2\nTrigger: got in at x 9\n",
+			"Trigger: got out at x 11 after 7 checks inside", "FeedTrailCoin: reached (100.0, 150.0, 0.0) (target (100.0, 200.0, 0.0) scrolled), last True",
+			"RK4: a spring x'' = -x let go at x 1, after 1 s: x 0.5403 v -0.8415", "FeedTrail: flew to the dragon's head and on to its screen point, released at (250.0, 80.0, 0.0)",
+			"GameEvents: Actualize called each frame as the score rose to 6000", "CamDrunk: the camera sways ");
+		Assert.DoesNotContain("sways 0.000, 0.000", o);
 	}
 
 	[Fact]

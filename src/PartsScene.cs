@@ -1,0 +1,72 @@
+using UnityEngine;
+
+/// <summary>
+/// The example of the first-commit parts that no game scene creates or calls: a trigger box with its
+/// receiver, the game events, the binary image, the icon container, a mesh pool, a swaying camera and the
+/// two trails. PartsExample (last, so it starts after them) does their
+/// callers' part and logs what each reports. Built inactive so every inspector value is set before Awake.
+/// </summary>
+public class PartsScene {
+	public static void Load() {
+		GameObject root = new GameObject("Parts");
+		root.SetActive(false);
+		Transform r = root.transform;
+		Material walls = new Material(Shader.Find("Unlit/Transparent"));
+		walls.mainTexture = new Texture2D(256, 128);
+		TextAsset wallFrames = Resources.Load("Map/WallAtlas", typeof(TextAsset)) as TextAsset;
+
+		TriggerAction trigger = MainScene.Go("Trigger", r).AddComponent<TriggerAction>();
+		trigger.transform.position = new Vector3(10, 0, 0);
+		trigger.size = new Vector3(2, 2, 2);
+		trigger.receiver = new Receiver[] { MainScene.Go("Receiver", r).AddComponent<Receiver>() };
+
+		MainScene.Go("Score", r).AddComponent<Score>();
+		GameEventController events = MainScene.Go("GameEvents", r).AddComponent<GameEventController>();
+		events.gameEventsDef = Resources.Load("GameConfig/GameEvents", typeof(TextAsset)) as TextAsset;
+		BinaryExecutor binary = MainScene.Go("Binary", r).AddComponent<BinaryExecutor>();
+
+		IconContainer icons = MainScene.Go("Icons", r).AddComponent<IconContainer>();
+		icons.parent = MainScene.Go("IconRow", icons.transform).transform;
+		icons.draggableCamera = MainScene.Go("IconCamera", r).AddComponent<UIDraggableCamera>();
+		icons.elements = new IconElement[0];	// as Unity serializes the hidden array; OnEnable reads it
+		IconElement icon = Engine.Prefab(new GameObject("Icon")).AddComponent<IconElement>();
+		icon.icon = MainScene.Go("IconSprite", icon.transform).AddComponent<UISprite>();
+		icon.dragCamera = icon.gameObject.AddComponent<UIDragCamera>();
+		icons.elementOriginal = icon.gameObject;
+
+		MeshPool meshPool = MainScene.Go("MeshPool", r).AddComponent<MeshPool>();
+		meshPool.material = walls;
+		meshPool.frames = wallFrames;
+
+		// The camera over a 640 x 960 screen of world units; CamDrunk sways it around its rig.
+		GameObject rig = MainScene.Go("CameraRig", r);
+		rig.transform.position = new Vector3(0, 480, -10);
+		GameObject cam = MainScene.Go("MainCamera", rig.transform);
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>().orthographicSize = 480;
+		cam.AddComponent<CamDrunk>();
+
+		// The coin trail's target moves with the scroll AddsManager reports; the dragon the other trail
+		// flies to stays asleep (its Awake needs the whole run): only its head node is read.
+		MainScene.Go("Adds", r).AddComponent<AddsManager>();
+		GameObject dragon = MainScene.Go("Dragon", r);
+		dragon.SetActive(false);
+		DragonController sleeper = dragon.AddComponent<DragonController>();
+		sleeper.componentsT = new Transform[] { MainScene.Go("Head", dragon.transform).transform };
+		dragon.transform.position = new Vector3(100, 300, 0);
+		GameObject trail = Engine.Prefab(new GameObject("Trail"));
+		trail.AddComponent<TrailRenderer>();
+		GameObject coinTrail = Engine.Prefab(new GameObject("CoinTrail"));
+		coinTrail.AddComponent<TrailRenderer>();
+		MainScene.Go("Feedback", r).AddComponent<Feedback>().feeds = new Feed[] { trail.AddComponent<FeedTrail>(), coinTrail.AddComponent<FeedTrailCoin>() };
+
+		PartsExample example = MainScene.Go("PartsExample", r).AddComponent<PartsExample>();
+		example.trigger = trigger;
+		example.events = events;
+		example.binary = binary;
+		example.icons = icons;
+		example.meshPool = meshPool;
+		example.dragon = sleeper;
+		root.SetActive(true);
+	}
+}
