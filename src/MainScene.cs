@@ -15,6 +15,7 @@ public static class MainScene {
 		sys.AddComponent<Score>();
 		sys.AddComponent<SpritePoolMenu>();
 		sys.AddComponent<SwitcherPool>();
+		sys.AddComponent<IPhoneGameUtil>();
 
 		// The goals asset: quest i follows quest i-1; the task ids are those the code feeds.
 		GoalsManager goals = ScriptableObject.CreateInstance<GoalsManager>();

@@ -5,7 +5,8 @@ using UnityEngine;
 /// PartsScene's callers' part, logging what each part reports: it moves a point through the trigger box,
 /// raises the score past the game events, feeds quest updates, saves the binary image twice and loads it,
 /// fills the inventory from the saved progress, integrates a spring, fills the icon container, gets and
-/// releases mesh pool quads, starts the trails, and tells where the swaying camera is after 150 frames.
+/// releases mesh pool quads, starts the trails, animates a switcher over a TileSet for nine frames, and
+/// tells where the swaying camera is after 150 frames.
 /// </summary>
 public class PartsExample : MonoBehaviour {
 	public TriggerAction trigger;
@@ -13,7 +14,10 @@ public class PartsExample : MonoBehaviour {
 	public BinaryExecutor binary;
 	public IconContainer icons;
 	public MeshPool meshPool;
+	public SwitcherPoolAnim switcherAnims;
 	public DragonController dragon;
+	public Material tileMaterial;
+	public TextAsset tileFrames;
 
 	int frame;
 	int insideChecks;
@@ -22,6 +26,10 @@ public class PartsExample : MonoBehaviour {
 	RK4Behavior rk4 = new RK4Behavior();
 	Vector3 bodyPos = new Vector3(1, 0, 0), bodyVel;
 	Feed trail;
+	TileSet tileSet = new TileSet();
+	SwitcherPool.Switcher switcher;
+	SwitcherMeshAnim anim;
+	string shown = "";
 
 	void Awake() {
 		meshPool.onFramesLoadedDel = OnFramesLoaded;
@@ -83,6 +91,12 @@ public class PartsExample : MonoBehaviour {
 		coin.SetChain(null, true);
 		coin.OnEndDelegate = (chain, feed, last) => Debug.Log("FeedTrailCoin: reached " + feed.transform.position + " (target " + feed.OriginalTPos + " scrolled), last " + last);
 		GameDependencies.addsManager.Actualize(50);
+
+		tileSet.Create("walls", tileMaterial, tileFrames);
+		switcherAnims.Create(tileSet);
+		switcher = SwitcherPool.instance.Get();
+		switcher.transform.position = new Vector3(0, 600, 0);
+		anim = switcherAnims.AddAnim(switcher, "wallCycle");
 	}
 
 	void OnFramesLoaded() {
@@ -116,6 +130,14 @@ public class PartsExample : MonoBehaviour {
 		if(trail != null && !trail.gameObject.activeSelf) {
 			Debug.Log("FeedTrail: flew to the dragon's head and on to its screen point, released at " + trail.transform.position);
 			trail = null;
+		}
+		if(frame <= 9) {
+			shown += System.Array.FindIndex(tileSet.tiles, t => t.mesh == switcher.filter.sharedMesh) + " ";
+			if(frame == 9) {
+				switcherAnims.ReleaseAnim(anim);
+				SwitcherPool.instance.Release(switcher);
+				Debug.Log("SwitcherPoolAnim: the switcher showed tiles " + shown + "then was released to " + switcher.transform.position + ", mesh " + (switcher.filter.sharedMesh == null ? "none" : "kept"));
+			}
 		}
 		if(frame == 150) {
 			Vector3 p = CamDrunk.instance.transform.localPosition;

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The example of the first-commit parts that no game scene creates or calls: a trigger box with its
-/// receiver, the game events, the binary image, the icon container, a mesh pool, a swaying camera and the
-/// two trails. PartsExample (last, so it starts after them) does their
+/// receiver, the game events, the binary image, the icon container, a mesh pool, a swaying camera, the
+/// two trails and the switcher animations. PartsExample (last, so it starts after them) does their
 /// callers' part and logs what each reports. Built inactive so every inspector value is set before Awake.
 /// </summary>
 public class PartsScene {
@@ -60,13 +60,21 @@ public class PartsScene {
 		coinTrail.AddComponent<TrailRenderer>();
 		MainScene.Go("Feedback", r).AddComponent<Feedback>().feeds = new Feed[] { trail.AddComponent<FeedTrail>(), coinTrail.AddComponent<FeedTrailCoin>() };
 
+		GameObject switchers = MainScene.Go("Switchers", r);
+		switchers.AddComponent<SwitcherPool>().size = 4;
+		SwitcherPoolAnim anims = switchers.AddComponent<SwitcherPoolAnim>();
+		anims.animDefinitions = Resources.Load("Map/WallAnims", typeof(TextAsset)) as TextAsset;
+
 		PartsExample example = MainScene.Go("PartsExample", r).AddComponent<PartsExample>();
 		example.trigger = trigger;
 		example.events = events;
 		example.binary = binary;
 		example.icons = icons;
 		example.meshPool = meshPool;
+		example.switcherAnims = anims;
 		example.dragon = sleeper;
+		example.tileMaterial = walls;
+		example.tileFrames = wallFrames;
 		root.SetActive(true);
 	}
 }

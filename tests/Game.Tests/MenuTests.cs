@@ -85,4 +85,15 @@ public class MenuTests {
 		o = HostRunner.Run(Start + "send Menu OnGoals\nframes 30\nshow\n", save);
 		InOrder(o, "current: goalUseBullRush", "label GoalLine(Clone): [00ff00]Buy a Bull Rush in the shop[-]\nlabel GoalLine(Clone): Use Bull Rush 3 times 0/3");
 	}
+
+	// The device setup (IPhoneGameUtil) is done as the scene loads; the menu's Start later gives the sleep
+	// timeout back to the system.
+	[Fact]
+	public void DeviceSetUpWhenTheSceneLoads() {
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.persistentDataPath = HostRunner.NewSave();
+		Host.LoadScene("MainScene");
+		Assert.Equal(60, UnityEngine.Application.targetFrameRate);
+		Assert.Equal(0, UnityEngine.Screen.sleepTimeout);
+	}
 }
