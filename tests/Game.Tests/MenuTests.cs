@@ -89,4 +89,15 @@ public class MenuTests {
 		o = HostRunner.Run(Start + "send Menu OnGoals\nframes 30\nshow\n", save);
 		InOrder(o, "current: goalBuyDragon", "label GoalLine(Clone): [00ff00]Buy a Bull Rush in the shop[-]\nlabel GoalLine(Clone): [00ff00]Use a Bull Rush in a run[-]\nlabel GoalLine(Clone): Buy the blue dragon 0/1");
 	}
+
+	// The device setup (IPhoneGameUtil) is done as the scene loads; the menu's Start later gives the sleep
+	// timeout back to the system.
+	[Fact]
+	public void DeviceSetUpWhenTheSceneLoads() {
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.persistentDataPath = HostRunner.NewSave();
+		Host.LoadScene("MainScene");
+		Assert.Equal(60, UnityEngine.Application.targetFrameRate);
+		Assert.Equal(0, UnityEngine.Screen.sleepTimeout);
+	}
 }

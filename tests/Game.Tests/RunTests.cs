@@ -8,7 +8,8 @@ using Xunit;
 public class RunTests {
 	const string Play = MenuTests.Start + "send Menu OnMainPlay\nframes 30\nsend Menu OnSelectorPlay\nframes 100\n";
 	// Four consumables in stock and the tutorial done (the consumable buttons show).
-	const string Stocked = "s\tprogress\tconsumableBullRush:3;consumableWarp:3;consumableSmartBomb:3;consumableRevive:1\ns\tsaver\ttutorialActive=False\n";
+	const string Stocked = "s\tprogress\tconsumableBullRush:1;consumableBullRush:1;consumableBullRush:1;consumableWarp:1;consumableWarp:1;consumableWarp:1;"
+		+ "consumableSmartBomb:1;consumableSmartBomb:1;consumableSmartBomb:1;consumableRevive:1\ns\tsaver\ttutorialActive=False\n";
 	// The blue dragon and the second level bought; Picked adds the carousel picks of both (index 1).
 	const string Bought = "s\tprogress\tdragonBlue:1;level02:1\ns\tsaver\ttutorialActive=False";
 	const string Picked = "&indexDragon=1&indexLevel=1";
