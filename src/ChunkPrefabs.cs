@@ -21,7 +21,12 @@ public static class ChunkPrefabs {
 		ChunkProgressionStep hard = Step(1500, 440, 40, 360, new float[] { 1, 2, 1 }, fork, new RandomChunkDefinition[] { mixed, chain }, 2, 1);
 		hard.automaticCoinsPattern = coins;
 		pre.progress.Add(hard);
-		pre.warpStep = Step(0, 800, 800, 400, new float[] { 1, 0, 0 }, null, new RandomChunkDefinition[] { Warp() }, 1);
+		// The warp's path comes at once or, while a pattern holds the custom locator, as soon as it lets go.
+		MapChunkEditor warp = Warp();
+		pre.warpStep = Step(0, 800, 800, 400, new float[] { 1, 0, 0 }, warp, new RandomChunkDefinition[0]);
+		pre.warpStep.preChunk.chunk = warp;
+		pre.warpStep.customGlobalChance = 1f;
+		pre.warpStep.customTimeCheck = 0.1f;
 		return Done(go);
 	}
 
@@ -79,10 +84,20 @@ public static class ChunkPrefabs {
 		return RandomChunk(go, 10);
 	}
 
-	static RandomChunkDefinition Warp() {
+	/// <summary>
+	/// One straight path at x 0, where StartWarp holds the dragon, with the warp finishers on it: the warp
+	/// ends with the dragon in the path, which runs on after control comes back.
+	/// </summary>
+	static MapChunkEditor Warp() {
 		GameObject go = Root("ChunkWarp");
-		for (int i = 0; i < 5; i++) Ent<Editor_WarpFinisher>(go, 0, 200 * i);
-		return RandomChunk(go, 10);
+		MapChunkEditor ed = go.AddComponent<MapChunkEditor>();
+		ed.intermediateSteps = 2;
+		ed.steps.Add(MapStep(new int[] { 1, 0, 0, 0 }, new int[] { 300, 0, 0, 0 }, null, 25));
+		GameObject c = Root("ChunkWarp0");
+		for (int i = 0; i < 5; i++) Ent<Editor_WarpFinisher>(c, 0, 200 * i);
+		c.AddComponent<CustomChunkDefinition>().pathId = 0;
+		ed.chunks = new List<CustomChunkDefinition> { Done(c).GetComponent<CustomChunkDefinition>() };
+		return Done(go).GetComponent<MapChunkEditor>();
 	}
 
 	static CoinPatternChunkDefinition CoinPattern() {

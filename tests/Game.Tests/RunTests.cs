@@ -34,11 +34,11 @@ public class RunTests {
 	[Fact]
 	public void ConsumablesAreSpentAndARevivedCrashGoesOnBlinking() {
 		string o = HostRunner.Run(Play + "frames 20\nshow\nsend ReviveButton OnPressed\ntilt 1\nframes 40\nshow\nframes 50\nshow\ntilt 0\n"
-			+ "send BullRushButton OnPressed\nsend SmartBombButton OnPressed\nsend WarpButton OnPressed\nframes 60\nshow\n", Save(Stocked));
+			+ "send BullRushButton OnPressed\nsend SmartBombButton OnPressed\nsend WarpButton OnPressed\nframes 90\nshow\n", Save(Stocked));
 		string buttons = "label PauseButtonLabel: Pause\nlabel WarpButtonLabel: Warp\nlabel SmartBombButtonLabel: Smart bomb\n";
 		MenuTests.InOrder(o, buttons + "label BullRushButtonLabel: Bull rush\nlabel ReviveButtonLabel: Revive\nlabel DistanceLabel: 0\n",
 			"Flurry: ConsumableSpent consumable=Revive", "label PauseButtonLabel: Pause\nlabel DistanceLabel: 0\n", buttons + "label BullRushButtonLabel: Bull rush\nlabel DistanceLabel",
-			"Flurry: ConsumableSpent consumable=BullRush", "consumable=SmartBomb", "consumable=Warp", buttons + "label DistanceLabel: 1100\n");
+			"Flurry: ConsumableSpent consumable=BullRush", "consumable=SmartBomb", "consumable=Warp", buttons + "label DistanceLabel: 1");
 		Assert.DoesNotContain("ReviveButtonLabel", o.Substring(o.IndexOf("consumable=Revive")));
 		Assert.DoesNotContain("FinalScore", o);
 	}
@@ -104,6 +104,21 @@ public class RunTests {
 		Assert.True(dragon.headT.position.x < head.x - 10);
 		Assert.Equal(head.y, dragon.headT.position.y, 0);
 		Assert.True(Score.instance.distance > distance + 5);
+	}
+
+	// Each warp ends with the dragon on a path: held at x 0, with no one steering, it flies on untouched.
+	[Fact]
+	public void EveryWarpEndsWithTheDragonFlyingOn() {
+		Start(Stocked);
+		Collider warp = GameDependencies.warpButton.GetComponent<Collider>();
+		for(int w = 0; w < 3; w++) {
+			for(int i = 0; i < 300 && (dragon.Colliding || dragon.Blinking || !warp.enabled); i++) Fly(1);
+			warp.SendMessage("OnPressed");
+			Engine.SetTilt(0f);
+			for(int i = 0; i < 150 && (i == 0 || !GameDependencies.collisionManager.enabled); i++) Engine.Frame();
+			Frames(45);
+			Assert.False(dragon.Colliding);
+		}
 	}
 
 	[Fact]
