@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The options window's sliders and tutorial checkbox: applies a change at once and keeps it in the saves.
+/// The options window's sliders and tutorial checkbox, in the menu and in the run: applies a change at once
+/// (a new sensibility to the run's dragon) and keeps it in the saves.
 /// </summary>
 public class OptionsController : MonoBehaviour {
 
@@ -25,6 +26,7 @@ public class OptionsController : MonoBehaviour {
 
 	void OnSensibilityChange(float value) {
 		Options.sensibility = value;
+		if(GameDependencies.dragon != null) GameDependencies.dragon.SetSensibility();
 		Keep("sensibility", value.ToString());
 	}
 

@@ -4,7 +4,8 @@ using UnityEngine;
 // instantiates and activates it, so every object registers itself in GameDependencies in its Awake. Children come in
 // Start order: the dragon starts (building the entity pools) before the chunk locators place their first entities.
 // From the host: the HUD's buttons are `send PauseButton|WarpButton|SmartBombButton|BullRushButton|ReviveButton OnPressed`,
-// the pause windows' buttons `send HUD OnResume|OnOptions|OnExit|OnResumeOptions|OnExitOK|OnExitCANCEL`.
+// the pause windows' buttons `send HUD OnResume|OnOptions|OnExit|OnResumeOptions|OnExitOK|OnExitCANCEL`, the options
+// `send InGameOptions OnSoundChange|OnMusicChange|OnSensibilityChange|OnTutorialChange VALUE` as in the menu's MainOptions.
 public static class RunPrefab {
 	public static GameObject Build() {
 		GameObject root = new GameObject("Run");
@@ -126,6 +127,7 @@ public static class RunPrefab {
 		hud.wManager = hud.uiRoot.AddComponent<WindowManager>();
 		hud.inGameMenuGO = Win("InGamePause", hud.uiRoot.transform, "Paused", "Resume", "Options", "Exit");
 		hud.inGameOptions = Win("InGameOptions", hud.uiRoot.transform, "Options", "Back");
+		hud.inGameOptions.gameObject.AddComponent<OptionsController>().label = MainScene.Label("InGameOptionsValues", hud.inGameOptions.transform, "");
 		hud.inGameExit = Win("InGameExit", hud.uiRoot.transform, "Exit to the menu?", "OK", "Cancel");
 	}
 

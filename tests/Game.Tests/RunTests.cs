@@ -104,6 +104,19 @@ public class RunTests {
 		Assert.True(dragon.headT.position.x < head.x - 10);
 		Assert.Equal(head.y, dragon.headT.position.y, 0);
 		Assert.True(Score.instance.distance > distance + 5);
+
+		// A sensibility of 0 set in the run's options reaches the dragon: the same tilt hardly steers.
+		GameObject.Find("PauseButton").SendMessage("OnPressed");
+		Frames(20);
+		GameObject.Find("HUD").SendMessage("OnOptions");
+		Frames(20);
+		GameObject.Find("InGameOptions").SendMessage("OnSensibilityChange", 0f);
+		GameObject.Find("HUD").SendMessage("OnResumeOptions");
+		Engine.SetTilt(0.1f);
+		Frames(10);
+		head = dragon.headT.position;
+		Frames(15);
+		Assert.True(Mathf.Abs(dragon.headT.position.x - head.x) < 10);
 	}
 
 	// Each warp ends with the dragon on a path: held at x 0, with no one steering, it flies on untouched.
