@@ -121,7 +121,7 @@ public static class ChunkPrefabs {
 		ed.chunks = new List<CustomChunkDefinition>();
 		GameObject[] c = new GameObject[HoleMap.maxPaths];
 		for (int i = 0; i < c.Length; i++) c[i] = Root("ChunkFork" + i);
-		Ent<Editor_Text>(c[1], -200, 0).text = "Pick a side";
+		Ent<Editor_Text>(c[1], -200, 200).text = "Pick a side";
 		for (int i = 0; i < 3; i++) {
 			Ent<Editor_Coin>(c[1], -200, 300 + 100 * i);
 			Ent<Editor_Coin>(c[0], -350, 1100 + 100 * i);
