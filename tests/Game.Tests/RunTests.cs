@@ -147,9 +147,9 @@ public class RunTests {
 	[Fact]
 	public void EveryWarpEndsWithTheDragonFlyingOn() {
 		Start(Stocked);
-		Collider warp = GameDependencies.warpButton.GetComponent<Collider>();
+		WarpButton warp = GameDependencies.warpButton;
 		for(int w = 0; w < 3; w++) {
-			for(int i = 0; i < 300 && (dragon.Colliding || dragon.Blinking || !warp.enabled); i++) Fly(1);
+			for(int i = 0; i < 300 && (dragon.Colliding || dragon.Blinking || !warp.transform.GetChild(0).gameObject.activeSelf); i++) Fly(1);
 			warp.SendMessage("OnPressed");
 			Engine.SetTilt(0f);
 			for(int i = 0; i < 150 && (i == 0 || !GameDependencies.collisionManager.enabled); i++) Engine.Frame();
