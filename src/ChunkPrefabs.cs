@@ -153,9 +153,8 @@ public static class ChunkPrefabs {
 		GameObject go = Root("EditorMap");
 		go.AddComponent<HoleMap>();
 		DynamicMap dm = go.AddComponent<DynamicMap>();
-		dm.material = new Material(Shader.Find("Unlit/Transparent"));
-		dm.material.mainTexture = new Texture2D(256, 128);
-		dm.frames = Resources.Load("Map/WallAtlas", typeof(TextAsset)) as TextAsset;
+		dm.material = RunPrefab.Mat(256, 128);
+		dm.frames = RunPrefab.Text("Map/WallAtlas");
 		go.AddComponent<MapPre>();
 		return Done(go);
 	}

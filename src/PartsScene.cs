@@ -11,9 +11,8 @@ public class PartsScene {
 		GameObject root = new GameObject("Parts");
 		root.SetActive(false);
 		Transform r = root.transform;
-		Material walls = new Material(Shader.Find("Unlit/Transparent"));
-		walls.mainTexture = new Texture2D(256, 128);
-		TextAsset wallFrames = Resources.Load("Map/WallAtlas", typeof(TextAsset)) as TextAsset;
+		Material walls = RunPrefab.Mat(256, 128);
+		TextAsset wallFrames = RunPrefab.Text("Map/WallAtlas");
 
 		TriggerAction trigger = MainScene.Go("Trigger", r).AddComponent<TriggerAction>();
 		trigger.transform.position = new Vector3(10, 0, 0);
@@ -22,7 +21,7 @@ public class PartsScene {
 
 		MainScene.Go("Score", r).AddComponent<Score>();
 		GameEventController events = MainScene.Go("GameEvents", r).AddComponent<GameEventController>();
-		events.gameEventsDef = Resources.Load("GameConfig/GameEvents", typeof(TextAsset)) as TextAsset;
+		events.gameEventsDef = RunPrefab.Text("GameConfig/GameEvents");
 		BinaryExecutor binary = MainScene.Go("Binary", r).AddComponent<BinaryExecutor>();
 
 		IconContainer icons = MainScene.Go("Icons", r).AddComponent<IconContainer>();
@@ -63,7 +62,7 @@ public class PartsScene {
 		GameObject switchers = MainScene.Go("Switchers", r);
 		switchers.AddComponent<SwitcherPool>().size = 4;
 		SwitcherPoolAnim anims = switchers.AddComponent<SwitcherPoolAnim>();
-		anims.animDefinitions = Resources.Load("Map/WallAnims", typeof(TextAsset)) as TextAsset;
+		anims.animDefinitions = RunPrefab.Text("Map/WallAnims");
 
 		PartsExample example = MainScene.Go("PartsExample", r).AddComponent<PartsExample>();
 		example.trigger = trigger;

@@ -172,13 +172,13 @@ public static class RunPrefab {
 		go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
 	}
 
-	static Material Mat(int w, int h) {
+	internal static Material Mat(int w, int h) {
 		Material m = new Material(Shader.Find("Unlit/Transparent"));
 		m.mainTexture = new Texture2D(w, h);
 		return m;
 	}
 
-	static TextAsset Text(string path) {
+	internal static TextAsset Text(string path) {
 		return Resources.Load(path, typeof(TextAsset)) as TextAsset;
 	}
 }
