@@ -5,8 +5,8 @@ using UnityEngine;
 /// PartsScene's callers' part, logging what each part reports: it moves a point through the trigger box,
 /// raises the score past the game events, feeds quest updates, saves the binary image twice and loads it,
 /// fills the inventory from the saved progress, integrates a spring, fills the icon container, gets and
-/// releases mesh pool quads, starts the trails, animates a switcher over a TileSet for nine frames, and
-/// tells where the swaying camera is after 150 frames.
+/// releases mesh pool quads, starts the trails and the three other feeds, animates a switcher over a
+/// TileSet for nine frames, and tells where the swaying camera is after 150 frames.
 /// </summary>
 public class PartsExample : MonoBehaviour {
 	public TriggerAction trigger;
@@ -25,7 +25,12 @@ public class PartsExample : MonoBehaviour {
 	Quest hunt, coins;
 	RK4Behavior rk4 = new RK4Behavior();
 	Vector3 bodyPos = new Vector3(1, 0, 0), bodyVel;
-	Feed trail;
+	Feed trail, revive, follow, rise;
+	Sprite reviveSprite, followSprite;
+	GUITexture riseTexture;
+	Vector3 reviveFrom, reviveTo, followFrom, followTo, riseFrom, riseTo;
+	int reviveDrops;
+	float riseAlpha;
 	TileSet tileSet = new TileSet();
 	SwitcherPool.Switcher switcher;
 	SwitcherMeshAnim anim;
@@ -92,6 +97,18 @@ public class PartsExample : MonoBehaviour {
 		coin.OnEndDelegate = (chain, feed, last) => Debug.Log("FeedTrailCoin: reached " + feed.transform.position + " (target " + feed.OriginalTPos + " scrolled), last " + last);
 		GameDependencies.addsManager.Actualize(50);
 
+		revive = Feedback.instance.Get(2, new Feedback.Frame());
+		reviveSprite = SpritePoolGame.instance.pools.pools[SpritePoolGame.instance.pools.id_HorMoveEnemy].poolItems[0];
+		reviveFrom = reviveSprite.position;
+		follow = Feedback.instance.Get(3, new Feedback.Frame());
+		followSprite = SpritePoolGame.instance.pools.pools[SpritePoolGame.instance.pools.id_acquireFX].poolItems[0];
+		followFrom = followSprite.position;
+		Feedback.Frame above = new Feedback.Frame();
+		above.position = new Vector3(0, 600, 0);
+		rise = Feedback.instance.Get(4, above);
+		riseTexture = FindObjectOfType(typeof(GUITexture)) as GUITexture;
+		riseFrom = riseTexture.transform.position;
+
 		tileSet.Create("walls", tileMaterial, tileFrames);
 		switcherAnims.Create(tileSet);
 		switcher = SwitcherPool.instance.Get();
@@ -131,6 +148,35 @@ public class PartsExample : MonoBehaviour {
 			Debug.Log("FeedTrail: flew to the dragon's head and on to its screen point, released at " + trail.transform.position);
 			trail = null;
 		}
+		if(revive != null) {
+			if(revive.gameObject.activeSelf) {
+				if(reviveDrops == 0 && reviveSprite.position != reviveFrom) reviveDrops = frame - 1;
+				reviveTo = reviveSprite.position;
+			}
+			else {
+				Debug.Log("FeedSpriteScreenRevive: the sprite docked at " + reviveFrom + " began to drop at frame " + reviveDrops + ", eased down to " + reviveTo + ", released at frame " + (frame - 1));
+				revive = null;
+			}
+		}
+		if(follow != null) {
+			if(follow.gameObject.activeSelf) {
+				followTo = followSprite.position;
+			}
+			else {
+				Debug.Log("FeedSpriteTr: the sprite followed Point from " + followFrom + " to " + followTo + ", released at frame " + (frame - 1));
+				follow = null;
+			}
+		}
+		if(rise != null) {
+			if(rise.gameObject.activeSelf) {
+				riseTo = riseTexture.transform.position;
+				riseAlpha = Mathf.Max(riseAlpha, riseTexture.color.a);
+			}
+			else {
+				Debug.Log("FeedTextINT: the text rose in the viewport from " + Viewport(riseFrom) + " to " + Viewport(riseTo) + ", alpha up to " + riseAlpha.ToString("F3") + ", then parked at " + riseTexture.transform.position + " with alpha " + riseTexture.color.a + " at frame " + (frame - 1));
+				rise = null;
+			}
+		}
 		if(frame <= 9) {
 			shown += System.Array.FindIndex(tileSet.tiles, t => t.mesh == switcher.filter.sharedMesh) + " ";
 			if(frame == 9) {
@@ -143,6 +189,10 @@ public class PartsExample : MonoBehaviour {
 			Vector3 p = CamDrunk.instance.transform.localPosition;
 			Debug.Log("CamDrunk: the camera sways " + p.x.ToString("F3") + ", " + p.y.ToString("F3") + " from its rig");
 		}
+	}
+
+	static string Viewport(Vector3 p) {
+		return "(" + p.x.ToString("F3") + ", " + p.y.ToString("F3") + ")";
 	}
 
 	static string State(Quest quest) {

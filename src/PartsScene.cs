@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The example of the first-commit parts that no game scene creates or calls: a trigger box with its
 /// receiver, the game events, the binary image, the icon container, a mesh pool, a swaying camera, the
-/// two trails and the switcher animations. PartsExample (last, so it starts after them) does their
+/// two trails, three more feeds (a screen sprite that drops, a sprite that follows an object, a rising
+/// text) and the switcher animations. PartsExample (last, so it starts after them) does their
 /// callers' part and logs what each reports. Built inactive so every inspector value is set before Awake.
 /// </summary>
 public class PartsScene {
@@ -37,10 +38,11 @@ public class PartsScene {
 		meshPool.material = walls;
 		meshPool.frames = wallFrames;
 
-		// The camera over a 640 x 960 screen of world units; CamDrunk sways it around its rig.
+		// The camera over a 640 x 960 screen of world units, on its rig (placed with it) from the start, as the
+		// feeds that begin in PartsExample's Start read it; CamDrunk sways it around its rig.
 		GameObject rig = MainScene.Go("CameraRig", r);
-		rig.transform.position = new Vector3(0, 480, -10);
 		GameObject cam = MainScene.Go("MainCamera", rig.transform);
+		rig.transform.position = new Vector3(0, 480, -10);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>().orthographicSize = 480;
 		cam.AddComponent<CamDrunk>();
@@ -57,7 +59,28 @@ public class PartsScene {
 		trail.AddComponent<TrailRenderer>();
 		GameObject coinTrail = Engine.Prefab(new GameObject("CoinTrail"));
 		coinTrail.AddComponent<TrailRenderer>();
-		MainScene.Go("Feedback", r).AddComponent<Feedback>().feeds = new Feed[] { trail.AddComponent<FeedTrail>(), coinTrail.AddComponent<FeedTrailCoin>() };
+		// The two sprite feeds draw from the game's sprite pools. The revive one's sprite goes when its anim
+		// ends: horMoveEnemy's (64 frames, 2.6 s) outlasts its wait and drop, the revive anim (12) does not.
+		// The other follows the point PartsExample moves through the trigger box.
+		MainScene.Go("SpritePools", r).AddComponent<SpritePoolGame>();
+		FeedSpriteScreenRevive revive = Engine.Prefab(new GameObject("Revive")).AddComponent<FeedSpriteScreenRevive>();
+		revive.spriteTemplateId = "horMoveEnemy";
+		revive.animationId = "anim";
+		revive.poolId = "horMoveEnemy";
+		revive.zPos = -250;
+		revive.cameraOffset = new Vector2(0, 200);
+		FeedSpriteTr follow = Engine.Prefab(new GameObject("SpriteTr")).AddComponent<FeedSpriteTr>();
+		follow.spriteTemplateId = "acquireFX";
+		follow.animationId = "anim";
+		follow.poolId = "acquireFX";
+		follow.zPos = -250;
+		follow.GOName = "Point";
+		follow.offset = new Vector2(0, 50);
+		GameObject text = Engine.Prefab(new GameObject("TextINTTexture"));
+		text.AddComponent<GUITexture>();
+		FeedTextINT rise = Engine.Prefab(new GameObject("TextINT")).AddComponent<FeedTextINT>();
+		rise.prefab = text.transform;
+		MainScene.Go("Feedback", r).AddComponent<Feedback>().feeds = new Feed[] { trail.AddComponent<FeedTrail>(), coinTrail.AddComponent<FeedTrailCoin>(), revive, follow, rise };
 
 		GameObject switchers = MainScene.Go("Switchers", r);
 		switchers.AddComponent<SwitcherPool>().size = 4;

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The standalone parts: the IK demo, calibration, the small effects, the parts example (trigger boxes, game events, quests,
-// the binary image, the inventory, RK4, icons, mesh pool, camera sway, trails, switcher animations), the collision test.
+// the binary image, the inventory, RK4, icons, mesh pool, camera sway, trails and feeds, switcher animations), the collision test.
 public class ToolTests {
 	[Fact]
 	public void IKChainStretchesTowardTheTouch() {
@@ -52,9 +52,13 @@ public class ToolTests {
 			"Inventory: consumableBullRush 2 consumableWarp 0", "IconContainer: icons at (0.0, -30.0, 0.0) (260.0, -30.0, 0.0) (520.0, -30.0, 0.0), index 1\nwhat wave",
 			"Quests: Kill 3 birds 2/3, Take 2 coins 0/2\nQuests: Kill 3 birds 3/3 done, Take 2 coins 1/2\nTrigger: got in at x 9\n",
 			"SwitcherPoolAnim: the switcher showed tiles 0 0 1 1 1 2 2 2 0 then was released to (10000.0, 10000.0, 10000.0), mesh none",
-			"Trigger: got out at x 11 after 7 checks inside", "FeedTrailCoin: reached (100.0, 150.0, 0.0) (target (100.0, 200.0, 0.0) scrolled), last True",
+			"FeedSpriteTr: the sprite followed Point from (0.0, 50.0, -250.0) to (10.2, 50.0, -250.0), released at frame 10",
+			"Trigger: got out at x 11 after 7 checks inside",
+			"FeedTextINT: the text rose in the viewport from (0.500, 0.625) to (0.500, 0.698), alpha up to 0.933, then parked at (-1.0, -1.0, 0.0) with alpha 0 at frame 16",
+			"FeedTrailCoin: reached (100.0, 150.0, 0.0) (target (100.0, 200.0, 0.0) scrolled), last True",
 			"RK4: a spring x'' = -x let go at x 1, after 1 s: x 0.5403 v -0.8415", "FeedTrail: flew to the dragon's head and on to its screen point, released at (250.0, 80.0, 0.0)",
-			"GameEvents: Actualize called each frame as the score rose to 6000", "CamDrunk: the camera sways ");
+			"GameEvents: Actualize called each frame as the score rose to 6000",
+			"FeedSpriteScreenRevive: the sprite docked at (0.0, 680.0, -250.0) began to drop at frame 48, eased down to (0.0, 180.0, -250.0), released at frame 80", "CamDrunk: the camera sways ");
 		Assert.DoesNotContain("sways 0.000, 0.000", o);
 	}
 
