@@ -4,11 +4,16 @@ using System.Collections.Generic;
 /// <summary>
 /// Places the game's entities: takes them from the EntityPools, copies the chunk editor's values
 /// into them and hands them to the EntityManager. Also spawns the coin chains (ChainManager), the
-/// automatic coin pattern and the loot of killed enemies.
+/// automatic coin pattern, the loot of killed enemies and the coin fest of a bonus orb.
 /// </summary>
 public class EntityLocator : MonoBehaviour
 {
 	public ChainManager chainManager;
+	/// <summary>
+	/// A coin fest: how many coins, the last one big, and the gap between them up the path.
+	/// </summary>
+	public int coinFestCoins;
+	public float coinFestGap;
 
 	EntityManager mngr;
 	EntityPools pools;
@@ -144,6 +149,26 @@ public class EntityLocator : MonoBehaviour
 		Vector3 pos = coin.Entity.position;
 		pending.Add(delegate(float dy) {
 			AddRandomBonusOrb_ChainCompleted(pos.x, pos.y - dy, 0, 100, chain.column, null);
+		});
+	}
+
+	/// <summary>
+	/// The coin fest of a picked bonus orb: its coins up the orb's column from where it was, in the
+	/// hole's centre where it is open.
+	/// </summary>
+	public void AddCoinFest(Entity orb)
+	{
+		Vector3 pos = orb.position;
+		SpacerPosition spacer = new SpacerPosition();
+		spacer.SetColumn(orb.column);
+		pending.Add(delegate(float dy) {
+			for (int i = 1; i <= coinFestCoins; i++) {
+				spacer.yPos = pos.y - dy + i * coinFestGap;
+				HoleInfo hInfo = spacer.GetHoleInfo();
+				if (hInfo.activeCenter) {
+					Add(i < coinFestCoins ? PoolType.COIN_FEST_COIN : PoolType.COIN_FEST_COIN_BIG, hInfo.center.x, hInfo.center.y, hInfo.column, null);
+				}
+			}
 		});
 	}
 

@@ -12,5 +12,6 @@ public static class FeedIndexer
 	public const int indexBomb1 = 6;
 	public const int indexBomb2 = 7;
 	public const int indexBomb3 = 8;
-	public const int count = 9;
+	public const int indexHardCash = 9;
+	public const int count = 10;
 }

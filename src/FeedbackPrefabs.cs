@@ -40,6 +40,7 @@ public static class FeedbackPrefabs
 		FeedSpriteFilter bomb3 = Prefab<FeedSpriteFilter>(holder, "FeedBomb3");
 		bomb3.filters = Frames(bomb3.gameObject, holder, 10, 300);
 		feeds[FeedIndexer.indexBomb3] = bomb3;
+		feeds[FeedIndexer.indexHardCash] = SpriteNew(holder, "hardCoin_fb", "hardCash_fb", true);
 		return feeds;
 	}
 

@@ -7,8 +7,14 @@ using UnityEngine;
 public class MultiplierController : MonoBehaviour
 {
 	public int multiplierModeMultiplier = 1;
+	/// <summary>
+	/// The multiplier mode a bonus orb starts, and its seconds of run time.
+	/// </summary>
+	public int bonusMultiplier;
+	public float bonusTime;
 
 	int multiplier = 1;
+	float bonusTimeLeft;
 
 	void Awake()
 	{
@@ -22,5 +28,21 @@ public class MultiplierController : MonoBehaviour
 	public void ForceMultiplier(int multiplier)
 	{
 		this.multiplier = multiplier;
+	}
+
+	public void StartMultiplierMode()
+	{
+		multiplierModeMultiplier = bonusMultiplier;
+		bonusTimeLeft = bonusTime;
+	}
+
+	void Update()
+	{
+		if (multiplierModeMultiplier > 1) {
+			bonusTimeLeft -= Time.deltaTime * TimeScale.scale;
+			if (bonusTimeLeft <= 0) {
+				multiplierModeMultiplier = 1;
+			}
+		}
 	}
 }

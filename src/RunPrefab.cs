@@ -41,9 +41,13 @@ public static class RunPrefab {
 
 		GameObject entities = MainScene.Go("Entities", r);
 		entities.AddComponent<EntityManager>();
-		entities.AddComponent<EntityLocator>();
-		entities.AddComponent<ScoringController>();
-		entities.AddComponent<MultiplierController>();
+		EntityLocator locator = entities.AddComponent<EntityLocator>();
+		locator.coinFestCoins = 12;
+		locator.coinFestGap = 60f;
+		entities.AddComponent<ScoringController>().coinsBag = 20;
+		MultiplierController multiplier = entities.AddComponent<MultiplierController>();
+		multiplier.bonusMultiplier = 2;
+		multiplier.bonusTime = 10f;
 		entities.AddComponent<AttractController>();
 		entities.AddComponent<AddsManager>();
 		entities.AddComponent<CollisionMngr>();

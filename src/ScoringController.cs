@@ -6,6 +6,10 @@ using UnityEngine;
 public class ScoringController : MonoBehaviour
 {
 	public int coinNormalScore = 10;
+	/// <summary>
+	/// The coins a bonus orb's bag of coins scores.
+	/// </summary>
+	public int coinsBag;
 
 	Score score;
 

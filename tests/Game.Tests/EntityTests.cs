@@ -178,4 +178,55 @@ public class EntityTests {
 		Frames(10, 0);
 		Assert.Equal(10, Score.instance.score);
 	}
+
+	// An orb placed and picked by the head, the draw left one bonus to give.
+	void Pick(BonusId bonus) {
+		RandomBonusOrb.bonuses = new BonusId[] { bonus };
+		locator.AddRandomBonusOrb_ChainCompleted(100, 500, 0, 0, column, null);
+		Collide(100, 500);
+	}
+
+	[Fact]
+	public void APickedBonusOrbGivesTheBonusDrawn() {
+		Scene();
+		MultiplierController multiplier = GameDependencies.multiplierController;
+		GameDependencies.scoringController.coinsBag = 20;
+		multiplier.bonusMultiplier = 2;
+		multiplier.bonusTime = 1;
+		locator.coinFestCoins = 4;
+		locator.coinFestGap = 100;
+		BonusId[] drawn = RandomBonusOrb.bonuses;
+		try {
+			Pick(BonusId.COINS_BAG);
+			Assert.Equal(200, Score.instance.score);
+
+			// The multiplier mode doubles a coin for a second of run time (none passes while the run is frozen).
+			Pick(BonusId.MULTIPLIER);
+			locator.AddCoin(100, 500, column);
+			Collide(100, 500);
+			Assert.Equal(220, Score.instance.score);
+			TimeScale.scale = 0;
+			mngr.SendMessage("Update");
+			TimeScale.scale = 1;
+			for (int i = 0; i < 29; i++) mngr.SendMessage("Update");
+			Assert.Equal(2, multiplier.CurrentMultiplier);
+			mngr.SendMessage("Update");
+			mngr.SendMessage("Update");
+			Assert.Equal(1, multiplier.CurrentMultiplier);
+
+			// The coin fest: coins up the column in the hole's centre, the last one big.
+			Pick(BonusId.COINFEST);
+			Frames(1, 0);
+			string fest = "";
+			foreach (Entity e in ChunkTests.Placed(mngr)) {
+				fest += (PoolType)e.poolId + " " + e.position.x + "," + e.position.y + " ";
+			}
+			Assert.Equal("COIN_FEST_COIN 0,600 COIN_FEST_COIN 0,700 COIN_FEST_COIN 0,800 COIN_FEST_COIN_BIG 0,900 ", fest);
+
+			Pick(BonusId.HARD_COIN);
+			Assert.Equal(1, Score.instance.gameStars);
+		} finally {
+			RandomBonusOrb.bonuses = drawn;
+		}
+	}
 }
