@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The dragon's magnet: while attractEnabled, whatever lies within attributeMagnetSize of the head
+/// The dragon's magnet: while attractEnabled and not blinking, whatever lies within attributeMagnetSize of the head
 /// is pulled toward it (through DragonController.StartAttract).
 /// </summary>
 public class AttractController : MonoBehaviour, ICollisionChecker
@@ -24,7 +24,8 @@ public class AttractController : MonoBehaviour, ICollisionChecker
 
 	void Update()
 	{
-		if (attractEnabled == attracting) {
+		// The magnet rests while the dragon blinks after a crash, so what it touched can fall behind.
+		if ((attractEnabled && !dragon.Blinking) == attracting) {
 			return;
 		}
 		attracting = !attracting;

@@ -178,4 +178,26 @@ public class RunTests {
 		Frames(50);
 		Assert.True(dragon.Blinking && !dragon.Colliding);
 	}
+
+	// The magnet rests while the dragon blinks: an invincible enemy that crashed the dragon falls behind it, and the run goes on to its end in the wall.
+	[Fact]
+	public void AnInvincibleEnemyThatCrashesTheDragonFallsBehindWhileItBlinks() {
+		Start("s\tsaver\ttutorialActive=False\n");
+		HoleMapColumn column = GameDependencies.holeMap.columns[Fly(61)];
+		for(int i = 0; i < 300 && (dragon.Colliding || dragon.Blinking); i++) Fly(1);
+		Vector3 head = dragon.headT.position;
+		GameDependencies.entityLocator.AddEnemyInvincible(head.x, head.y + 100, column, null, null);
+		Entity enemy = ChunkTests.Placed(GameDependencies.entityManager).FindLast(e => e.poolId == (int)PoolType.ENEMY_INVINCIBLE);
+		Fly(60);
+		Assert.True(dragon.Blinking);
+		bool behind = false;
+		for(int i = 0; i < 300 && dragon.Blinking; i++) {
+			Fly(1);
+			behind |= enemy.position.y < dragon.headT.position.y - 150;
+		}
+		Assert.True(behind);
+		Engine.SetTilt(1);
+		for(int i = 0; i < 900 && GameObject.Find("FinalScoreDetails") == null; i++) Engine.Frame();
+		Assert.NotNull(GameObject.Find("FinalScoreDetails"));
+	}
 }
