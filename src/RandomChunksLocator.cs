@@ -1,8 +1,9 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Runs one ChunkSpacer per hole-map column, each playing random chunks from ChunksManager one
-/// after another, and turns the entities they report into game entities.
+/// after another, and turns the entities they report into game entities, once where columns share a hole.
 /// </summary>
 public class RandomChunksLocator : MonoBehaviour {
 	HoleMap hMap;
@@ -12,6 +13,8 @@ public class RandomChunksLocator : MonoBehaviour {
 	ChunkSpacer[] spacers;
 	RandomChunkDefinition[] chunks;
 	float[] travelled;
+	// Where each entity was placed this frame: columns that share a hole report the same entity there.
+	Dictionary<BaseEditorEntity, Vector3> placed = new Dictionary<BaseEditorEntity, Vector3>();
 
 	public bool warpMode = false;
 
@@ -46,6 +49,7 @@ public class RandomChunksLocator : MonoBehaviour {
 	/// chunk starts at the top.
 	/// </summary>
 	public void Actualize(float deltaY) {
+		placed.Clear();
 		for (int i = 0; i < spacers.Length; i++) {
 			spacers[i].Actualize(deltaY);
 			travelled[i] += deltaY;
@@ -64,6 +68,9 @@ public class RandomChunksLocator : MonoBehaviour {
 		}
 		if (edEntity.side == PathSide.LEFT && !holeInfo.activeLeft) return;
 		if (edEntity.side == PathSide.RIGHT && !holeInfo.activeRight) return;
+		Vector3 at;
+		if (placed.TryGetValue(edEntity, out at) && at == holeInfo.center) return;
+		placed[edEntity] = holeInfo.center;
 
 		if (warpMode) {
 			if (edEntity.GetType() == typeof(Editor_WarpFinisher)) {

@@ -115,6 +115,30 @@ public class ChunkTests {
 		Assert.Equal(offsets.Count, kinds.Count);
 	}
 
+	// The one path moves from column 0 to column 3: on the way both are open on the same spot, and play the tutorial chunk alike.
+	[Fact]
+	public void WhereTwoOpenColumnsShareAHoleARandomChunksTextIsPlacedOnce() {
+		Scene(true, 0);
+		HoleMapStepPattern p = new HoleMapStepPattern();
+		p.intermediateSteps = 30;
+		p.steps.Add(new HoleMapStep { paths = new int[] { 1, 0, 0, 0 }, widths = new float[] { 300, 300, 300, 300 }, cant = 4, steps = 1 });
+		p.steps.Add(new HoleMapStep { paths = new int[] { 0, 0, 0, 1 }, widths = new float[] { 300, 300, 300, 300 }, cant = 4, steps = 1 });
+		map.ExecuterMapPattern(p);
+		map.ActualizeNoTimeTest(HoleMap.step * 35);
+		RandomChunksLocator random = map.gameObject.AddComponent<RandomChunksLocator>();
+		Engine.Frame();
+		dragon.headT = new GameObject("Head").transform;
+		dragon.headT.position = new Vector3(0, -1000, 0);
+		for (int i = 0; i < 40; i++) {
+			map.ActualizeNoTimeTest(40);
+			mngr.Actualize(40);
+			random.Actualize(40);
+		}
+		List<string> texts = new List<string>();
+		foreach (Entity e in Placed(mngr)) if (e is TextEntity) texts.Add((e as TextEntity).label.text + " " + e.column.index);
+		Assert.Equal(new[] { "Collect the coins 0", "Tilt to steer 0" }, texts);
+	}
+
 	[Fact]
 	public void CustomPatternLocksTheLocatorUntilItEnds() {
 		Scene(false, 1100);
