@@ -153,20 +153,28 @@ public class EntityLocator : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The coin fest of a picked bonus orb: its coins up the orb's column from where it was, in the
-	/// hole's centre where it is open.
+	/// The coin fest of a picked bonus orb: its coins up the path from where it was, each in the centre of
+	/// the open hole nearest the coin before.
 	/// </summary>
 	public void AddCoinFest(Entity orb)
 	{
 		Vector3 pos = orb.position;
 		SpacerPosition spacer = new SpacerPosition();
-		spacer.SetColumn(orb.column);
 		pending.Add(delegate(float dy) {
+			float x = pos.x;
 			for (int i = 1; i <= coinFestCoins; i++) {
-				spacer.yPos = pos.y - dy + i * coinFestGap;
-				HoleInfo hInfo = spacer.GetHoleInfo();
-				if (hInfo.activeCenter) {
-					Add(i < coinFestCoins ? PoolType.COIN_FEST_COIN : PoolType.COIN_FEST_COIN_BIG, hInfo.center.x, hInfo.center.y, hInfo.column, null);
+				HoleInfo hole = null;
+				foreach (HoleMapColumn column in GameDependencies.holeMap.columns) {
+					spacer.SetColumn(column);
+					spacer.yPos = pos.y - dy + i * coinFestGap;
+					HoleInfo hInfo = spacer.GetHoleInfo();
+					if (hInfo.activeCenter && (hole == null || Mathf.Abs(hInfo.center.x - x) < Mathf.Abs(hole.center.x - x))) {
+						hole = hInfo;
+					}
+				}
+				if (hole != null) {
+					x = hole.center.x;
+					Add(i < coinFestCoins ? PoolType.COIN_FEST_COIN : PoolType.COIN_FEST_COIN_BIG, x, hole.center.y, hole.column, null);
 				}
 			}
 		});

@@ -214,14 +214,21 @@ public class EntityTests {
 			mngr.SendMessage("Update");
 			Assert.Equal(1, multiplier.CurrentMultiplier);
 
-			// The coin fest: coins up the column in the hole's centre, the last one big.
+			// The coin fest: coins up the path in the hole's centre, on to the column that opens where the orb's closes; the last one big.
+			HoleMapColumn other = new HoleMapColumn(1, 16);
+			for (int k = 0; k < 15; k++) {
+				other.positions[k].x = 300;
+				other.blocks[k].active = k >= 7;
+				column.blocks[k].active = k < 7;
+			}
+			mngr.gameObject.AddComponent<HoleMap>().columns = new HoleMapColumn[] { column, other };
 			Pick(BonusId.COINFEST);
 			Frames(1, 0);
 			string fest = "";
 			foreach (Entity e in ChunkTests.Placed(mngr)) {
 				fest += (PoolType)e.poolId + " " + e.position.x + "," + e.position.y + " ";
 			}
-			Assert.Equal("COIN_FEST_COIN 0,600 COIN_FEST_COIN 0,700 COIN_FEST_COIN 0,800 COIN_FEST_COIN_BIG 0,900 ", fest);
+			Assert.Equal("COIN_FEST_COIN 0,600 COIN_FEST_COIN 300,700 COIN_FEST_COIN 300,800 COIN_FEST_COIN_BIG 300,900 ", fest);
 
 			Pick(BonusId.HARD_COIN);
 			Assert.Equal(1, Score.instance.gameStars);
