@@ -131,11 +131,10 @@ public class ChunkProgressionStep {
 				if( !cust.defs.Contains(custDef) ) {				
 					cust.defs.Add(custDef);
 				}
-
-				// Each group's chance is added once per definition it holds, so a group with two
-				// definitions counts double in the divisor.
-				acum += cust.chance;
 			}
+
+			// Each group's chance is added once, however many definitions it holds.
+			acum += cust.chance;
 
 			cust.mapPattern = cust.chunk.GenPattern();
 		}

@@ -147,6 +147,10 @@ public class ChunkTests {
 		map.OnPatternEndedCallback += delegate { ends++; };
 		CustomChunkChance fork = pre.progress[2].customChunks[0];
 		Assert.Equal(4, fork.defs.Count);
+		// The fork's four definitions count its chance once: the step's chances add up to one.
+		float sum = 0;
+		foreach (CustomChunkChance c in pre.progress[2].customChunks) sum += c.normalizedChance;
+		Assert.Equal(1f, sum, 4);
 		custom.ExecutePattern(fork.mapPattern, fork.defs);
 		for (int i = 0; ends == 0; i++) {
 			Assert.True(i < 30);
