@@ -48,8 +48,8 @@ public class CoinNormalBehaviour : EntityBehaviour, IUpdateableBehaviour
         spEntity.sprite.Begin();        
         spEntity.sprite.OnAnimationOnce = OnAnimationOnce;
         spEntity.sprite.SetAnimation(anims[1],Sprite.WrapMode.Once);
-        // Index 1 marks the appear animation as playing, so neither loop check matches and the
-        // first Update switches to spin or bonus.
+        // Index 1 marks the appear animation as playing: Update leaves it be, and its end
+        // switches to spin or bonus.
         index = 1;
     }
 
@@ -86,6 +86,11 @@ public class CoinNormalBehaviour : EntityBehaviour, IUpdateableBehaviour
 
     public void Update(float deltaY, float dt)
     {
+        if(index == 1)
+        {
+            return;
+        }
+
         if(GameDependencies.multiplierController.multiplierModeMultiplier > 1)
         {            
             if(index != 2)

@@ -74,6 +74,12 @@ public class EntityTests {
 		Scene();
 		GameDependencies.multiplierController.ForceMultiplier(3);
 		locator.AddCoin(100, 500, column);
+		// The coin plays its appear animation once, and spins only when it ends.
+		Sprite coin = (ChunkTests.Placed(mngr)[0] as SpriteEntity).sprite;
+		Frames(1, 0);
+		Assert.Equal(Sprite.WrapMode.Once, coin.wrapMode);
+		for (int i = 0; i < 10; i++) coin.Update();
+		Assert.Equal(Sprite.WrapMode.Loop, coin.wrapMode);
 		Collide(100, 500);
 		Assert.Equal(30, Score.instance.score);
 		Collide(100, 500);
