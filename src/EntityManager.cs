@@ -133,7 +133,9 @@ public class EntityManager : MonoBehaviour
     public void ClearAllEntities()
     {
         // OnClearEntity only queues entities here, so the array is not reordered while this loop
-        // walks it; the actual removal happens afterwards in ClearEntitiesList.
+        // walks it; the actual removal happens afterwards in ClearEntitiesList. The list starts
+        // empty, as in every pass, so entities freed by an earlier pass are not freed again.
+        entitiesToClear.Clear();
         for (i=0; i<last; i++){
             ent = entities[i];
             OnClearEntity(ent);
