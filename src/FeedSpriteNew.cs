@@ -50,6 +50,8 @@ public class FeedSpriteNew : Feed {
 		if(sprite==null) {
 			
 			Debug.LogError("cant get sprite "+poolId);
+			// Nothing to show: the feed ends on its next Update.
+			finished = true;
 			return;
 		}
 		finished = false;
@@ -105,7 +107,9 @@ public class FeedSpriteNew : Feed {
 			// The sprite and the feed are released one update after the animation ends, since
 			// frameCount starts at 0.
 			if(frameCount>=1) {
-				SpritePoolGame.instance.pools.Release(sprite);
+				if(sprite!=null) {
+					SpritePoolGame.instance.pools.Release(sprite);
+				}
 				Feedback.instance.Release(this);
 			}
 		}

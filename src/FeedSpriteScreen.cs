@@ -50,8 +50,7 @@ public class FeedSpriteScreen : Feed {
 			animRange = template.GetAnimationRangeFromLabel(animationId);
 			if(animRange==null) {
 				Debug.Log(spriteTemplateId+ ": no anim set");
-				// Without an animation the sprite is still shown, but OnAnimationOnce may never
-				// fire and the feed may never be released.
+				// Without an animation there is nothing to play: the feed ends on its next Update.
 				noAnim = true;
 			}	
 		}
@@ -60,9 +59,11 @@ public class FeedSpriteScreen : Feed {
 		if(sprite==null) {
 			
 			Debug.LogError("cant get sprite");
+			// Nothing to show: the feed ends on its next Update.
+			finished = true;
 			return;
 		}
-		finished = false;
+		finished = noAnim;
 		frameCount=0;
 		sprite.Begin();
 		sprite.OnAnimationOnce = OnAnimationOnce;
@@ -107,17 +108,21 @@ public class FeedSpriteScreen : Feed {
 	// Update is called once per frame
 	void Update () {
 		// Repositioned every update so the sprite stays fixed on screen while the camera moves.
-		tPos = mCamTr.position;
-		tPos.z = zPos;
-		tPos.x += xPos + cameraOffset.x;
-		tPos.y += yPos + cameraOffset.y;
-		
-		sprite.position = tPos;
+		if(sprite!=null) {
+			tPos = mCamTr.position;
+			tPos.z = zPos;
+			tPos.x += xPos + cameraOffset.x;
+			tPos.y += yPos + cameraOffset.y;
+			
+			sprite.position = tPos;
+		}
 		
 		if(finished) {
 			frameCount++;
 			if(frameCount>=1) {
-				SpritePoolGame.instance.pools.Release(sprite);
+				if(sprite!=null) {
+					SpritePoolGame.instance.pools.Release(sprite);
+				}
 				// onComplete is cleared after it runs so a reused instance does not call it again.
 				if(onComplete!=null) {
 					onComplete.Invoke();

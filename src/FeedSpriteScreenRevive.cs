@@ -63,6 +63,7 @@ public class FeedSpriteScreenRevive : Feed {
 			animRange = template.GetAnimationRangeFromLabel(animationId);
 			if(animRange==null) {
 				Debug.Log(spriteTemplateId+ ": no anim set");
+				// Without an animation there is nothing to play: the feed ends on its next Update.
 				noAnim = true;
 			}	
 		}
@@ -70,9 +71,11 @@ public class FeedSpriteScreenRevive : Feed {
 		sprite = SpritePoolGame.instance.pools.Get(poolId);
 		if(sprite==null) {	
 			Debug.LogError("cant get sprite");
+			// Nothing to show: the feed ends on its next Update.
+			finished = true;
 			return;
 		}
-		finished = false;
+		finished = noAnim;
 		frameCount=0;
 		sprite.Begin();
 		sprite.OnAnimationOnce = OnAnimationOnce;
@@ -135,21 +138,25 @@ public class FeedSpriteScreenRevive : Feed {
 			}
 		}
 	
-		tPos = mCamTr.position;
-		tPos.z = zPos;
-		tPos.x += xPos + cameraOffset.x;
-		// movingY is added after the dock and camera offset, so the drop is relative to the docked
-		// spot.
-		tPos.y += yPos + cameraOffset.y + movingY;
-		
-		sprite.position = tPos;
+		if(sprite!=null) {
+			tPos = mCamTr.position;
+			tPos.z = zPos;
+			tPos.x += xPos + cameraOffset.x;
+			// movingY is added after the dock and camera offset, so the drop is relative to the
+			// docked spot.
+			tPos.y += yPos + cameraOffset.y + movingY;
+			
+			sprite.position = tPos;
+		}
 		
 		// Release still depends only on the animation ending, so the sprite may be released before
 		// its drop ends.
 		if(finished) {
 			frameCount++;
 			if(frameCount>=1) {
-				SpritePoolGame.instance.pools.Release(sprite);
+				if(sprite!=null) {
+					SpritePoolGame.instance.pools.Release(sprite);
+				}
 				if(onComplete!=null) {
 					onComplete.Invoke();
 					onComplete = null;

@@ -56,6 +56,7 @@ public class FeedSpriteTr : Feed {
 			animRange = template.GetAnimationRangeFromLabel(animationId);
 			if(animRange==null) {
 				Debug.Log(spriteTemplateId+ ": no anim set");
+				// Without an animation there is nothing to play: the feed ends on its next Update.
 				noAnim = true;
 			}	
 		}
@@ -64,9 +65,11 @@ public class FeedSpriteTr : Feed {
 		if(sprite==null) {
 			
 			Debug.Log("cant get sprite");
+			// Nothing to show: the feed ends on its next Update.
+			finished = true;
 			return;
 		}
-		finished = false;
+		finished = noAnim;
 		frameCount=0;
 		sprite.Begin();
 		sprite.OnAnimationOnce = OnAnimationOnce;
@@ -98,16 +101,20 @@ public class FeedSpriteTr : Feed {
 	// Update is called once per frame
 	void Update () {
 		// Follows tr every update, so the effect moves with its target.
-		tPos.z = zPos;
-		tPos.x = tr.position.x + offset.x;
-		tPos.y = tr.position.y + offset.y;
-		
-		sprite.position = tPos;
+		if(sprite!=null) {
+			tPos.z = zPos;
+			tPos.x = tr.position.x + offset.x;
+			tPos.y = tr.position.y + offset.y;
+			
+			sprite.position = tPos;
+		}
 		
 		if(finished) {
 			frameCount++;
 			if(frameCount>=1) {
-				SpritePoolGame.instance.pools.Release(sprite);
+				if(sprite!=null) {
+					SpritePoolGame.instance.pools.Release(sprite);
+				}
 				if(onComplete!=null) {
 					onComplete.Invoke();
 					onComplete = null;

@@ -52,5 +52,19 @@ public class FeedbackTests {
 		Frames(4);
 		Assert.False(feed.gameObject.activeSelf);
 		Assert.Equal(0, pools.pools[pools.id_impact].current);
+
+		// With its pool empty a screen feed has nothing to show: it ends at once and calls onComplete.
+		while(pools.Get("bullRushText") != null) { }
+		FeedSpriteScreen text = feedback.Get(FeedIndexer.indexBullRushText, At(0, 0)) as FeedSpriteScreen;
+		bool done = false;
+		text.onComplete = delegate { done = true; };
+		FeedSpriteScreenRevive revive = new GameObject("Revive").AddComponent<FeedSpriteScreenRevive>();
+		revive.spriteTemplateId = "bullRushTextAnim";
+		revive.poolId = "bullRushText";
+		revive.begin();
+		Frames(1);
+		Assert.False(text.gameObject.activeSelf);
+		Assert.False(revive.gameObject.activeSelf);
+		Assert.True(done);
 	}
 }
