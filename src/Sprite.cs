@@ -113,8 +113,8 @@ public class Sprite : IGenericIndexedPoolItem
 	
 	int frameTmp;
 	/// <summary>
-	/// Wraps an out-of-range frame into frameStart..frameEnd by whole loop lengths; time is reset
-	/// only when the requested frame is not above frameEnd.
+	/// Wraps an out-of-range frame into frameStart..frameEnd by whole loop lengths; time is set to
+	/// the wrapped frame only when the requested frame is not above frameEnd.
 	/// </summary>
 	public void SetFrame(int frame)
 	{
@@ -139,7 +139,7 @@ public class Sprite : IGenericIndexedPoolItem
 		}
 		else
 		{
-			time = frame / frameRate;
+			time = this.frame / frameRate;
 			
 		}
 	}
@@ -169,8 +169,8 @@ public class Sprite : IGenericIndexedPoolItem
 		
 		this.frameStart = frameStart;
 		this.frameEnd = frameEnd;
-		// Unlike Start, the length here is end minus start, not a frame count.
-		frameLength = this.frameEnd - this.frameStart;
+		// As in Start, the length is a frame count: start and end are both played.
+		frameLength = this.frameEnd - this.frameStart + 1;
 		
 		
 		timeLoop = frameLength / frameRate;
@@ -252,7 +252,7 @@ public class Sprite : IGenericIndexedPoolItem
 				time = 0;
 			}
 			
-			if(time > timeEnd && OnAnimationLoop != null)
+			if(time >= timeEnd + 1 / frameRate && OnAnimationLoop != null)
 			{
 				
 				OnAnimationLoop(currentAnim);
@@ -260,7 +260,8 @@ public class Sprite : IGenericIndexedPoolItem
 			
 			
 			// The loop callback fires at most once per Update even if several loops were skipped.
-			while(time > timeEnd)
+			// The loop wraps once the last frame has had its time.
+			while(time >= timeEnd + 1 / frameRate)
 			{
 				
 				time -= timeLoop;
@@ -378,7 +379,7 @@ public class Sprite : IGenericIndexedPoolItem
 		vertexIndex = meshElement.offset * 4;
 		
 		// Skips writing when the quads would pass the end of the container's vertex array.
-		if(vertexIndex + framesCount * 4 >= container.verticesCount)
+		if(vertexIndex + framesCount * 4 > container.verticesCount)
 		{
 			return;
 		}

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,22 +15,32 @@ public class SpriteTests {
 		SpriteTemplate title = SpriteManager.instance.GetTemplate("titleAnim");
 
 		MeshContainer container = new MeshContainer();
-		container.Start(title.atlas.spriteMaterial, 2);
+		// One quad: the sprite's quad fills the container exactly.
+		container.Start(title.atlas.spriteMaterial, 1);
 		Sprite sprite = new Sprite();
 		sprite.Start(title, container);
 		sprite.Begin();
 		sprite.position = new Vector3(-380, 450, 0);
-		// loop01 is frames 12..19: it wraps back 7 frames each time it passes frame 19.
+		// loop01 is frames 12..19: it wraps back 8 frames (1/3 s) once frame 19 has had its time.
 		int loops = 0;
 		sprite.OnAnimationLoop = r => loops++;
 		sprite.SetAnimation("loop01", Sprite.WrapMode.Loop);
-		Updates(sprite, 30);
-		Assert.Equal(3, loops);
+		Updates(sprite, 27);
+		Assert.Equal(2, loops);
 		// The 760 x 300 title quad hangs from its position, y up.
 		Assert.Equal(-380f, container.vertices[0].x, 2);
 		Assert.Equal(450f, container.vertices[0].y, 2);
 		Assert.Equal(380f, container.vertices[3].x, 2);
 		Assert.Equal(150f, container.vertices[3].y, 2);
+		// A frame below the loop is wrapped into it, and plays on from there.
+		FieldInfo frame = typeof(Sprite).GetField("frame", BindingFlags.NonPublic | BindingFlags.Instance);
+		sprite.SetFrame(5);
+		sprite.Update();
+		Assert.Equal(13, frame.GetValue(sprite));
+		// A one-frame loop holds its frame.
+		sprite.SetLoop(15, 15);
+		Updates(sprite, 3);
+		Assert.Equal(15, frame.GetValue(sprite));
 	}
 
 	[Fact]
