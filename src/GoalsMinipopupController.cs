@@ -260,12 +260,13 @@ public class GoalsMinipopupController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Snaps the popup off screen and clears the hold flag; the queue and actualData are left as
-	/// they are.
+	/// Snaps the popup off screen and clears the hold flag and the popup shown, so the queue goes
+	/// on with the next one; the queue itself is left as it is.
 	/// </summary>
 	public void Reset(){
 
 		stopQueue = false;
+		actualData = null;
 		
 		counter = 0;
 		moveUp = false;

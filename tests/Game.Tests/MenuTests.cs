@@ -90,6 +90,23 @@ public class MenuTests {
 		InOrder(o, "current: goalBuyDragon", "label GoalLine(Clone): [00ff00]Buy a Bull Rush in the shop[-]\nlabel GoalLine(Clone): [00ff00]Use a Bull Rush in a run[-]\nlabel GoalLine(Clone): Buy the blue dragon 0/1");
 	}
 
+	// A popup cut short by Reset (a run ends while it shows) lets the queue go on to the next one.
+	[Fact]
+	public void GoalPopupQueueGoesOnAfterAReset() {
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.persistentDataPath = HostRunner.NewSave();
+		Host.LoadScene("MainScene");
+		Host.Run(new StringReader(Start));
+		GoalsMinipopupController popup = GoalsMinipopupController.instance;
+		popup.Show(new Goal(), false, "First", "");
+		popup.Show(new Goal(), false, "Second", "");
+		Host.Run(new StringReader("frames 10\n"));
+		Assert.Equal("First", popup.title.text);
+		popup.Reset();
+		Host.Run(new StringReader("frames 10\n"));
+		Assert.Equal("Second", popup.title.text);
+	}
+
 	// The device setup (IPhoneGameUtil) is done as the scene loads; the menu's Start later gives the sleep
 	// timeout back to the system.
 	[Fact]
