@@ -117,8 +117,18 @@ public class GameEventController : MonoBehaviour
         if (currentEvent == gameEvent)
             currentEvent = null;
 
+        // A custom follow-up becomes the current event, as in Actualize, so it is updated and its
+        // own end frees the slot.
         if (gameEvent is GameCustomEvent && (gameEvent as GameCustomEvent).endGameEvent != null)
-            (gameEvent as GameCustomEvent).endGameEvent.StartEvent();
+        {
+            GameEventBase next = (gameEvent as GameCustomEvent).endGameEvent;
+            if (next is GameCustomEvent)
+            {
+                currentEvent = next;
+                next.started = true;
+            }
+            next.StartEvent();
+        }
 
         gameEvent.started = false;
     }
