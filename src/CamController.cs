@@ -62,7 +62,7 @@ public class CamController : MonoBehaviour
 	/// </summary>
 	void LateUpdate()
 	{
-		if(dragon == null)
+		if(dragon == null || targetT == null)
 		{
 			return;
 		}

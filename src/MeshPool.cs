@@ -333,7 +333,7 @@ public class MeshPool : MonoBehaviour
 	/// </summary>
 	public void Release(int index)
 	{
-		if(last < 1 || index > blockCount - 1)
+		if(last < 1 || index > last - 1)
 		{
 			return;
 		}
@@ -346,21 +346,22 @@ public class MeshPool : MonoBehaviour
 			placeCurrent = i * 4;
 			placeLast = (i + 1) * 4;
 			
+			// A shifted quad takes the depth of its new slot.
 			vertices[placeCurrent].x = vertices[placeLast].x;
 			vertices[placeCurrent].y = vertices[placeLast].y;
-			vertices[placeCurrent].z = vertices[placeLast].z;
+			vertices[placeCurrent].z = i * depthStep;
 			
 			vertices[placeCurrent + 1].x = vertices[placeLast + 1].x;
 			vertices[placeCurrent + 1].y = vertices[placeLast + 1].y;
-			vertices[placeCurrent + 1].z = vertices[placeLast + 1].z;
+			vertices[placeCurrent + 1].z = i * depthStep;
 			
 			vertices[placeCurrent + 2].x = vertices[placeLast + 2].x;
 			vertices[placeCurrent + 2].y = vertices[placeLast + 2].y;
-			vertices[placeCurrent + 2].z = vertices[placeLast + 2].z;
+			vertices[placeCurrent + 2].z = i * depthStep;
 			
 			vertices[placeCurrent + 3].x = vertices[placeLast + 3].x;
 			vertices[placeCurrent + 3].y = vertices[placeLast + 3].y;
-			vertices[placeCurrent + 3].z = vertices[placeLast + 3].z;
+			vertices[placeCurrent + 3].z = i * depthStep;
 			
 			uvs[placeCurrent].x = uvs[placeLast].x;
 			uvs[placeCurrent].y = uvs[placeLast].y;

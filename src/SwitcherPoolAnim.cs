@@ -82,7 +82,7 @@ public class SwitcherPoolAnim : MonoBehaviour
 	
 	/// <summary>
 	/// Takes the next free slot with no bounds check, so more than animsCant live animations
-	/// overflow the array.
+	/// overflow the array; an id with no definition takes no slot and gives null.
 	/// </summary>
 	public SwitcherMeshAnim AddAnim(SwitcherPool.Switcher switcher, string id)
 	{
@@ -90,6 +90,7 @@ public class SwitcherPoolAnim : MonoBehaviour
 		if(anims[last].animDef == null)
 		{
 			Debug.LogError(id + " anim definition not found");
+			return null;
 		}
 		anims[last].currTime = 0;
 		anims[last].currFrame = 0;

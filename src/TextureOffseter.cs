@@ -13,9 +13,11 @@ public class TextureOffseter : MonoBehaviour
 
 	private void Start()
 	{
-		// With no renderer the component removes itself, so Update never reads a null material.
+		// With no renderer the component turns off and removes itself, so Update never reads a null
+		// material (Destroy only takes effect at the end of the frame).
 		if (this.rend == null)
 		{
+			this.enabled = false;
 			UnityEngine.Object.Destroy(this);
 			return;
 		}

@@ -50,6 +50,8 @@ public static class Utils
 	
 	public static void DrawFloorCircleGizmo(Vector3 position, float radius, Color color)
 	{
+        // The scratch vectors are shared with the XY helpers: the unused axis is cleared first.
+        from.y = to.y = 0;
         // Draws 29 segments; the closing segment below joins the last point back to angle 0.
         for (i = 0; i < divs-1; i++)
         {
@@ -68,6 +70,7 @@ public static class Utils
 	
 	public static void DrawXYCircleGizmo(Vector3 position, float radius, Color color)
 	{
+        from.z = to.z = 0;
         Gizmos.color = color;
         for (i = 0; i < divs-1; i++)
         {
@@ -89,6 +92,7 @@ public static class Utils
 	public static void DrawXYCircleGizmo(Vector3 position, float radius, int divisions, Color color)
 	{
 		float angle = Mathf.PI*2/divisions; 
+        from.z = to.z = 0;
         Gizmos.color = color;
         for (i = 0; i < divisions-1; i++)
         {
@@ -268,8 +272,8 @@ public static class Utils
 	}
 	
 	/// <summary>
-	/// Intersects two circles; returns false when the centres are too far apart or one circle lies
-	/// inside the other, leaving all outputs at -1.
+	/// Intersects two circles; returns false when the centres are too far apart, one circle lies
+	/// inside the other or both share their centre, leaving all outputs at -1.
 	/// </summary>
 	public static bool CircleIntersection(float x0, float y0, float r0,
 		float x1, float y1, float r1,
@@ -293,8 +297,8 @@ public static class Utils
             return false;
 		}
 
-		// Concentric equal circles pass both checks with d = 0, so the division below yields NaN.
-		if(d < Mathf.Abs(r0 - r1)) {
+		// Concentric circles (d = 0) have no single pair of points, and would divide by zero below.
+		if(d < Mathf.Abs(r0 - r1) || d == 0) {
 			/* No solution. one circle is contained in the other */
             return false;
 		}
