@@ -79,17 +79,17 @@ public class Carousel : MonoBehaviour
 		// The touch area is a collider spanning topLeft to bottomRight, shifted down by the menu
 		// offset; only touches whose ray hits it drive the carousel.
 		this.boxCollider = base.gameObject.AddComponent<BoxCollider>();
-		Vector3 a = new Vector3((this.topLeft.position.x + this.bottomRight.position.x) * 0.5f, (this.topLeft.position.y + this.bottomRight.position.y) * 0.5f - global::Menu.menuDelta.y, 0f);
-		Vector3 b = new Vector3(Mathf.Abs(this.topLeft.position.x - this.bottomRight.position.x) * 0.5f, Mathf.Abs(this.topLeft.position.y - this.bottomRight.position.y) * 0.5f, 2f);
-		this.boxCollider.center = a;
-		this.boxCollider.extents = b;
+		Vector3 center = new Vector3((this.topLeft.position.x + this.bottomRight.position.x) * 0.5f, (this.topLeft.position.y + this.bottomRight.position.y) * 0.5f - global::Menu.menuDelta.y, 0f);
+		Vector3 extents = new Vector3(Mathf.Abs(this.topLeft.position.x - this.bottomRight.position.x) * 0.5f, Mathf.Abs(this.topLeft.position.y - this.bottomRight.position.y) * 0.5f, 2f);
+		this.boxCollider.center = center;
+		this.boxCollider.extents = extents;
 	}
 
 	public void SetAmount(int amount)
 	{
 		// The camera is allowed x from 0 to size*(amount-1); with size 260 and 4 items that is 0
 		// to 780. Update does nothing until this has been called.
-		this.positionMax = (float)(this.size * (amount - 1));
+		this.positionMax = this.size * (amount - 1);
 		this.amount = amount;
 		this.created = true;
 		for (int i = 0; i < this.containers.Length; i++)
@@ -131,11 +131,11 @@ public class Carousel : MonoBehaviour
 				}
 				if (finger.phase == TouchPhase.Ended || finger.phase == TouchPhase.Canceled)
 				{
-					float num = Time.time - this.timeStampStart;
-					float magnitude = (finger.positionCurrent - this.initialPos).magnitude;
+					float touchDuration = Time.time - this.timeStampStart;
+					float moveDistance = (finger.positionCurrent - this.initialPos).magnitude;
 					// A touch shorter than 0.3 s that moved under 10 pixels counts as a tap, not a
 					// drag.
-					if (num < 0.3f && magnitude < 10f)
+					if (touchDuration < 0.3f && moveDistance < 10f)
 					{
 						this.tapped = true;
 					}
@@ -163,12 +163,12 @@ public class Carousel : MonoBehaviour
 			this.tapped = false;
 			// The tap's offset from screen centre is negated, so tapping right of centre pushes
 			// the camera right once momentum is subtracted below.
-			float num2 = -(this.initialPos.x - (float)Screen.width * 0.5f);
+			float tapOffset = -(this.initialPos.x - Screen.width * 0.5f);
 			// Taps within half an item of the centre do nothing; farther taps push about 0.6 of an
 			// item towards that side.
-			if (Mathf.Abs(num2) > (float)this.size * 0.5f)
+			if (Mathf.Abs(tapOffset) > this.size * 0.5f)
 			{
-				this.delta.x = Mathf.Sign(num2) * (float)this.size * 0.6f;
+				this.delta.x = Mathf.Sign(tapOffset) * this.size * 0.6f;
 				this.delta.y = 0f;
 				this.mMomentum = Vector2.Lerp(this.mMomentum, this.mMomentum + this.delta * (0.01f * this.momentumAmount), 0.67f);
 			}
@@ -199,12 +199,12 @@ public class Carousel : MonoBehaviour
 		}
 		// SpringDampen decays momentum and returns this frame's step; y is dropped so the carousel
 		// only moves horizontally.
-		Vector2 a = NGUIMath.SpringDampen(ref this.mMomentum, 9f, Time.deltaTime);
-		a.y = 0f;
-		this.cam.position -= (Vector3)a;
+		Vector2 step = NGUIMath.SpringDampen(ref this.mMomentum, 9f, Time.deltaTime);
+		step.y = 0f;
+		this.cam.position -= (Vector3)step;
 		// Rounds to the nearest item: adding half a size first means x=390 with size 260 gives
 		// index 2. The result is clamped to 0..amount-1.
-		this.index = (int)((this.cam.position.x + (float)this.size * 0.5f) / (float)this.size);
+		this.index = (int)((this.cam.position.x + this.size * 0.5f) / this.size);
 		if (this.index < 0)
 		{
 			this.index = 0;
@@ -223,7 +223,7 @@ public class Carousel : MonoBehaviour
 	{
 		this.mMomentum.x = 0f;
 		this.mMomentum.y = 0f;
-		this.cam.position = new Vector3((float)(itemIndex * this.size), this.cam.position.y, this.cam.position.z);
+		this.cam.position = new Vector3(itemIndex * this.size, this.cam.position.y, this.cam.position.z);
 		// Destroying the spring keeps it from dragging the camera away from the position just set.
 		UnityEngine.Object.Destroy(this.sp);
 		this.index = itemIndex;
@@ -232,7 +232,7 @@ public class Carousel : MonoBehaviour
 	private void SnapToItem(int itemIndex)
 	{
 		Vector3 to;
-		to.x = (float)(itemIndex * this.size);
+		to.x = itemIndex * this.size;
 		to.y = this.cam.position.y;
 		to.z = this.cam.position.z;
 		this.sp = SpringPosition.Begin(this.cam.gameObject, to, 7f);
@@ -244,7 +244,7 @@ public class Carousel : MonoBehaviour
 	{
 		for (int i = 0; i < this.amount; i++)
 		{
-			Gizmos.DrawWireCube(new Vector3((float)((int)(base.transform.position.x + (float)(i * this.size))), (float)((int)base.transform.position.y), 0f), new Vector3((float)this.size, 300f, 0f));
+			Gizmos.DrawWireCube(new Vector3((int)(base.transform.position.x + i * this.size), (int)base.transform.position.y, 0f), new Vector3(this.size, 300f, 0f));
 		}
 		Gizmos.DrawWireCube((this.topLeft.position + this.bottomRight.position) / 2f, this.topLeft.position - this.bottomRight.position);
 	}

@@ -54,7 +54,7 @@ public class CarouselContainer : MonoBehaviour
 		// must have run before the object is enabled.
 		for (int i = 0; i < this.elements.Count; i++)
 		{
-			this.elements[i].transform.localPosition = new Vector3((float)(i * 260), this.elements[i].transform.localPosition.y, 0f);
+			this.elements[i].transform.localPosition = new Vector3(i * 260, this.elements[i].transform.localPosition.y, 0f);
 		}
 	}
 
@@ -83,12 +83,12 @@ public class CarouselContainer : MonoBehaviour
 		this.elements = new List<CarouselElement>(amount);
 		for (int i = 0; i < amount; i++)
 		{
-			GameObject gameObject = NGUITools.AddChild(this.parent.gameObject, this.elementOriginal);
-			CarouselElement component = gameObject.GetComponent<CarouselElement>();
-			component.SetLayerRecursively(gameObject, base.gameObject.layer);
-			component.transform.localPosition = new Vector3((float)(i * 260), component.transform.localPosition.y, 0f);
-			component.Restart();
-			this.elements.Add(component);
+			GameObject elementObject = NGUITools.AddChild(this.parent.gameObject, this.elementOriginal);
+			CarouselElement element = elementObject.GetComponent<CarouselElement>();
+			element.SetLayerRecursively(elementObject, base.gameObject.layer);
+			element.transform.localPosition = new Vector3(i * 260, element.transform.localPosition.y, 0f);
+			element.Restart();
+			this.elements.Add(element);
 		}
 		// index is set to -1 first so the RepositionAtIndex call below always updates it.
 		this.index = -1;

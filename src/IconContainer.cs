@@ -25,7 +25,7 @@ public class IconContainer : MonoBehaviour
 		// null.
 		for (int i = 0; i < this.elements.Length; i++)
 		{
-			this.elements[i].transform.localPosition = new Vector3((float)(i * 260), this.elements[i].transform.localPosition.y, 0f);
+			this.elements[i].transform.localPosition = new Vector3(i * 260, this.elements[i].transform.localPosition.y, 0f);
 		}
 	}
 
@@ -55,10 +55,9 @@ public class IconContainer : MonoBehaviour
 		this.elements = new IconElement[amount];
 		for (int i = 0; i < amount; i++)
 		{
-			GameObject gameObject = NGUITools.AddChild(this.parent.gameObject, this.elementOriginal);
-			this.elements[i] = gameObject.GetComponent<IconElement>();
+			this.elements[i] = NGUITools.AddChild(this.parent.gameObject, this.elementOriginal).GetComponent<IconElement>();
 			// Icons sit 30 units lower than the template's y.
-			this.elements[i].transform.localPosition = new Vector3((float)(i * 260), this.elements[i].transform.localPosition.y - 30f, 0f);
+			this.elements[i].transform.localPosition = new Vector3(i * 260, this.elements[i].transform.localPosition.y - 30f, 0f);
 			this.elements[i].icon.MakePixelPerfect();
 			Debug.Log("asdasd");
 			this.elements[i].selector = this;
