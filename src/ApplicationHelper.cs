@@ -35,12 +35,12 @@ public class ApplicationHelper : MonoBehaviour
                 if (Menu.instace.fbPressed == true)
                 {
                     Menu.instace.fbPressed = false;
-                    string fbPaused = Saver.instance.Get("fbLike");
-                    if (!string.IsNullOrEmpty(fbPaused))
+                    string fbLike = Saver.instance.Get("fbLike");
+                    if (!string.IsNullOrEmpty(fbLike))
                     {
                         // The reward is given only while the stored flag is "false"; it is set to
                         // true at once so a later resume cannot grant it again.
-                        if (!bool.Parse(fbPaused))
+                        if (!bool.Parse(fbLike))
                         {
                             fbLikeButton.Deactivate();
                             Saver.instance.Put("fbLike", true.ToString());

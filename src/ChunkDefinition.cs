@@ -32,9 +32,7 @@ public class ChunkDefinition : MonoBehaviour
         if (showName)
             AddNameEntity();
 
-        BaseEditorEntity[] e = GetComponentsInChildren<BaseEditorEntity>();
-
-        entities.AddRange(e);
+        entities.AddRange(GetComponentsInChildren<BaseEditorEntity>());
 
         foreach (BaseEditorEntity entity in entities)
         {
@@ -55,11 +53,11 @@ public class ChunkDefinition : MonoBehaviour
     {
         if (nameEntity != null) return;
 
-        GameObject a = new GameObject();
-        nameEntity = a.AddComponent<Editor_Text>();
+        GameObject nameObject = new GameObject();
+        nameEntity = nameObject.AddComponent<Editor_Text>();
         nameEntity.text = this.gameObject.name.Split('(') [0];
 
-        a.transform.parent = this.transform;
-        a.transform.localPosition = new Vector3(0f, 1f, 0f);
+        nameObject.transform.parent = this.transform;
+        nameObject.transform.localPosition = new Vector3(0f, 1f, 0f);
     }
 }

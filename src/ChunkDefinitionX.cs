@@ -13,9 +13,9 @@ public class ChunkDefinitionX : ChunkDefinition
         base.BuildChunkDefinition();
 
         // The check is on the exact type, so subclasses of Editor_Chain do not set the flag.
-        hasChain = entities.Exists(delegate(BaseEditorEntity obj)
+        hasChain = entities.Exists(delegate(BaseEditorEntity entity)
         {
-            return (obj.GetType() == typeof(Editor_Chain));
+            return (entity.GetType() == typeof(Editor_Chain));
         });
     }
 }

@@ -154,8 +154,8 @@ public class EntityPools {
 
 	//----------------------------------------
 	public void Destroy () {
-		foreach (Entity obj in textEntities.poolItems) {
-			obj.Destroy();
+		foreach (Entity textEntity in textEntities.poolItems) {
+			textEntity.Destroy();
 		}
 	
 

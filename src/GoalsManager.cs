@@ -92,7 +92,7 @@ public class GoalsManager : ScriptableObject {
 	
 	public void Check()  {
 		// Runs Check on every goal, so inactive goals get their done flags refreshed too.
-		completedBefore = quests.FindAll(obj => obj.Check() && !questsActive.Contains(obj));
+		completedBefore = quests.FindAll(quest => quest.Check() && !questsActive.Contains(quest));
 		
 		int count = questsActive.Count;
 		Goal goal;
@@ -120,9 +120,9 @@ public class GoalsManager : ScriptableObject {
 		}
 		
 		// Callbacks run after the loop, so handlers never see the list mid-change.
-		foreach(var obj in completedGoals) {
+		foreach(var completedGoal in completedGoals) {
 			if(OnGoalCompleted != null) {
-				OnGoalCompleted(obj);
+				OnGoalCompleted(completedGoal);
 			}
 		}
 	}

@@ -167,8 +167,7 @@ public class HUD : MonoBehaviour
 		}
 		// The pause menu's colliders are turned off so it cannot be clicked behind the exit
 		// dialog; OnExitCANCEL turns them back on.
-		Collider[] componentsInChildren = this.inGameMenuGO.GetComponentsInChildren<Collider>();
-		foreach (Collider collider in componentsInChildren)
+		foreach (Collider collider in this.inGameMenuGO.GetComponentsInChildren<Collider>())
 		{
 			collider.enabled = false;
 		}
@@ -231,8 +230,7 @@ public class HUD : MonoBehaviour
 		}
 		this.inGameExit.fade = Window.Fade.Out;
 		this.inGameExit.onFadeOut += new Window.OnFade(this.OnFadeOutEXIT);
-		Collider[] componentsInChildren = this.inGameMenuGO.GetComponentsInChildren<Collider>();
-		foreach (Collider collider in componentsInChildren)
+		foreach (Collider collider in this.inGameMenuGO.GetComponentsInChildren<Collider>())
 		{
 			collider.enabled = true;
 		}

@@ -89,9 +89,9 @@ public class HighScoreScreen : MonoBehaviour
         for (int i = 0; i < HighScore.amount; ++i)
         {
             //Instantiate and save components
-            GameObject obj = (GameObject)Instantiate(highScoreLine);
-            lines[i] = obj.GetComponent<HighScoreLine>();
-            transforms[i] = obj.transform;
+            GameObject lineObject = (GameObject)Instantiate(highScoreLine);
+            lines[i] = lineObject.GetComponent<HighScoreLine>();
+            transforms[i] = lineObject.transform;
             // Parent is set before the scale is reset, so each row keeps unit local scale under
             // the table.
             transforms[i].parent = parent;

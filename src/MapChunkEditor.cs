@@ -76,15 +76,12 @@ public class MapChunkEditor : MonoBehaviour {
 	}
 	
 	MapPre[] GetMap() {
-		MapPre[] marr = FindObjectsOfType (typeof(MapPre)) as MapPre[];
-		return marr;
+		return FindObjectsOfType (typeof(MapPre)) as MapPre[];
 	}
 	
 	public void ClearMap () {
-		MapPre[] marr = GetMap ();
-		
-		foreach (MapPre mapPrepm in marr) {
-			DestroyImmediate(mapPrepm.gameObject);
+		foreach (MapPre mapPre in GetMap ()) {
+			DestroyImmediate(mapPre.gameObject);
 		}
 	}
 	

@@ -207,8 +207,8 @@ public class ScoreScreen : MonoBehaviour
         //Time
         int secondsTotal = (int)timeTotal % 60;
         // Hours are not wrapped, so a run of 3725 seconds shows 01:02:05.
-        int minutesTotal = ((int)(Mathf.FloorToInt(timeTotal / 60F))) % 60;
-        int hoursTotal = ((int)(Mathf.FloorToInt(timeTotal / 3600F)));
+        int minutesTotal = Mathf.FloorToInt(timeTotal / 60F) % 60;
+        int hoursTotal = Mathf.FloorToInt(timeTotal / 3600F);
         var sbTime = new StringBuilder();
         sbTime.Length = 0;
         sbTime.AppendFormat("{0:D2}", hoursTotal);

@@ -53,14 +53,13 @@ public class SwitcherPoolAnim : MonoBehaviour
 			definitions[i].fps = parser.definitions[i].fps;
 			definitions[i].totalFrames = parser.definitions[i].framesIds.Length;
 			// Loop length in seconds, e.g. 12 frames at 24 fps gives 0.5.
-			definitions[i].totalTime = (float)definitions[i].totalFrames / (float)parser.definitions[i].fps;
+			definitions[i].totalTime = (float)definitions[i].totalFrames / parser.definitions[i].fps;
 			definitions[i].tiles = new TileSet.Tile[definitions[i].totalFrames];
 			
 			for(int f = 0; f < definitions[i].totalFrames; f++)
 			{
 				// Each frame id is resolved to its tile once here, so Update only indexes arrays.
-				TileSet.Tile tile = this.tileSet.tiles[tileSet.GetIndexFromId(parser.definitions[i].framesIds[f])];
-				definitions[i].tiles[f] = tile;
+				definitions[i].tiles[f] = this.tileSet.tiles[tileSet.GetIndexFromId(parser.definitions[i].framesIds[f])];
 			}
 			
 		}
