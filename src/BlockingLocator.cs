@@ -26,7 +26,7 @@ public class BlockingLocator : MonoBehaviour
 	/// <summary>
 	/// Pool of blocks: entries below "last" are active and entries from "last" on are free.
 	/// </summary>
-	Blocking[] blockings = new Blocking[300];
+	Blocking[] blockings = new Blocking[cant];
 	float posZ = GameUtil.blockingsZ;
 
 	float normalTypeRadius = 64;

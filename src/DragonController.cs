@@ -575,7 +575,7 @@ public class DragonController : MonoBehaviour
 
 						// This sleep setting hands screen sleep back to the system, undoing the
 						// never-sleep setting made in StopWait.
-						Screen.sleepTimeout = -2;
+						Screen.sleepTimeout = SleepTimeout.SystemSetting;
 						Menu.instace.CreateBackgroundFromGame();
 
 						if(AudioListenerController.instance != null)
@@ -1114,7 +1114,7 @@ public class DragonController : MonoBehaviour
 				GameDependencies.hud.canPauseOnPause = false;
 			}
 
-			Screen.sleepTimeout = -2;
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			Menu.instace.CreateBackgroundFromGame();
 
 			if(AudioListenerController.instance != null)

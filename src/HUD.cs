@@ -203,9 +203,8 @@ public class HUD : MonoBehaviour
 
 	private void OnExitOK()
 	{
-		// -2 is Unity's SleepTimeout.SystemSetting, which gives control of screen sleep back to
-		// the device.
-		Screen.sleepTimeout = -2;
+		// SleepTimeout.SystemSetting gives control of screen sleep back to the device.
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		if (GoalsMinipopupController.instance != null)
 		{
 			GoalsMinipopupController.instance.Reset();
