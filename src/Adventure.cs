@@ -93,19 +93,19 @@ public class Adventure {
 	/// Debug overlay: 20-pixel rows, errands indented by 50, a blank row between quests.
 	/// </summary>
 	public void Draw()  {
-		int oi = 0;
+		int rowY = 0;
 		
 		for(int j = 0; j < questsActive.Count; j++)  {
 			quest = questsActive[j];
 			
-			GUI.Label(new Rect(0, oi, 300, 20), "Quest Id: " + quest.id + " name:" + quest.name);
-			oi += 20;
+			GUI.Label(new Rect(0, rowY, 300, 20), "Quest Id: " + quest.id + " name:" + quest.name);
+			rowY += 20;
 			
 			for(int i = 0; i < quest.errands.Count; i++)  {
-				GUI.Label(new Rect(50, oi, 300, 20), "Task: " + quest.errands[i].text + " [" + (Mathf.Min(quest.errands[i].amountCurrent, quest.errands[i].amount)) + "/" + quest.errands[i].amount + "]");
-				oi += 20;
+				GUI.Label(new Rect(50, rowY, 300, 20), "Task: " + quest.errands[i].text + " [" + (Mathf.Min(quest.errands[i].amountCurrent, quest.errands[i].amount)) + "/" + quest.errands[i].amount + "]");
+				rowY += 20;
 			}
-			oi += 20;
+			rowY += 20;
 		}
 	}
 	

@@ -57,7 +57,7 @@ public class ChunkProgressionStep {
 		originalScore = score;
 
 		float acum = 0;
-		float acum2 = 0;
+		float acumNoChain = 0;
 		#region CHUNKS_INIT
 		chunksDefs = new RandomChunkDefinition[randomChunks.Count];
 
@@ -81,8 +81,8 @@ public class ChunkProgressionStep {
 			acum += randomChunks[i].chance;
 			
 			if( !def.hasChain ){
-				// acum2 sums only the non-chain chances; if every chunk has a chain it stays 0.
-				acum2 += randomChunks[i].chance;
+				// acumNoChain sums only the non-chain chances; if every chunk has a chain it stays 0.
+				acumNoChain += randomChunks[i].chance;
 			}
 		}               
 		
@@ -95,7 +95,7 @@ public class ChunkProgressionStep {
 			
 			if(!chunksDefs[i].hasChain){
 				// With chain chunks excluded, e.g. 2, chain 1, 1 gives 0.667, 0, 0.333.
-				randomChunks[i].normalizedChance_NoChain = randomChunks[i].chance / acum2;
+				randomChunks[i].normalizedChance_NoChain = randomChunks[i].chance / acumNoChain;
 			}
 			else{
 				randomChunks[i].normalizedChance_NoChain = 0;

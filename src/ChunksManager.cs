@@ -121,7 +121,7 @@ private ChunksPreLoader chunksPre;
 		return defaultRandomChunk;
 	}
 	
-	bool wActive;
+	bool warpActive;
 	bool warpJustStarted;
 	bool setMaxSpeed = false;
 	ChunkProgressionStep stepBeforeWarp;
@@ -130,14 +130,14 @@ private ChunksPreLoader chunksPre;
 	/// While a warp is active the step is frozen until EndWarp is called.
 	/// </summary>
 	void UpdateCurrentChunkStep() {
-		if (wActive) {
+		if (warpActive) {
 			return;
 		}
 		
 		if (warpJustStarted) {
 			warpJustStarted = false;
 			
-			wActive = true;
+			warpActive = true;
 			
 			stepBeforeWarp = currentStep;
 			currentStep = chunksPre.warpStep;
@@ -235,7 +235,7 @@ private ChunksPreLoader chunksPre;
 	/// The next step change after a warp uses the maximum speed.
 	/// </summary>
 	public void EndWarp () {
-		wActive = false;
+		warpActive = false;
 		setMaxSpeed = true;
 		currentStep = stepBeforeWarp;
 	}

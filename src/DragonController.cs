@@ -152,7 +152,7 @@ public class DragonController : MonoBehaviour
 	public float speedDownAcum;
 
 	Vector3 tempEuler;
-	float aB;
+	float nodeAngle;
 	Vector3 mapPos;
 	float finalDelta;
 	float dy;
@@ -700,10 +700,10 @@ public class DragonController : MonoBehaviour
 				// is taken from x so a body part trailing to the right tilts the other way, e.g. a
 				// leader straight above gives 0 and one above and to the left gives a positive
 				// angle.
-				aB = Vector3.Angle(tVec, vUpNeg);
-				if (tVec.x > 0) aB *= -1;
+				nodeAngle = Vector3.Angle(tVec, vUpNeg);
+				if (tVec.x > 0) nodeAngle *= -1;
 
-				componentsT[i].localRotation = Quaternion.AngleAxis(aB, -Vector3.forward) * originR[i];
+				componentsT[i].localRotation = Quaternion.AngleAxis(nodeAngle, -Vector3.forward) * originR[i];
 			}
 		}
 
@@ -842,7 +842,7 @@ public class DragonController : MonoBehaviour
 
 		UpdateDistance(deltaY);
 
-		map.ActualizeNoTimeTest(dy);
+		map.ActualizeNoTime(dy);
 		dynamicMap.Actualize();
 
 		if(borderCreatorSwitcher != null)
@@ -861,7 +861,7 @@ public class DragonController : MonoBehaviour
 
 	private void UpdateMapPosWarp()
 	{
-		map.ActualizeNoTimeTest(100);
+		map.ActualizeNoTime(100);
 		dynamicMap.Actualize();
 
 		if(borderCreatorSwitcher != null)
@@ -1355,7 +1355,7 @@ public class DragonController : MonoBehaviour
 		}
 	}
 
-	float timeScaleValue;
+	float blinkRate;
 
 	private void UpdateBlink()
 	{
@@ -1363,9 +1363,9 @@ public class DragonController : MonoBehaviour
 		// flashing faster as it goes, and invulnerability ends at the same moment.
 		blinkTime += Time.deltaTime / 5;
 
-		timeScaleValue = AnimationFunctions.easeInQuad(4, 10, blinkTime);
+		blinkRate = AnimationFunctions.easeInQuad(4, 10, blinkTime);
 		
-		dAcum += Time.deltaTime * timeScaleValue;
+		dAcum += Time.deltaTime * blinkRate;
 		SetBlinkColor(Mathf.PingPong(dAcum, 1));
 		
 		if(blinkTime >= 1)

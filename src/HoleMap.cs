@@ -81,7 +81,7 @@ public class HoleMap : MonoBehaviour {
 		}
 	}
 
-	public void ActualizeNoTimeTest(float dy){
+	public void ActualizeNoTime(float dy){
 		deltaMove = dy;
 		pos -= dy;
 		while(pos <= -step){

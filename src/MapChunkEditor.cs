@@ -69,7 +69,7 @@ public class MapChunkEditor : MonoBehaviour {
 		holeMap.points = pointsSet;
 		holeMap.Init ();
 		dynamicMap.Init ();
-		holeMap.ActualizeNoTimeTest (0f);
+		holeMap.ActualizeNoTime (0f);
 		dynamicMap.Actualize ();
 		
 		CorrectMap ();
@@ -110,7 +110,7 @@ public class MapChunkEditor : MonoBehaviour {
 		if (map == null) {
 			Debug.LogWarning("no map attached, re-generate the map please...");
 		} else {
-			holeMap.ActualizeNoTimeTest (HoleMap.step);
+			holeMap.ActualizeNoTime (HoleMap.step);
 			
 			dynamicMap.Actualize ();
 		}

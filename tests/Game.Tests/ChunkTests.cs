@@ -86,7 +86,7 @@ public class ChunkTests {
 		p.intermediateSteps = 0;
 		p.steps.Add(new HoleMapStep { paths = new int[] { 0, 1, 1, 0 }, widths = new float[] { 300, 300, 300, 300 }, cant = 4, steps = 100 });
 		map.ExecuterMapPattern(p);
-		map.ActualizeNoTimeTest(HoleMap.step * 2);
+		map.ActualizeNoTime(HoleMap.step * 2);
 		RandomChunksLocator random = map.gameObject.AddComponent<RandomChunksLocator>();
 		Engine.Frame();
 		Dictionary<int, float[]> offsets = new Dictionary<int, float[]> {
@@ -99,7 +99,7 @@ public class ChunkTests {
 		dragon.headT = new GameObject("Head").transform;
 		dragon.headT.position = new Vector3(0, -1000, 0);
 		for (int i = 0; i < 60; i++) {
-			map.ActualizeNoTimeTest(40);
+			map.ActualizeNoTime(40);
 			mngr.Actualize(40);
 			random.Actualize(40);
 			foreach (Entity e in Placed(mngr)) {
@@ -124,13 +124,13 @@ public class ChunkTests {
 		p.steps.Add(new HoleMapStep { paths = new int[] { 1, 0, 0, 0 }, widths = new float[] { 300, 300, 300, 300 }, cant = 4, steps = 1 });
 		p.steps.Add(new HoleMapStep { paths = new int[] { 0, 0, 0, 1 }, widths = new float[] { 300, 300, 300, 300 }, cant = 4, steps = 1 });
 		map.ExecuterMapPattern(p);
-		map.ActualizeNoTimeTest(HoleMap.step * 35);
+		map.ActualizeNoTime(HoleMap.step * 35);
 		RandomChunksLocator random = map.gameObject.AddComponent<RandomChunksLocator>();
 		Engine.Frame();
 		dragon.headT = new GameObject("Head").transform;
 		dragon.headT.position = new Vector3(0, -1000, 0);
 		for (int i = 0; i < 40; i++) {
-			map.ActualizeNoTimeTest(40);
+			map.ActualizeNoTime(40);
 			mngr.Actualize(40);
 			random.Actualize(40);
 		}
@@ -155,7 +155,7 @@ public class ChunkTests {
 		for (int i = 0; ends == 0; i++) {
 			Assert.True(i < 30);
 			custom.ExecutePattern(fork.mapPattern, fork.defs);
-			map.ActualizeNoTimeTest(HoleMap.step);
+			map.ActualizeNoTime(HoleMap.step);
 			custom.Actualize(HoleMap.step);
 			Engine.Frame();
 		}
@@ -167,7 +167,7 @@ public class ChunkTests {
 		custom.ExecutePattern(fork.mapPattern, fork.defs);
 		for (int i = 0; i < 40; i++) Engine.Frame();
 		custom.ExecutePattern(fork.mapPattern, fork.defs);
-		map.ActualizeNoTimeTest(HoleMap.step * 3);
+		map.ActualizeNoTime(HoleMap.step * 3);
 		Assert.Equal(2, starts);
 	}
 

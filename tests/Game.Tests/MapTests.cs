@@ -42,12 +42,12 @@ public class MapTests {
 		for (int i = 0; i < 40; i++) p.steps.Add(Step(new int[] { 1, 0, 0, 0 }, 100 + 2 * i, 1));
 		map.ExecuterMapPattern(p);
 		HoleMapColumn col = map.columns[0];
-		map.ActualizeNoTimeTest(HoleMap.step);
+		map.ActualizeNoTime(HoleMap.step);
 		Assert.Equal(0f, map.pos);
 		Assert.Equal(100f, col.geoWidthsLeft[map.points - 1] * 2f, 2);
 		float scrolled = 0f;
 		for (int i = 0; i < 60; i++) {
-			map.ActualizeNoTimeTest(37f);
+			map.ActualizeNoTime(37f);
 			scrolled += 37f;
 			int added = 1 + (int)(scrolled / HoleMap.step);
 			Assert.InRange(map.pos, -HoleMap.step + 0.001f, 0f);
@@ -67,12 +67,12 @@ public class MapTests {
 		p.intermediateSteps = 1;
 		p.steps.Add(Step(new int[] { 0, 1, 1, 0 }, 120, 3));
 		p.steps.Add(Step(new int[] { 1, 0, 0, 0 }, 200, 2));
-		map.ActualizeNoTimeTest(HoleMap.step * 3);
+		map.ActualizeNoTime(HoleMap.step * 3);
 		map.ExecuterMapPattern(p);
 		Assert.Empty(calls);
-		map.ActualizeNoTimeTest(HoleMap.step);
+		map.ActualizeNoTime(HoleMap.step);
 		Assert.Equal(new[] { "start" }, calls);
-		map.ActualizeNoTimeTest(HoleMap.step * 2);
+		map.ActualizeNoTime(HoleMap.step * 2);
 		// Two paths open, pathsDistance apart, 120 wide; the closed ones lie on an open one.
 		int top = map.points - 1;
 		HoleMapColumn[] c = map.columns;
@@ -85,12 +85,12 @@ public class MapTests {
 		for (int i = 1; i < sorted.Length; i++) Assert.True(sorted[i - 1].positions[top].x <= sorted[i].positions[top].x);
 		// A second pattern queued before the first ends follows it straight on.
 		map.ExecuterMapPattern(p);
-		map.ActualizeNoTimeTest(HoleMap.step * 4);
+		map.ActualizeNoTime(HoleMap.step * 4);
 		Assert.Equal(new[] { "start", "endNoNull" }, calls);
 		Assert.True(c[0].blocks[top - 1].active && !c[1].blocks[top - 1].active);
-		map.ActualizeNoTimeTest(HoleMap.step);
+		map.ActualizeNoTime(HoleMap.step);
 		Assert.Equal(new[] { "start", "endNoNull", "start" }, calls);
-		map.ActualizeNoTimeTest(HoleMap.step * 6);
+		map.ActualizeNoTime(HoleMap.step * 6);
 		Assert.Equal(new[] { "start", "endNoNull", "start", "end" }, calls);
 	}
 
@@ -102,7 +102,7 @@ public class MapTests {
 		p.intermediateSteps = 0;
 		p.steps.Add(Step(new int[] { 0, 1, 0, 0 }, 180, 1));
 		map.ExecuterMapPattern(p);
-		map.ActualizeNoTimeTest(HoleMap.step);
+		map.ActualizeNoTime(HoleMap.step);
 		int top = map.points - 1;
 		float x = map.columns[1].positions[top].x;
 		DynamicMap.Block[] row = dm.blockRows[dm.BlockHeight - 1].blocks;
