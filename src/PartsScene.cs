@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The example of the first-commit parts that no game scene creates or calls: a trigger box with its
+/// The example of the parts that no game scene creates or calls: a trigger box with its
 /// receiver, the game events, the binary image, the icon container, a mesh pool, a swaying camera, the
 /// two trails, three more feeds (a screen sprite that drops, a sprite that follows an object, a rising
 /// text) and the switcher animations. PartsExample (last, so it starts after them) does their
